@@ -1,0 +1,379 @@
+using UnityEngine;
+
+public class TriDemonCajado : MonoBehaviour
+{
+    public GameObject P;
+    public Animator Anim;
+    public Rigidbody2D Body;
+
+    public float TempoAttack;
+    int AttackN;
+    bool Attack;
+
+    public GameObject CommonBullet;
+
+    public bool PlayerPresence;
+
+    Transform ShootPoint;
+    Transform RotationCenter;
+
+    bool Idle;
+    public float TempoIdle;
+
+    Quaternion Rotacao;
+
+
+    public Transform Target;
+
+    int IdleN;
+
+    public Transform[] WayPointsFuga;
+    public Transform[] WayPoints;
+
+    Transform FinalTransform;
+
+    public GameObject Burst;
+
+    public bool Death;
+    public float TimeDamage;
+
+
+    public bool WasAttacked;
+    float GoAwayTime;
+
+    public int BossNumber;
+
+    void Start()
+    {
+        RotationCenter = transform.Find("RotationCenter");
+        BossNumber = 3;
+        Body = GetComponent<Rigidbody2D>();
+        P = GameObject.FindGameObjectWithTag("Player");
+        Anim = transform.Find("Sprite").GetComponent<Animator>();
+        ShootPoint = transform.Find("Sprite/ShootPoint").transform;
+        ShootPoint.GetComponent<SpriteRenderer>().enabled = false;
+        WayPoints = GameObject.Find("MiniBoss/WayPoints").GetComponentsInChildren<Transform>();
+        Idle = true;
+
+
+        GameObject.Find("Canvas").GetComponent<ManagerUI>().LifeBoss.SetActive(true);
+    }
+    public Transform GetTarget()
+    {
+        int z = 0;
+        WayPointsFuga = new Transform[WayPoints.Length];
+        for (int a = 0; a < WayPoints.Length; a++)
+        {
+            if ((WayPoints[a].position.y > P.transform.position.y + 10 || WayPoints[a].position.y < P.transform.position.y - 10 || WayPoints[a].position.x > P.transform.position.x + 20 || WayPoints[a].position.x < P.transform.position.x - 20) && (WayPoints[a].position.x > P.transform.position.x + 6 || WayPoints[a].position.x < P.transform.position.x - 6))
+            {
+                {
+                    WayPointsFuga[z] = WayPoints[a];
+                    z++;
+                }
+            }
+        }
+
+        Transform Target2 = WayPointsFuga[Random.Range(0, z)];
+        if (z == 0)
+        {
+            Target2 = WayPoints[Random.Range(0, WayPoints.Length)];
+        }
+        return Target2;
+    }
+
+    void GoAway()
+    {
+        if (!Target)
+        {
+            Target = GetTarget();
+        }
+
+        if (P.GetComponent<Player>().IsGoldenForm && GoAwayTime >= .5f)
+        {
+            GoAwayTime = 0;
+        }
+
+
+        if (GoAwayTime == 0)
+        {
+            FinalTransform = transform;
+            Body.velocity = new Vector2(0, 0);
+            ShootPoint.GetComponent<SpriteRenderer>().enabled = false;
+            Idle = false;
+            Attack = false;
+            TempoIdle = 0;
+            TempoAttack = 0;
+            AttackN = 0;
+            IdleN = 0;
+            Target = GetTarget();
+            if (Target)
+            {
+                float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y, Target.transform.position.x - transform.position.x) * Mathf.Rad2Deg;
+                Rotacao = Quaternion.Euler(0, 0, Angulo);
+            }
+
+        }
+        AnimationMove();
+        if (Target)
+        {
+            if (Vector2.Distance(Target.position, transform.position) < 2 || (transform.localPosition.x < -9 || transform.localPosition.x > 29))
+            {
+                Body.velocity = new Vector2(0, 0);
+                Target = GetTarget();
+                if (Target)
+                {
+                    float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y, Target.transform.position.x - transform.position.x) * Mathf.Rad2Deg;
+                    Rotacao = Quaternion.Euler(0, 0, Angulo);
+                }
+            }
+
+            RotationCenter.transform.rotation = Quaternion.Slerp(RotationCenter.transform.rotation, Rotacao, 12 * Time.deltaTime);
+            Body.velocity = new Vector2(0, 0);
+            Body.AddForce(RotationCenter.transform.right * 800);
+        }
+        GoAwayTime += Time.deltaTime;
+        if (GoAwayTime >= .75f)
+        {
+             Body.velocity = new Vector2(0, 0);
+            WasAttacked = false;
+            GoAwayTime = 0;
+            if (Random.value < .5f)
+            {
+                Idle = true;
+            }
+            else
+            {
+                Attack = true;
+            }
+        }
+    }
+    void TackingDamage()
+    {
+        if (TimeDamage == .0001f)
+        {
+            WasAttacked = true;
+        }
+
+        TimeDamage += Time.deltaTime;
+        if (TimeDamage >= 0 && TimeDamage < .1f)
+        {
+            Anim.transform.GetComponent<SpriteRenderer>().color = new Color(1, 0, 0, 1);
+        }
+
+        if (TimeDamage >= .1f)
+        {
+            Anim.transform.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
+        }
+
+        if (TimeDamage >= .25f)
+        {
+            Anim.SetLayerWeight(2, 0);
+            TimeDamage = 0;
+        }
+    }
+    void Update()
+    {
+        if (TimeDamage != 0)
+        {
+            TackingDamage();
+        }
+
+        if (!P)
+        {
+            if (GameObject.FindGameObjectWithTag("Player"))
+            {
+                P = GameObject.FindGameObjectWithTag("Player");
+            }
+        }
+
+        if (P)
+        {
+            if (P.GetComponent<Player>().IsGoldenForm == true)
+            {
+                WasAttacked = true;
+            }
+        }
+        if (WasAttacked == true)
+        {
+            GoAway();
+        }
+
+
+
+
+        if (Death == false)
+        {
+            if (Attack == true)
+            {
+                if (P)
+                {
+                    AttackFunction();
+                }
+                else
+                { 
+                    Body.velocity = new Vector2(0, 0);
+                    Anim.SetLayerWeight(1, 0);
+                    
+                }
+            }
+            if (Idle && P)
+            {
+                if (P)
+                {
+                    IdleFunction();
+                }
+                else
+                {
+                    Body.velocity = new Vector2(0, 0);
+                    Anim.SetLayerWeight(1, 0);
+                }
+            }
+        }
+        else
+        {
+            if (GameObject.Find("TriDemonFoice"))
+            {
+                GameObject.Find("TriDemonFoice").GetComponent<TriDemonFoice>().BossNumber -= 1;
+            }
+            if (GameObject.Find("TriDemonCetro"))
+            {
+                GameObject.Find("TriDemonCetro").GetComponent<TriDemonCetro>().BossNumber -= 1;
+            }
+            Destroy(gameObject);
+        }
+
+    }
+    void IdleFunction()
+    {
+        if (P.GetComponent<Player>().IsGoldenForm == true)
+        {
+            Body.velocity = new Vector2(0, 0);
+            WasAttacked = true;
+
+        }
+        else
+        {
+            if (TempoIdle == 0)
+            {
+                Target = GetTarget();
+                float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y, Target.transform.position.x - transform.position.x) * Mathf.Rad2Deg;
+                Rotacao = Quaternion.Euler(0, 0, Angulo);
+                transform.localRotation = Rotacao;
+                transform.localEulerAngles = new Vector3(0, 0, 0);
+            }
+            AnimationMove();
+            if (Target)
+            {
+                RotationCenter.transform.rotation = Quaternion.Slerp(RotationCenter.transform.rotation, Rotacao, 4 * Time.deltaTime* (4 - BossNumber));
+                Body.velocity = new Vector2(0, 0);
+                Body.AddForce(RotationCenter.transform.right * 400);
+            }
+            if (transform.position.x > P.transform.position.x)
+            {
+                Anim.gameObject.transform.localScale = new Vector3(1, 1, 1);
+
+            }
+            if (transform.position.x < P.transform.position.x)
+            {
+                Anim.gameObject.transform.localScale = new Vector3(-1, 1, 1);
+            }
+            TempoIdle += Time.deltaTime;
+            if (TempoIdle > 1 || Vector2.Distance(Target.position, transform.position) < 1)
+            {
+                IdleN++;
+                TempoIdle = 0;
+                Body.velocity = new Vector2(0, 0);
+                if (IdleN >= 2)
+                {
+                    IdleN = 0;
+                    Idle = false;
+                    Attack = true;
+                }
+            }
+        }
+    }
+    void AttackFunction()
+    {
+        Anim.SetLayerWeight(1, 1);
+        Anim.SetInteger("Attack", 1);
+        if (P.GetComponent<Player>().IsGoldenForm == true)
+        {
+            ShootPoint.GetComponent<SpriteRenderer>().enabled = false;
+            Attack = false;
+            WasAttacked = true;
+        }
+        else
+        {
+            Body.velocity = new Vector2(0, 0);
+            TempoAttack += Time.deltaTime;
+            if (TempoAttack >= .25f)
+            {
+                ShootPoint.GetComponent<SpriteRenderer>().enabled = true;
+                if (P.GetComponent<Player>().IsGoldenForm == true)
+                {
+                    AttackN = 0;
+                    ShootPoint.GetComponent<SpriteRenderer>().enabled = false;
+
+                    TempoAttack = 0;
+                    Attack = false;
+                    Idle = true;
+                }
+            }
+
+            if (TempoAttack >= 1 && AttackN < 4 - BossNumber)
+            {
+                TempoAttack = 0;
+                AttackN++;
+                float Angulo = Mathf.Atan2(P.transform.position.y - ShootPoint.transform.position.y, P.transform.position.x - ShootPoint.transform.position.x) * Mathf.Rad2Deg;
+                Rotacao = Quaternion.Euler(0, 0, Angulo);
+                ShootPoint.transform.rotation = Quaternion.Slerp(ShootPoint.transform.rotation, Rotacao, 40);
+                Instantiate(CommonBullet, ShootPoint.position, ShootPoint.rotation);
+            }
+
+            if (AttackN >= 4 - BossNumber)
+            {
+                Anim.SetLayerWeight(1, 0);
+                Anim.SetInteger("Attack", 0);
+                AttackN = 0;
+                ShootPoint.GetComponent<SpriteRenderer>().enabled = false;
+
+                TempoAttack = 0;
+                Attack = false;
+                Idle = true;
+
+            }
+        }
+    }
+
+    void AnimationMove()
+    {
+        if (transform.position.x > P.transform.position.x)
+        {
+            if (Body.velocity.x > 0)
+            {
+                Anim.SetLayerWeight(1, 0);
+                Anim.SetInteger("Animation", 2);
+            }
+            if (Body.velocity.x < 0)
+            {
+                Anim.SetLayerWeight(1, 0);
+                Anim.SetInteger("Animation", 1);
+            }
+        }
+        if (transform.position.x < P.transform.position.x)
+        {
+
+            if (Body.velocity.x < 0)
+            {
+                Anim.SetLayerWeight(1, 0);
+                Anim.SetInteger("Animation", 2);
+            }
+            if (Body.velocity.x > 0)
+            {
+                Anim.SetLayerWeight(1, 0);
+                Anim.SetInteger("Animation", 1);
+            }
+
+        }
+    }
+}

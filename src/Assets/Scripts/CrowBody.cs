@@ -1,0 +1,64 @@
+using UnityEngine;
+
+public class CrowBody : MonoBehaviour {
+
+    public Crow C;
+
+    // Use this for initialization
+    void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    void OnTriggerStay2D(Collider2D other)
+    {
+        if(other.gameObject.tag == "IceBurst")
+        {
+            C.MaxFrozedTime = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>().MaxTimeFreezeMonster;
+            C.Frozed = true;
+        }
+        if (other.gameObject.tag == "FireBall")
+        {
+            if (!C.Death)
+            {
+                GameObject a = Instantiate(new GameObject(), transform.position, transform.rotation);
+                a.AddComponent<AudioSource>();
+                a.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
+                a.GetComponent<AudioSource>().PlayOneShot(C.SoundDeath);
+                Destroy(a, 2f);
+                Instantiate(C.Burst, transform.position, transform.rotation);
+                C.gameObject.GetComponent<LootSpawn>().Spawn();
+                C.gameObject.GetComponent<BoxCollider2D>().enabled = false;
+            }
+            other.GetComponent<FireBall>().DestroyEffect();
+            Destroy(other.gameObject);
+            Destroy(C.gameObject, 0.25f);
+            if (!C.Death)
+            {
+                C.Death = true;
+            }
+        }
+        if (other.gameObject.tag == "PlayerAttack")
+        {
+            if (!C.Death)
+            {
+                GameObject a = Instantiate(new GameObject(), transform.position, transform.rotation);
+                a.AddComponent<AudioSource>();
+                a.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
+                a.GetComponent<AudioSource>().PlayOneShot(C.SoundDeath);
+                Destroy(a, 2f);
+
+                Instantiate(C.Burst, transform.position, transform.rotation);
+                C.gameObject.GetComponent<LootSpawn>().Spawn();
+                C.gameObject.GetComponent<BoxCollider2D>().enabled = false;
+            }
+            C.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 0f);
+            Destroy(C.gameObject, 0.1f);
+            C.Death = true;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class GroundChecker : MonoBehaviour
+{
+    public bool InGround;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    private void OnTriggerStay2D(Collider2D other)
+    {
+        if(other.gameObject.tag == "Ground" || other.gameObject.layer == 12)
+        {
+            InGround = true;
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        if (other.gameObject.tag == "Ground" || other.gameObject.layer == 12)
+        {
+            InGround = false;
+        }
+    }
+}

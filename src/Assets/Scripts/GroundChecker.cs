@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class GroundChecker : MonoBehaviour
+{
+    public bool InGround;
+
+    void Update()
+    {
+        if (Physics2D.Linecast(transform.position, transform.Find("GroundChecker").position, 1 << LayerMask.NameToLayer("Ground")))
+        {
+            InGround = true;
+        }
+        else
+        {
+            InGround = false;
+        }
+
+    }
+}

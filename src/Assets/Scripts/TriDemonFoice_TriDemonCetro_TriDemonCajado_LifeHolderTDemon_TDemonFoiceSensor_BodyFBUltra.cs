@@ -1,0 +1,457 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using TMPro;
+using Random= UnityEngine.Random;
+public class TriDemonFoice : MonoBehaviour
+{
+   public GameObject P;
+   public Collider2D AttackCollider;
+   public Animator Anim;
+   public Rigidbody2D Body;
+   public float TempoAttack = 0;
+   bool Attack;
+   public bool PlayerPresence;
+   int AttackN = 0;
+   bool Idle;
+   Transform RotationCenter;
+   public float TempoIdle;
+   private Quaternion Rotacao;
+   public Transform Target;
+   int IdleN = 0;
+    public Transform[] WayPoints;
+    public Transform[] WayPointsFuga;
+    Transform FinalTransform;
+    public GameObject Burst;
+    public bool Death = false;
+    public float TimeDamage = 0;
+    public bool WasAttacked;
+    float GoAwayTime;
+    public int BossNumber;
+    
+    // Start is called before the first frame update
+    void Start()
+    {
+        RotationCenter = transform.Find("RotationCenter");
+        BossNumber = 3;
+         Body = GetComponent<Rigidbody2D>();
+         P = GameObject.FindGameObjectWithTag("Player");
+         AttackCollider = transform.Find("Sprite/AttackCollider").GetComponent<Collider2D>();
+         AttackCollider.enabled = false;
+         Anim = transform.Find("Sprite").GetComponent<Animator>();
+        WayPoints = GameObject.Find("MiniBoss/WayPoints").GetComponentsInChildren<Transform>();
+        Idle = true;
+        GameObject.Find("Canvas").GetComponent<ManagerUI>().LifeBoss.SetActive(true);
+    }
+     void TackingDamage()
+    {
+        if((TimeDamage) == 0.0001f)
+        {
+            WasAttacked =true;
+        }
+        TimeDamage += Time.deltaTime;
+        if((TimeDamage>=0) && (TimeDamage<0.1f))
+        {
+             Anim.transform.GetComponent<SpriteRenderer>().color = new Color(1,0,0,1);
+        }
+        if((TimeDamage>=0.1f))
+        {
+             Anim.transform.GetComponent<SpriteRenderer>().color = new Color(1,1,1,1);
+        }
+        if(TimeDamage>=0.25f)
+        {
+            Anim.SetLayerWeight(2,0);
+            TimeDamage =0;
+        }
+
+    }
+
+    public Transform GetTarget()
+    {
+        int LOL =0;
+        WayPointsFuga = new Transform[WayPoints.Length];
+        for(int I = 0; I<WayPoints.Length; I++)
+        {
+            if(!(((WayPoints[I].position.y > P.transform.position.y+6) 
+                || (WayPoints[I].position.y < P.transform.position.y-6) 
+                || (WayPoints[I].position.x > P.transform.position.x+20) 
+                || (WayPoints[I].position.x < P.transform.position.x-20)) 
+                && ((WayPoints[I].position.x > P.transform.position.x+6) 
+                || (WayPoints[I].position.x < P.transform.position.x-6))))
+            {continue;}
+            WayPointsFuga[LOL] = WayPoints[I];
+            LOL++;
+        }
+        Transform Lol = WayPointsFuga[UnityEngine.Random.Range(0,LOL)];
+        if(LOL == 0)
+        {
+            Lol = WayPoints[UnityEngine.Random.Range(0,WayPoints.Length)];
+        }
+        return Lol;
+    }
+    void GoAway()
+    {
+        if(!Target)
+        {
+            Target = GetTarget();
+        }
+        if((P.GetComponent<Player>().IsGoldenForm) && (GoAwayTime >=0.5f))
+        {
+            GoAwayTime = 0;
+        }
+        if(GoAwayTime == 0)
+        {
+            FinalTransform = transform;
+            Body.velocity = new Vector2(0,0);
+            Idle = false;
+            Attack = false;
+            TempoIdle = 0;
+            TempoAttack = 0;
+            AttackN = 0;
+            IdleN = 0;
+            Target = GetTarget();
+            if(Target)
+            {
+                float xD = Mathf.Atan2(Target.transform.position.y - transform.position.y,
+                Target.transform.position.x - transform.position.x)*Mathf.Rad2Deg;
+                Rotacao = Quaternion.Euler(0, 0, xD);
+            }
+        }
+        AnimationMove();
+        if(Target)
+        {
+            if((Vector2.Distance(Target.position, transform.position) <2) 
+            || (transform.localPosition.x <-9) 
+            || (transform.localPosition.x > 29))
+            {
+                Body.velocity = new Vector2(0,0);
+                Target = GetTarget();
+                if(Target)
+                {
+                    float xD = Mathf.Atan2(Target.transform.position.y - transform.position.y,
+                    Target.transform.position.x - transform.position.x)*Mathf.Rad2Deg;
+                    Rotacao = Quaternion.Euler(0, 0, xD);
+                }
+            }
+            RotationCenter.transform.rotation = Quaternion.Slerp(RotationCenter.transform.rotation, Rotacao,12*
+            Time.deltaTime); 
+            Body.velocity = new Vector2(0,0);
+            Body.AddForce(RotationCenter.transform.right*800);
+        }
+        GoAwayTime+= Time.deltaTime;
+        if(GoAwayTime >= 0.75f)
+        {
+            Body.velocity = new Vector2(0,0);
+            WasAttacked = false;
+            GoAwayTime = 0;
+            if(UnityEngine.Random.value<0.5f)
+            {
+                Idle = true;
+            }
+            else
+            {
+                Attack = true;
+            }
+        }
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        if(TimeDamage != 0)
+        {
+            TackingDamage();
+        }
+        if((!P)&&(GameObject.FindGameObjectWithTag("Player")))
+        {
+            P = GameObject.FindGameObjectWithTag("Player");
+        }
+         if((P) && (P.GetComponent<Player>().IsGoldenForm))
+        {
+            WasAttacked = true;
+        }
+        if((WasAttacked == true) &&(AttackN <=5))
+        {
+            GoAway();
+        }
+        if(Death == false)
+        {
+            if(Attack == true)
+            {
+            if(P)
+            {
+                AttackFunction();
+            }
+            else
+            {
+                Body.velocity = new Vector2(0,0);
+               Anim.SetLayerWeight(1,0);
+            }
+            }
+            if(Idle == true &&P)
+            {
+                if(P)
+                {
+                    IdleFunction();
+                }
+                else
+                {
+                    Body.velocity = new Vector2(0,0);
+              Anim.SetLayerWeight(1,0);
+                }
+            }
+        }
+        else
+        {
+              if(GameObject.Find("TriDemonCajado")){GameObject.Find("TriDemonCajado").GetComponent<TriDemonCajado>().BossNumber--;}
+            if(GameObject.Find("TriDemonCetro")){GameObject.Find("TriDemonCetro").GetComponent<TriDemonCetro>().BossNumber--;}
+            Destroy(gameObject);}
+    }
+    void IdleFunction()
+    {
+        if(P.GetComponent<Player>().IsGoldenForm)
+        {
+            Body.velocity = new Vector2(0,0);
+            WasAttacked = true;
+            return;
+        }
+        if( TempoIdle == 0)
+        {
+            Target = GetTarget();
+            float xD = Mathf.Atan2(Target.transform.position.y - transform.position.y,
+            Target.transform.position.x - transform.position.x)*Mathf.Rad2Deg;
+            Rotacao = Quaternion.Euler(0, 0, xD);
+            transform.localRotation = Rotacao;
+            transform.localEulerAngles = new Vector3(0,0,0);
+        }
+        AnimationMove();
+        if(Target)
+        {
+            RotationCenter.transform.rotation = Quaternion.Slerp(RotationCenter.transform.rotation, Rotacao,4*
+            Time.deltaTime*(4-BossNumber)); 
+            Body.velocity = new Vector2(0,0);
+            Body.AddForce(RotationCenter.transform.right*400);
+        }
+        
+      
+        if(transform.position.x > P.transform.position.x)
+        {
+             Anim.gameObject.transform.localScale = new Vector3(1,1,1);
+        }
+        if(transform.position.x < P.transform.position.x)
+        {
+             Anim.gameObject.transform.localScale = new Vector3(-1,1,1);
+        }
+        TempoIdle+= Time.deltaTime;
+        if((TempoIdle>1)||(Vector2.Distance(Target.position, transform.position) <1))
+        {
+            IdleN++;
+            TempoIdle = 0;
+            Body.velocity = new Vector2(0,0);
+            if(IdleN >=2)
+            {
+                IdleN = 0;
+                Idle = false;
+                Attack = true;
+            }
+        }
+    }
+    void AttackFunction()
+    {
+         if(P.GetComponent<Player>().IsGoldenForm)
+            {
+                Body.velocity = new Vector2(0,0);
+                AttackCollider.enabled = false;
+                Anim.SetLayerWeight(1,0);
+                Anim.SetInteger("Attack",0);
+                TempoAttack = 0;
+                Attack = false;
+                Idle = true;
+                AttackN = 0;
+                WasAttacked = true;
+            return;
+            }
+        if(TempoAttack >=0.2f&& AttackN <=5)
+        {
+            AttackCollider.enabled = false;
+            TempoAttack = 0;
+            AttackN++;
+            Body.velocity = new Vector2(0,0);
+            Vector3 PPos = P.transform.localPosition;
+            PPos = new Vector3(PPos.x,PPos.y-2,PPos.z);
+             float xD = Mathf.Atan2(PPos.y - transform.position.y,
+             PPos.x - transform.position.x)*Mathf.Rad2Deg;
+            Rotacao = Quaternion.Euler(0, 0, xD);
+            transform.localRotation = Rotacao;
+            transform.localEulerAngles = new Vector3(0,0,0);
+      
+        }
+        if(AttackN<6)
+        {
+            AnimationMove();
+        }
+        if(Target)
+        {
+             transform.Find("RotationCenter").transform.rotation = Quaternion.Slerp(transform.Find("RotationCenter").transform.rotation, Rotacao,4*
+            Time.deltaTime*(4-BossNumber)); 
+            Body.velocity = new Vector2(0,0);
+            Body.AddForce(transform.Find("RotationCenter").transform.right*500*(4-BossNumber));
+        }
+       if((PlayerPresence == true )|| AttackN == 6)
+       {
+            if(AttackCollider.enabled == false)
+            {
+                Body.velocity = new Vector2(0,0);
+                 if(transform.position.x > P.transform.position.x)
+                {
+                  Anim.gameObject.transform.localScale = new Vector3(1,1,1);
+                Body.velocity = new Vector2(-5,0);   
+                }
+                if(transform.position.x < P.transform.position.x)
+                {
+                    Anim.gameObject.transform.localScale = new Vector3(-1,1,1);
+                    Body.velocity = new Vector2(5,0);
+                }
+            }
+             if(AttackN <6)
+            {
+                AttackN = 6;
+            }
+            Anim.SetInteger("Attack",0);
+            AttackCollider.enabled = true;
+            Anim.SetInteger("Attack",1);
+            Anim.SetLayerWeight(1,1);
+             if(AttackN == 6)
+             {
+                 TempoAttack = 0;
+             }
+            AttackN++;
+       }
+        if((TempoAttack >=0.5f)&& AttackN >6)
+        {
+            Body.velocity = new Vector2(0,0);
+            AttackCollider.enabled = false;
+            Anim.SetLayerWeight(1,0);
+            Anim.SetInteger("Attack",0);
+            TempoAttack = 0;
+            Attack = false;
+            Idle = true;
+            AttackN = 0;
+        }
+        TempoAttack+= Time.deltaTime;
+    }
+    void AnimationMove()
+    {
+        if(transform.position.x > P.transform.position.x)
+        {
+            if(Body.velocity.x > 0)
+            {Anim.SetLayerWeight(1,0);Anim.SetInteger("Animation", 2);}
+            if(Body.velocity.x < 0) 
+            {Anim.SetLayerWeight(1,0);Anim.SetInteger("Animation", 1);}
+        }
+        if(transform.position.x < P.transform.position.x)
+        {
+            if(Body.velocity.x < 0)
+            {Anim.SetLayerWeight(1,0);Anim.SetInteger("Animation", 2);}
+            if(Body.velocity.x > 0) 
+            {Anim.SetLayerWeight(1,0);Anim.SetInteger("Animation", 1);}
+        }
+    }
+}
+public class LifeHolderTDemon : MonoBehaviour
+{
+    public int LifeMax;
+    public int Life;
+    public MetalDoor DoorToOpen;
+    public GameObject BossLife;
+    // Start is called before the first frame update
+    void Start()
+    {
+        LifeMax = 21;
+        Life = LifeMax;   
+        BossLife = GameObject.Find("Canvas").GetComponent<ManagerUI>().LifeBoss.gameObject;
+        BossLife.GetComponent<LifeBoss>().ConfigureLife(3,3);
+        BossLife.GetComponent<RectTransform>().anchoredPosition = new Vector2(0,-30);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if(Life <= 0)
+        {
+            BossLife.SetActive(false);
+            DoorToOpen.OpedDoor();
+            Destroy(gameObject,2);
+        }
+        
+    }
+}
+public class TDemonFoiceSensor : MonoBehaviour
+{
+    public TriDemonFoice TDF;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    void OnTriggerStay2D(Collider2D other)
+    {
+        if(other.gameObject.tag == "Player")
+        {
+            TDF.PlayerPresence = true;
+        }
+    }
+    void OnTriggerExit2D(Collider2D other)
+    {
+        if(other.gameObject.tag == "Player")
+        {
+            TDF.PlayerPresence = false;
+        }
+    }
+}
+public class BodyFBUltra : MonoBehaviour
+{
+    public FinalBossUltra FBU;
+    public int Life;
+    public bool ReciveHit;
+    float TimeHit;
+    public LifeBoss LB;
+    // Start is called before the first frame update
+    void Start()
+    {
+         Life = 20;
+         LB = GameObject.Find("Canvas").GetComponent<ManagerUI>().LifeBoss.GetComponent<LifeBoss>();
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if(TimeHit < 0.28f && TimeHit != 0){TimeHit += Time.deltaTime;}
+        else{TimeHit = 0;}
+        if((Life <= 0) && !FBU.Death)
+        {FBU.Death = true;}
+    }
+    void OnTriggerStay2D(Collider2D other)
+    {
+        if((other.gameObject.tag == "FireBall")&& TimeHit == 0 && !FBU.Death)
+        {
+            TimeHit = 0.0001f;
+            FBU.TimeDamage = 0.0001f;
+            other.GetComponent<FireBall>().DestroyEffect();
+            Destroy(other.gameObject);
+            Instantiate(FBU.Burst,other.transform.position, other.transform.rotation);
+            Life-= GameObject.FindGameObjectWithTag("Player").GetComponent<Player>().Damage;
+            LB.ConfigureLife(Life,20);
+        }
+        if((other.gameObject.tag == "PlayerAttack")&& TimeHit == 0 && !FBU.Death)
+        {
+            TimeHit = 0.0001f;
+            FBU.TimeDamage = 0.0001f;
+            Life-= GameObject.FindGameObjectWithTag("Player").GetComponent<Player>().Damage;
+            LB.ConfigureLife(Life,20);
+        
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class Key : MonoBehaviour
+{
+    public GameObject burst;
+
+    private void OnTriggerStay2D(Collider2D other)
+    {
+        if (other.name == "Player")
+        {
+            other.GetComponent<Player>().KeysNumber++;
+
+            GameObject GetBurst = Instantiate (burst, transform.position, transform.rotation) as GameObject;
+
+            GameObject.Find("Canvas").GetComponent<ManagerUI>().Keys.SetActive(true);
+            GameObject.Find("Canvas").GetComponent<ManagerUI>().KeysNumber++;
+
+            GameObject.Find("Canvas").GetComponent<ManagerUI>().KeysText.text = GameObject.Find("Canvas").GetComponent<ManagerUI>().KeysNumber.ToString();
+            Destroy(GetBurst,0.25f);
+            Destroy(gameObject);
+        }
+    }
+}

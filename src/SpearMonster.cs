@@ -1,0 +1,203 @@
+using UnityEngine;
+
+public class SpearMonster : MonoBehaviour {
+
+	public bool Stoped;
+  public Animator Anim;
+	public Rigidbody2D Body;
+  bool GroundA;
+  bool GroundB;
+  float TimeWalk;
+	[HideInInspector]
+	public bool Walk;
+	bool Attack;
+	[HideInInspector]
+	public bool Death;
+	GameObject Player;
+	public GameObject ColliderAttack;
+	public GameObject Burst;
+
+  bool PlayerPresence;
+  public Transform FloorCheck;
+  public Transform FloorCheck2;
+  float TimeAttack;
+  int Direction;
+  public int InitialDirection;
+	public bool Frozed;
+  float FrozedTime;
+  [HideInInspector]
+  public float MaxFrozedTime;
+  public AudioClip SoundDeath;
+  public AudioClip[] SoundHit;
+  private void Start() {
+		Player = GameObject.FindGameObjectWithTag("Player");
+		ColliderAttack.SetActive(false);
+		if (InitialDirection == 0) {
+			gameObject.transform.GetChild(0).transform.localScale = new Vector2(-1, 1);
+			Direction = 1;
+		} else {
+			Direction = -1;
+	  	gameObject.transform.GetChild(0).transform.localScale = new Vector2(1, 1);
+		}
+		if (Stoped) {
+			Direction = -1;
+			gameObject.transform.GetChild(0).transform.localScale = new Vector2(1, 1);
+		}
+	}
+
+	void Update() {
+    if (Frozed) {
+      TimeWalk = 0;
+      ColliderAttack.SetActive(false);
+      Anim.transform.GetChild(0).gameObject.tag = "Untagged";
+      
+      Anim.GetComponent<SpriteRenderer>().material.color = new Color(0, 0.72f, 1, 1);
+      
+      Walk = false;
+      Attack = false;
+
+      Anim.speed = 0f;
+      Body.velocity = new Vector2(0, 0);
+
+      FrozedTime += Time.deltaTime;
+
+			if (FrozedTime > MaxFrozedTime-1) {
+        if (System.Math.Round(FrozedTime,1)*10 % 2 == 0) {          
+          transform.position = new Vector3(transform.position.x - 0.05f, transform.position.y, transform.position.z);
+        } else {
+          transform.position = new Vector3(transform.position.x + 0.05f, transform.position.y, transform.position.z);
+        }
+      }
+
+      if (FrozedTime > MaxFrozedTime) {
+        FrozedTime = 0;
+				Anim.GetComponent<SpriteRenderer>().material.color = new Color(1, 1, 1, 1);
+
+        Anim.transform.GetChild(0).gameObject.tag = "EnemyAttack";
+				Walk = true;
+        Anim.speed = 1f;
+        TimeWalk = 0;
+				TimeAttack = 0;
+				Frozed = false;
+      }
+
+    }
+
+    if (Physics2D.Linecast(transform.position, FloorCheck.position, 1 << LayerMask.NameToLayer("Ground")) || Physics2D.Linecast(transform.position, FloorCheck.position, 1 << LayerMask.NameToLayer("EnemyWall"))) {
+			GroundA = true;
+		} else {
+			GroundA = false;
+		}
+
+		if (Physics2D.Linecast(transform.position, FloorCheck2.position, 1 << LayerMask.NameToLayer("Ground")) || Physics2D.Linecast(transform.position, FloorCheck2.position, 1 << LayerMask.NameToLayer("EnemyWall"))) {
+			GroundB = true;
+		} else {
+			GroundB = false;
+		}
+		
+		if (Death) {
+			if (Walk || Attack) {
+				GameObject.Find("BarEnemy").GetComponent<LifeEnemy>().Monster = null;
+				GameObject.Find("BarEnemy").transform.position = new Vector3(1000,1000,0);
+				Instantiate(Burst, transform.position, transform.rotation);
+				GameObject Sound = Instantiate(new GameObject(), transform.position, transform.rotation);
+				Sound.AddComponent<AudioSource>();
+				Sound.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
+				Sound.GetComponent<AudioSource>().PlayOneShot(SoundDeath);
+				Destroy(Sound, 2f);
+				gameObject.GetComponent<LootSpawn>().Spawn();
+				Walk = false;
+				Attack = false;
+			}
+			
+			Anim.SetLayerWeight(1, 0);
+      Anim.SetInteger("Walk", 0);
+      Body.velocity = new Vector2(0,0);
+			Destroy(gameObject, 0.25f);
+		}
+
+
+
+		if (!PlayerPresence && !Death && !Stoped && !Frozed) {
+			Walk = true;
+		}
+		
+		if (PlayerPresence && TimeAttack == 0 && !Death && TimeWalk >2f && !Frozed) {
+			Walk = false;
+			Attack = true;
+		} 
+  }
+
+	private void FixedUpdate() {
+		if (Walk) {
+      TimeWalk += Time.deltaTime;
+      
+      if (GroundA) {
+        gameObject.transform.GetChild(0).transform.localScale = new Vector2(-1, 1);
+        Direction = 1;
+      }
+      if(GroundB) {
+        Direction = -1;
+        gameObject.transform.GetChild(0).transform.localScale = new Vector2(1, 1);
+      }
+
+      Body.velocity = new Vector2(3 * Direction, Body.velocity.y);
+			Anim.SetInteger("Walk", 1);
+			Anim.SetLayerWeight(1, 0);
+		}
+			
+		if (Attack) {
+
+            TimeWalk = 0;
+			if(TimeAttack == 0){
+				Anim.SetInteger("Attack", 1);
+			}
+			Body.velocity = new Vector2(0, Body.velocity.y);
+			Anim.SetLayerWeight(1, 1);
+
+			if (TimeAttack < .6f && TimeAttack > 0.05f) {
+				Anim.SetInteger("Attack", 0);
+				if(TimeAttack < 0.15f && !GroundB && !GroundA) {
+					Body.velocity = new Vector2(-10 * Direction, Body.velocity.y);
+				} else {
+					Body.velocity = new Vector2(0, Body.velocity.y);
+				}
+
+				if (Player.transform.position.x >= gameObject.transform.position.x) {
+				  gameObject.transform.GetChild(0).transform.localScale = new Vector2(-1, 1);
+				  Direction = 1;
+				} else {
+          gameObject.transform.GetChild(0).transform.localScale = new Vector2(1, 1);
+				  Direction = -1;
+				}
+			}
+
+			if (TimeAttack >= .75f) {
+				if ((!GroundA && Direction == -1) || (!GroundB && Direction == 1)) {
+					Body.velocity = new Vector2(15 *Direction, Body.velocity.y);
+				}
+				ColliderAttack.SetActive(true);
+			}
+			if (TimeAttack >= 1f) {
+				ColliderAttack.SetActive(false);
+			}
+			TimeAttack += Time.deltaTime;
+			if (TimeAttack >= 1.3f) {
+				Anim.SetLayerWeight(1, 0);
+				Body.velocity = new Vector2(0, Body.velocity.y);
+				Attack = false;
+				TimeAttack = 0;
+				PlayerPresence = false;
+				Walk = true;
+			}
+
+		} 
+	}
+
+	private void OnTriggerStay2D(Collider2D other) {
+		if (other.gameObject.tag == "Player" && TimeWalk > 2f) {	
+			PlayerPresence = true;
+		}
+	}
+
+}
