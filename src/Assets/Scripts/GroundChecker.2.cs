@@ -1,8 +1,7 @@
 using UnityEngine;
 
-public class GroundChecker : MonoBehaviour
+public partial class GroundChecker : MonoBehaviour
 {
-    public bool InGround;
 
     // Start is called before the first frame update
     void Start()

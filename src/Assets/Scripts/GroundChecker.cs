@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class GroundChecker : MonoBehaviour
+public partial class GroundChecker : MonoBehaviour
 {
     public bool InGround;
 

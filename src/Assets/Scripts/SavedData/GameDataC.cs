@@ -42,7 +42,9 @@ public class GameDataC
         Coin = Coi;
 
         ReachedLevel = ReachedL;
-
+        LifeLimit = Life;
+        ManaLimit = Mana;
+        GoldenLimit = Golden;
         SlotName = Name;
         TimePlayed = Time;
         SignalsA = SigA;
