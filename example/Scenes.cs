@@ -34,10 +34,13 @@ public static class Scenes
         Engine.SetUp("Menu", Menu);
         Engine.SetUp("LoadingScene", () => new GameObject("Loading").AddComponent<LoadingScene>());
         Engine.SetUp("Level_A_001", Level);
+        Engine.SetUp("CinematicScene", () => Slideshow(5, false));
+        Engine.SetUp("FinalCinematic", () => Slideshow(3, true));
         foreach (string music in new[] { "Defending-the-Princess-Haunted", "Fantasy-Forest-Battle", "Forest-Chase_Looping", "Forward-Assault" })
             Engine.Register("Musics/" + music, new AudioClip(60f));
         Engine.Build(() => Engine.Register("LevelPrefabCreator", Engine.Asset(Add<LPCreator>(Obj("LevelPrefabCreator")).gameObject)));
         Engine.Register("SimpleMaterial", new PhysicsMaterial2D());
+        LevelParts();
     }
 
     // ---- Menu (the PC menu) ----
@@ -112,9 +115,26 @@ public static class Scenes
         Add<LoadingObject>(Obj("LoadingObject"));
     }
 
+    // ---- CinematicScene (intro, then Level_A_001) and FinalCinematic (white fade, then the Menu) ----
+
+    static void Slideshow(int slides, bool final)
+    {
+        GameObject canvas = Obj("Canvas");
+        Add<Canvas>(canvas);
+        Cinematic cinematic = Add<Cinematic>(Obj("Cinematic"));
+        Add<AudioSource>(cinematic.gameObject);
+        cinematic.Play = true;
+        cinematic.Velo = 1;
+        cinematic.Slides = new GameObject[slides];
+        for (int i = 0; i < slides; i++) Text("Text", cinematic.Slides[i] = UI("Slide" + i, canvas));
+        cinematic.Fade = Add<Image>(UI("Fade", canvas));
+        if (final) cinematic.WhiteFade = Add<Image>(UI("WhiteFade", canvas));
+        else cinematic.SkipMessage = UI("SkipMessage", canvas);
+    }
+
     // ---- Level_A_001 ----
 
-    static void Level()
+    public static void Level()
     {
         Add<VersionManager>(Obj("VersionManager")).PC = true;
         Add<LoadingObject>(Obj("LoadingObject"));
@@ -134,7 +154,7 @@ public static class Scenes
         Add<PolygonCollider2D>(Far(Obj("Collision", Obj("Spikes", level)), 30));
         Add<LevelConstructor>(level);
 
-        GameObject plate = Obj("GoPlate");
+        GameObject plate = Obj("PlacaGo");
         plate.transform.position = new Vector3(12, 0, 0);
         Add<BoxCollider2D>(plate).isTrigger = true;
         ((BoxCollider2D)plate.GetComponent<Collider2D>()).size = new Vector2(1, 3);
@@ -179,13 +199,51 @@ public static class Scenes
         p.FloorCheck2 = Obj("FloorCheck2", go).transform;
         p.FloorCheck2.localPosition = new Vector3(0.4f, -1.5f, 0);
         p.BE = Add<BubbleEmiter>(Obj("BubbleEmiter", go, null, 0, false));
-        p.IceBurst = Obj("IceBurst", go, null, 0, false);
+        GameObject center = Obj("Center", p.BE.gameObject);
+        p.BE.Bubbles = new Transform[4];
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject bubble = Obj("Bubble", center);
+            Add<Rigidbody2D>(bubble); Add<Animator>(bubble); Add<BoxCollider2D>(bubble).isTrigger = true; Add<Bubble>(bubble);
+            p.BE.Bubbles[i] = bubble.transform;
+        }
+        p.IceBurst = Obj("IceBurst", idle, "IceBurst", 0, false);
+        p.IceBurst.transform.localPosition = new Vector3(1.85f, -1.4f, 0.05f);
+        BoxCollider2D ice = Add<BoxCollider2D>(p.IceBurst);
+        ice.isTrigger = true; ice.size = new Vector2(3, 4);
         Add<Animator>(Obj("Burst", p.IceBurst));
         p.OxigenCollider = Obj("OxigenCollider", go, null, 0, false);
         Add<BoxCollider2D>(p.OxigenCollider).isTrigger = true;
         Add<OxigenCollider>(p.OxigenCollider).P = p;
         p.TransformEffect = Obj("TransformEffect", go, null, 0, false);
         Obj("Effect0", p.TransformEffect); Obj("Effect1", p.TransformEffect);
+        p.WhiteMaterial = new Material();
+        p.Splash = Engine.Asset(Obj("Splash"));
+        p.Boom = Engine.Asset(Obj("Boom"));
+        p.Brilho = Engine.Asset(Obj("Brilho"));
+
+        GameObject fire = Obj("FireBall", null, "FireBall");
+        Add<Rigidbody2D>(fire); Add<SpriteRenderer>(fire); Add<BoxCollider2D>(fire).isTrigger = true;
+        FireBall fireBall = Add<FireBall>(fire);
+        fireBall.Impact = Engine.Asset(Obj("Impact"));
+        Add<AudioSource>(fireBall.Impact);
+        fireBall.ImpactSound = Clips(3);
+        p.FireBall = Engine.Asset(fire);
+
+        GameObject arrowObj = Obj("Arrow", null, "PlayerAttack");
+        Add<Rigidbody2D>(arrowObj);
+        Arrow arrow = Add<Arrow>(arrowObj);
+        BoxCollider2D attack = Add<BoxCollider2D>(arrowObj);
+        attack.isTrigger = true; attack.size = new Vector2(1.5f, 0.2f);
+        BoxCollider2D ground = Add<BoxCollider2D>(arrowObj);
+        ground.size = new Vector2(1.5f, 0.3f); ground.enabled = false;
+        GameObject sensorObj = Obj("Sensor", arrowObj);
+        sensorObj.transform.localPosition = new Vector3(0, -1, 0);
+        BoxCollider2D sensor = Add<BoxCollider2D>(sensorObj);
+        sensor.isTrigger = true; sensor.size = new Vector2(1.5f, 1.5f); sensor.enabled = false;
+        Add<FalsePlatformSensor>(sensorObj).IsArrow = true;
+        arrow.ColliderAttack = attack; arrow.ColliderGround = ground; arrow.ColliderSensor = sensor;
+        p.Arrow = Engine.Asset(arrowObj);
     }
 
     static void Canvas()
@@ -224,10 +282,10 @@ public static class Scenes
         Text("NArrow", ui.WeaponMoldure.gameObject);
         ui.SpellMoldure = Add<Image>(UI("SpellMoldure", canvas));
         Add<Image>(UI("Icon", ui.SpellMoldure.gameObject));
-        UI("LifeBoss", canvas);
+        UI("RedBar", Add<LifeBoss>(UI("LifeBoss", canvas)).gameObject);
         foreach (string button in new[] { "ShootBtn", "GoldenBtn" }) { GameObject b = UI(button, canvas); Add<Button>(b); Add<Image>(b); }
         ui.TutorialCave = UI("TutorialCave", canvas);
-        ui.PannelMercant = UI("PannelMercant", canvas);
+        ui.PannelMercant = MercantPannel(canvas);
 
         ui.PannelPause = UI("PannelPause", canvas);
         GameObject background = UI("Background", ui.PannelPause);
@@ -253,6 +311,68 @@ public static class Scenes
         foreach (string image in new[] { "Image", "ImageB", "ImageC" }) Add<Image>(UI(image, black));
         UI("Mobile", victory);
         ui.PanelSpecialOffer = UI("PanelSpecialOffer", canvas, 0, 0, false);
+        SpecialOfferManager offer = Add<SpecialOfferManager>(ui.PanelSpecialOffer);
+        offer.MUI = ui; offer.SL = canvas.GetComponent<SaveLoad>();
+        offer.Offers = new GameObject[4];
+        for (int i = 0; i < 4; i++) offer.Offers[i] = UI("Offer" + i, ui.PanelSpecialOffer);
+    }
+
+    // ---- the merchant's shop (MercantCanvas): in a level's Canvas, or in the touch menu's MenuCanvas ----
+
+    public static GameObject MercantPannel(GameObject canvas)
+    {
+        GameObject pannel = UI("PannelMercant", canvas);
+        MercantCanvas shop = Add<MercantCanvas>(pannel);
+        Button[] tabs = Buttons(pannel, "BTN", 4, null);
+        shop.ItemsBTN = tabs[0].gameObject; shop.UpgradeBTN = tabs[1].gameObject; shop.CoinsBTN = tabs[2].gameObject; shop.SkinsBTN = tabs[3].gameObject;
+        shop.PannelItens = UI("PannelItens", pannel);
+        shop.PCPanel = UI("PCPanel", shop.PannelItens);
+        shop.ItemsList = new GameObject[6];
+        for (int i = 0; i < 6; i++) shop.ItemsList[i] = UI("Item" + i, shop.PCPanel, 0, 50 - 20 * i);
+        shop.SelectItemObj = UI("SelectItem", shop.PCPanel);
+        shop.MobilePanel = UI("MobilePanel", shop.PannelItens);
+        shop.ItemsBtns = Buttons(shop.MobilePanel, "ItemBtn", 6, b => Text("Price", b));
+        shop.PannelUpgrades = UI("PannelUpgrades", pannel);
+        shop.UpgradeBtns = Buttons(shop.PannelUpgrades, "UpgradeBtn", 7, b => Text("Text", UI("Price", b)));
+        shop.PannelCoins = UI("PannelCoins", pannel);
+        shop.CoinBtns = Buttons(shop.PannelCoins, "CoinBtn", 2, null);
+        shop.TimeWatch = Add<UnityEngine.UI.Text>(UI("Price", shop.CoinBtns[0].gameObject));
+        shop.PannelSkins = UI("PannelSkins", pannel);
+        return pannel;
+    }
+
+    static Button[] Buttons(GameObject parent, string name, int n, System.Action<GameObject> price)
+    {
+        Button[] buttons = new Button[n];
+        for (int i = 0; i < n; i++)
+        {
+            buttons[i] = Add<Button>(UI(name + i, parent, 0, 50 - 20 * i));
+            if (price != null) price(buttons[i].gameObject);
+        }
+        return buttons;
+    }
+
+    // ---- what LevelConstructor loads in every level: flames, checkpoint flame, water surface quad and frames ----
+
+    static void LevelParts()
+    {
+        Engine.Build(() =>
+        {
+            GameObject quad = Obj("FBXQuad");
+            Add<MeshFilter>(quad).sharedMesh = new Mesh();
+            Engine.Register("FBXQuad", Engine.Asset(quad));
+            GameObject flame = Obj("Flame");
+            Add<SpriteRenderer>(Obj("Fire", flame));
+            Engine.Register("Flame", Engine.Asset(flame));
+            GameObject green = Obj("GreenFlame");
+            Add<SpriteRenderer>(Obj("Light", green));
+            Engine.Register("GreenFlame", Engine.Asset(green));
+            foreach (string water in new[] { "WaterSurface", "WaterSurfaceLeft", "WaterSurfaceRight", "Water" })
+                Engine.Register(water, Engine.Asset(Obj(water)));
+        });
+        Engine.Register("WaterSurfaceMAT", new Material());
+        foreach (string side in new[] { "", "SurfaceLeft/", "SurfaceRight/" })
+            for (int i = 1; i <= 4; i++) Engine.Register("SurfaceWaterFrames/" + side + i.ToString("000"), new Texture());
     }
 
     // ---- building blocks ----

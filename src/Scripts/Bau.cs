@@ -24,7 +24,7 @@ public class Bau : MonoBehaviour
     {
         if (Configured == false)
         {
-            GameObject.Find("Canvas").GetComponent<SaveLoad>().LoadFile(GetComponent<PlayerPrefsManager>().SlotInUse);
+            GameObject.Find("Canvas").GetComponent<SaveLoad>().LoadFile(GameObject.Find("Canvas").GetComponent<PlayerPrefsManager>().SlotInUse);
             if(RelicID == 0)
             {
                 if(GameObject.Find("Canvas").GetComponent<SaveLoad>().TempPartsGreenMedal[PieceID] == 1)

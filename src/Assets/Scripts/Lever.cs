@@ -169,7 +169,7 @@ public class Lever : MonoBehaviour
                     }
                 }
 
-                if (MetalDoor.GetComponent<MetalDoor>().Opened == true && HaveStopwatch == false)
+                if (MetalDoor.GetComponent<MetalDoor>().Opened == true && HaveStopwatch == false && Interact == true)
                 {
                     MetalDoor.GetComponent<MetalDoor>().CloseDoor();
                     if (MetalDoor.GetComponent<MetalDoor>().Opened == false)

@@ -614,9 +614,8 @@ public class MercantCanvas : MonoBehaviour
             if(SL.TempCoin >= UpgradePrices[3])
             {
                 MUI.PlaySound(1);
-                P.MaxTimeGolden = 2;
+                P.MaxTimeGolden = P.MaxTimeGolden + P.MaxTimeGolden / 2;
 
-                MUI.ConfigureGolden(2);
                 ConsumeCoin(UpgradePrices[3]);
                 SL.TempGoldenTLimit += 1;
                 SL.SaveFile(MUI.GetComponent<PlayerPrefsManager>().SlotInUse);

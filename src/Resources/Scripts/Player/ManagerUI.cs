@@ -485,26 +485,26 @@ public class ManagerUI : MonoBehaviour {
         }
         if (SceneManager.GetActiveScene ().buildIndex > 11) {
             if (SceneManager.GetActiveScene ().buildIndex < 22) {
-                if (SceneManager.GetActiveScene ().buildIndex <= 10) {
-                    if (GetComponent<SaveLoad> ().TempSigA[SceneManager.GetActiveScene ().buildIndex - 1] < this.EvilSymbolCollecteds) {
-                        GetComponent<SaveLoad> ().TempSigB[SceneManager.GetActiveScene ().buildIndex - 11] = this.EvilSymbolCollecteds;
+                if (SceneManager.GetActiveScene ().buildIndex <= 21) {
+                    if (GetComponent<SaveLoad> ().TempSigB[SceneManager.GetActiveScene ().buildIndex - 12] < this.EvilSymbolCollecteds) {
+                        GetComponent<SaveLoad> ().TempSigB[SceneManager.GetActiveScene ().buildIndex - 12] = this.EvilSymbolCollecteds;
                     }
                 }
                 if (PersonRescued) {
-                    GetComponent<SaveLoad> ().TempPerB[SceneManager.GetActiveScene ().buildIndex - 11] = 1;
+                    GetComponent<SaveLoad> ().TempPerB[SceneManager.GetActiveScene ().buildIndex - 12] = 1;
                 }
             }
         }
         if (SceneManager.GetActiveScene ().buildIndex > 22) {
-            if(SceneManager.GetActiveScene().buildIndex <= 10)
+            if(SceneManager.GetActiveScene().buildIndex <= 33)
             {
-                if (GetComponent<SaveLoad> ().TempSigA[SceneManager.GetActiveScene ().buildIndex - 1] < this.EvilSymbolCollecteds) {
-                    GetComponent<SaveLoad> ().TempSigC[SceneManager.GetActiveScene ().buildIndex - 21] = this.EvilSymbolCollecteds;
+                if (GetComponent<SaveLoad> ().TempSigC[SceneManager.GetActiveScene ().buildIndex - 23] < this.EvilSymbolCollecteds) {
+                    GetComponent<SaveLoad> ().TempSigC[SceneManager.GetActiveScene ().buildIndex - 23] = this.EvilSymbolCollecteds;
                 }
             }
             
             if (PersonRescued) {
-                GetComponent<SaveLoad> ().TempPerC[SceneManager.GetActiveScene ().buildIndex - 21] = 1;
+                GetComponent<SaveLoad> ().TempPerC[SceneManager.GetActiveScene ().buildIndex - 23] = 1;
             }
         }
         GetComponent<SaveLoad>().TemporaryTime += this.Tempo;

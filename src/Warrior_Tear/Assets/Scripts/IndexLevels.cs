@@ -56,7 +56,7 @@ public class IndexLevels : MonoBehaviour
             }
             if (i == 10)
             {
-                Fase = "Level_A_Boss";
+                Fase = "BossA";
             }
 
             if (i == 11)
@@ -101,7 +101,7 @@ public class IndexLevels : MonoBehaviour
             }
             if (i == 21)
             {
-                Fase = "Level_B_Boss";
+                Fase = "BossB";
             }
 
             if (i == 22)
@@ -146,7 +146,7 @@ public class IndexLevels : MonoBehaviour
             }
             if (i == 32)
             {
-                Fase = "Level_C_Boss";
+                Fase = "BossC";
             }
         }
         
