@@ -324,8 +324,8 @@ namespace UnityEngine
             GameObject go = obj as GameObject;
             if (go != null)
             {
-                foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
                 foreach (Component c in go.components.ToArray()) DestroyNow(c);
+                foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
                 go.destroyed = true;
                 objects.Remove(go);
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
@@ -368,6 +368,11 @@ namespace UnityEngine
             {
                 Rigidbody2D rb = go.GetComponent<Rigidbody2D>();
                 if (!rb || !go.activeInHierarchy) continue;
+                if (rb.force.x != 0 || rb.force.y != 0)
+                {
+                    rb.velocity = new Vector2(rb.velocity.x + rb.force.x * Time.deltaTime, rb.velocity.y + rb.force.y * Time.deltaTime);
+                    rb.force = new Vector2(0, 0);
+                }
                 Vector2 v = rb.velocity;
                 float dx = (rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0 ? 0 : v.x * Time.deltaTime;
                 float dy = (rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0 ? 0 : v.y * Time.deltaTime;

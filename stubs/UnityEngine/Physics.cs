@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine (not Unity's code): plain 2D physics. Bodies move by their velocity,
-// colliders are axis-aligned boxes, overlaps raise the trigger and collision messages; no gravity,
-// no collision response.
+// Stand-in for the Unity engine (not Unity's code): plain 2D physics. Bodies move by their velocity (forces
+// added since the last step first), colliders are axis-aligned boxes, overlaps raise the trigger and collision
+// messages; no gravity, no collision response.
 using System;
 
 namespace UnityEngine
@@ -14,7 +14,9 @@ namespace UnityEngine
         public float gravityScale { get; set; } = 1f;
         public bool isKinematic { get; set; }
         public RigidbodyConstraints2D constraints { get; set; }
-        public void AddForce(Vector2 force) { velocity = new Vector2(velocity.x + force.x * Time.deltaTime, velocity.y + force.y * Time.deltaTime); }
+        internal Vector2 force;
+        /// <summary>As in Unity, the force acts at the next physics step (mass 1): a velocity set before then does not cancel it.</summary>
+        public void AddForce(Vector2 force) { this.force = new Vector2(this.force.x + force.x, this.force.y + force.y); }
     }
 
     public class PhysicsMaterial2D : Object { }

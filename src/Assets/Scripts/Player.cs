@@ -382,7 +382,7 @@ public class Player : MonoBehaviour
         }
         if (!GroundB)
         {
-            GroundB = Physics2D.Linecast(transform.position, FloorCheck.position, 1 << LayerMask.NameToLayer("Arrow")); // Ground Check para inimigos baleados
+            GroundB = Physics2D.Linecast(transform.position, FloorCheck2.position, 1 << LayerMask.NameToLayer("Arrow")); // Ground Check para inimigos baleados
         }
         if (Anim.GetInteger("Jump") != 0)
         {
@@ -451,8 +451,8 @@ public class Player : MonoBehaviour
                     PSM.PlaySFX(5);
                     IceBurst.transform.parent = null;
                     IceBurstTime = .0001f;
-                    IceBurst.GetComponentInChildren<Animator>().Play("IceBurst", 0, 0); // instancia a iceBurst
                     IceBurst.SetActive(true);
+                    IceBurst.GetComponentInChildren<Animator>().Play("IceBurst", 0, 0); // instancia a iceBurst
                 }
                 if (SpellID == 2) // verifica se a id do spell é a do shock
                 {
@@ -623,7 +623,7 @@ public class Player : MonoBehaviour
                         }
                         if (InWater)
                         {
-                            gameObject.transform.position = new Vector3(gameObject.transform.position.x + 5 * Time.deltaTime, transform.position.y, transform.position.z);
+                            gameObject.transform.position = new Vector3(gameObject.transform.position.x - 5 * Time.deltaTime, transform.position.y, transform.position.z);
                         }
                         if (!InRollingStone && !InWater)
                         {

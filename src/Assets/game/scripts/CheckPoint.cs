@@ -63,7 +63,7 @@ public class CheckPoint : MonoBehaviour
         }
         if (PlayerPrefs.GetInt("CheckPoint") != 0)
         {
-            if (PlayerPrefs.GetInt("CheckPoint") == 1)
+            if (PlayerPrefs.GetInt("CheckPoint") == 1 && !Second)
             {
                 GameObject.FindGameObjectWithTag("Player").transform.position = this.transform.position;
                 transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
