@@ -96,7 +96,7 @@ public class SpearMonster : MonoBehaviour {
 		}
 		
 		if (Death) {
-			if (Walk || Attack || Frozed) {
+			if (gameObject.GetComponent<LootSpawn>().enabled) {
 				GameObject.Find("BarEnemy").GetComponent<LifeEnemy>().Monster = null;
 				GameObject.Find("BarEnemy").transform.position = new Vector3(1000,1000,0);
 				Instantiate(Burst, transform.position, transform.rotation);
@@ -108,7 +108,7 @@ public class SpearMonster : MonoBehaviour {
 				gameObject.GetComponent<LootSpawn>().Spawn();
 				Walk = false;
 				Attack = false;
-				Frozed = false;
+				gameObject.GetComponent<LootSpawn>().enabled = false;
 			}
 			
 			Anim.SetLayerWeight(1, 0);

@@ -103,7 +103,9 @@ public class LevelObjectsTests
         Player p = Level(level => { }, save => { save.TempSpell = 0; save.TempMana = 0; });
         p.ManaIndex = 2;
         UnityEngine.Object.Instantiate(Resources.Load("ManaOrb"), new Vector3(4, 3, 0), new Quaternion(0, 0, 0, 1));
-        Engine.Frames(150);
+        bool sparkles = false;
+        for (int i = 0; i < 150; i++) { Engine.Frame(); sparkles |= GameObject.Find("Brilho") != null; }
+        Assert.True(sparkles);
         Assert.Null(GameObject.Find("ManaOrb(Clone)"));
         Assert.Equal(3, p.ManaIndex);
         Assert.Equal(1f, GameObject.Find("Canvas/ManaMoldure/ManaBar").transform.localScale.x, 3);

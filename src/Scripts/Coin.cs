@@ -66,6 +66,7 @@ public class Coin : MonoBehaviour
             if (TimeToGo >= MaxTimeToGo)
             {
                 GoOrb();
+                SetBrilho();
                 GetComponent<BoxCollider2D>().enabled = false;
                 GetComponent<Rigidbody2D>().gravityScale = 0;
             }

@@ -106,7 +106,7 @@ public class EvilMage : MonoBehaviour
 
         if(Death)
         {
-            if (Walk || Attack)
+            if (gameObject.GetComponent<LootSpawn>().enabled)
             {
                 if (Player.GetComponent<Player>().InBattleCounter)
                 {
@@ -121,6 +121,7 @@ public class EvilMage : MonoBehaviour
                 Burla.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
                 Burla.GetComponent<AudioSource>().PlayOneShot(SoundDeath);
                 gameObject.GetComponent<LootSpawn>().Spawn();
+                gameObject.GetComponent<LootSpawn>().enabled = false;
 
                 Walk = false;
                 Attack = false;

@@ -89,7 +89,7 @@ public class Hedgehog : MonoBehaviour
 
         if (Death)
         {
-            if (Walk || Attack)
+            if (gameObject.GetComponent<LootSpawn>().enabled)
             {
                 if (Player.GetComponent<Player>().InBattleCounter)
                 {
@@ -99,6 +99,7 @@ public class Hedgehog : MonoBehaviour
                 GameObject.Find("BarEnemy").transform.position = new Vector3(1000, 1000, 0);
                 Instantiate(Burst, transform.position, transform.rotation);
                 gameObject.GetComponent<LootSpawn>().Spawn();
+                gameObject.GetComponent<LootSpawn>().enabled = false;
 
                 GameObject Burla = Instantiate(new GameObject(), transform.position, transform.rotation);
                 Burla.AddComponent<AudioSource>();

@@ -109,7 +109,7 @@ public class AirMonster : MonoBehaviour
         else { GroundB = false; }
         if (Death)
         {
-            if (Flight || Attack || Frozed)
+            if (gameObject.GetComponent<LootSpawn>().enabled)
             {
                 if (Player.GetComponent<Player>().InBattleCounter)
                 {
@@ -124,7 +124,7 @@ public class AirMonster : MonoBehaviour
                 gameObject.GetComponent<LootSpawn>().Spawn();
                 Flight = false;
                 Attack = false;
-                Frozed = false;
+                gameObject.GetComponent<LootSpawn>().enabled = false;
             }
             Anim.SetLayerWeight(1, 0);
             Body.velocity = new Vector2(0, 0);

@@ -84,7 +84,7 @@ public class Bat : MonoBehaviour
         if (Death)
         {
             Body.velocity = new Vector2(0, 0);
-            if (Attack || Away || Approximate)
+            if (gameObject.GetComponent<LootSpawn>().enabled)
             {
                 if (Player.GetComponent<Player>().InBattleCounter)
                 {
@@ -98,6 +98,7 @@ public class Bat : MonoBehaviour
                 bat.GetComponent<AudioSource>().PlayOneShot(SoundDeath);
                 Destroy(bat, 2);
                 gameObject.GetComponent<LootSpawn>().Spawn();
+                gameObject.GetComponent<LootSpawn>().enabled = false;
             }
             Attack = false;
             Away = false;

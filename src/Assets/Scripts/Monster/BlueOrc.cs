@@ -114,7 +114,7 @@ public class BlueOrc : MonoBehaviour
         else { GroundB = false; }
         if (Death)
         {
-            if (Walk || Attack || Frozed)
+            if (gameObject.GetComponent<LootSpawn>().enabled)
             {
                 if (Player.GetComponent<Player>().InBattleCounter)
                 {
@@ -125,7 +125,7 @@ public class BlueOrc : MonoBehaviour
                 gameObject.GetComponent<LootSpawn>().Spawn();
                 Walk = false;
                 Attack = false;
-                Frozed = false;
+                gameObject.GetComponent<LootSpawn>().enabled = false;
                 GameObject blueOrc = Instantiate(new GameObject(), transform.position, transform.rotation);
                 blueOrc.AddComponent<AudioSource>();
                 blueOrc.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");

@@ -104,7 +104,7 @@ public class HugeArmor : MonoBehaviour
                     }
                     if (K > 0.75f && LastAction != 4 && OtherAttacks > 4)
                     {
-                        Action = -1;
+                        Action = 4;
                     }
                 }
                 if (Action == 0)
@@ -126,6 +126,11 @@ public class HugeArmor : MonoBehaviour
                 {
                     LastAction = 3;
                     AttackB();
+                }
+                if (Action == 4)
+                {
+                    LastAction = 4;
+                    AttackLever();
                 }
             }
         }
