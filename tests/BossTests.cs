@@ -310,9 +310,19 @@ public class BossTests
     [Fact]
     public void ThropedFiresLaserBarriersAndFlameRainAndAtItsEndLoadsTheFinalCinematic()
     {
-        Arena("BossC", () => { GameObject group = O("Boss"); Throped(group, 6); Fortress(group); });
+        Arena("BossC", () =>
+        {
+            GameObject group = O("Boss"); Throped(group, 6); Fortress(group);
+            GameObject flame = O("GroundFlame", null, 20, 25);
+            A<Rigidbody2D>(flame); Box(flame, 1, 1);
+            O("Fire", flame).SetActive(false); O("Smoke", flame).SetActive(false);
+            A<GroundFlame>(flame);
+        });
         Player.position = new Vector3(-6, 19.5f, 0);
         Engine.Frames(2);
+        GameObject groundFlame = GameObject.Find("GroundFlame");
+        Until(() => groundFlame.transform.GetChild(1).gameObject.activeSelf);
+        Assert.Equal(0, groundFlame.GetComponent<Rigidbody2D>().velocity.y);
         FinalBossUltra fb = GameObject.Find("FinalBossUltra").GetComponent<FinalBossUltra>();
         BoxCollider2D laser = fb.transform.Find("Laser").GetComponent<BoxCollider2D>();
         Until(() => laser.enabled);

@@ -6,25 +6,6 @@ using Xunit;
 /// the HugeArmor boss, in Level_A_001 as the example sets it up plus each enemy as its prefab would be.</summary>
 public class EnemiesMoreTests
 {
-    /// <summary>The stand-in has no gravity: this plays it for the boss that jumps and falls, down to its floor.</summary>
-    public class Floor : MonoBehaviour
-    {
-        public float Y;
-
-        void FixedUpdate()
-        {
-            Rigidbody2D body = GetComponent<Rigidbody2D>();
-            Vector2 v = body.velocity;
-            v.y -= 9.81f * body.gravityScale * Time.deltaTime;
-            if (v.y <= 0 && transform.position.y + v.y * Time.deltaTime <= Y)
-            {
-                transform.position = new Vector3(transform.position.x, Y, 0);
-                v.y = 0;
-            }
-            body.velocity = v;
-        }
-    }
-
     // ---- building blocks ----
 
     /// <summary>Level_A_001 with the enemies' bar and loot (Enemies.Level), the acid burst as its prefab is, and the
@@ -523,7 +504,7 @@ public class EnemiesMoreTests
             near.size = new Vector2(5, 3);
             Scenes.Add<AudioSource>(go);
             Scenes.Add<LootSpawn>(go);
-            Scenes.Add<Floor>(go);
+            Scenes.Add<ArenaGravity>(go);
             HASawManager saws = Scenes.Add<HASawManager>(go);
             saws.MaxTimeDelay = 0.1f;
             saws.S = new Saw[2];
