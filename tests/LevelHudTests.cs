@@ -291,6 +291,7 @@ public class LevelHudTests
         Assert.True(Hint("PC/Fireball").activeSelf);
         Assert.Equal(3, Hero.ManaIndex);
         Assert.Equal(0, Saved().TempSpell);
+        Assert.True(Ui("ManaMoldure").activeSelf);
 
         Reload(before: () => { GameObject.Find("VersionManager").GetComponent<VersionManager>().PC = false; Hud.PCVersion = false; });
         TutorialZone(5, 4);
