@@ -29,14 +29,12 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static double clock;
 
-        /// <summary>Everything the scripts logged, and every exception a message threw (Unity logs it and goes on).</summary>
-        public static readonly List<string> Logs = new List<string>();
+        /// <summary>Every exception a message threw (Unity logs it and goes on).</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         /// <summary>Where log lines are written (the console by default).</summary>
         public static Action<string> Output = Console.WriteLine;
         /// <summary>Raised with the scene's name when a scene has been loaded.</summary>
         public static event Action<string> SceneLoaded;
-        public static int FrameCount { get; private set; }
 
         // ---- host-facing set-up ----
 
@@ -77,15 +75,6 @@ namespace UnityEngine
         public static void ReleaseButton(string button) { Input.Release(button); }
         public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
 
-        /// <summary>Presses a key for one frame, then releases it and runs the given number of frames.</summary>
-        public static void Tap(KeyCode key, int frames = 1)
-        {
-            Press(key);
-            Frame();
-            Release(key);
-            Frames(frames);
-        }
-
         /// <summary>A mouse click on an object: its scripts get OnMouseDown.</summary>
         public static void Click(GameObject go) { Send(go, "OnMouseDown", null); }
 
@@ -102,9 +91,9 @@ namespace UnityEngine
         public static void Reset()
         {
             objects.Clear(); resources.Clear(); setUps.Clear(); awakeQueue.Clear(); destroyAt.Clear(); contacts.Clear();
-            Logs.Clear(); Errors.Clear(); Input.Clear(); PlayerPrefs.Forget();
+            Errors.Clear(); Input.Clear(); PlayerPrefs.Forget();
             layers = new string[32]; buildScenes = new string[0];
-            activeScene = new Scene(); pendingScene = null; building = 0; clock = 0; FrameCount = 0;
+            activeScene = new Scene(); pendingScene = null; building = 0; clock = 0;
             Time.timeScale = 1f; Random.InitState(0);
             TMPro.TMP_InputField.focused = null;
             Analytics.AnalyticsEvent.Sent.Clear();
@@ -127,7 +116,6 @@ namespace UnityEngine
             Each("Update");
             Each("LateUpdate");
             clock += Time.deltaTime;
-            FrameCount++;
             DestroyDue();
         }
 
@@ -450,7 +438,6 @@ namespace UnityEngine
 
         internal static void Log(string line)
         {
-            Logs.Add(line);
             if (Output != null) Output(line);
         }
     }
