@@ -326,7 +326,7 @@ public class ShopTests
     }
 
     /// <summary>The merchant as his prefab has him: Animator with "Animation", the shop balloon as child 0, a trigger.</summary>
-    static Mercant Merchant(Vector3 at)
+    internal static Mercant Merchant(Vector3 at)
     {
         GameObject go = Scenes.Obj("Mercant");
         go.transform.position = at;

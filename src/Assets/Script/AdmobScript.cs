@@ -41,7 +41,7 @@ public class AdmobScript : MonoBehaviour
             {
                 GameObject.Find("Canvas").GetComponent<SaveLoad>().TempCoin = GameObject.Find("Canvas").GetComponent<SaveLoad>().TempCoin + 200;
                 GameObject.Find("Canvas").GetComponent<SaveLoad>().TempDateLastReward = System.DateTime.Now;
-                GameObject.Find("Canvas").GetComponent<SaveLoad>().SaveFile(0);
+                GameObject.Find("Canvas").GetComponent<SaveLoad>().SaveFile(GameObject.Find("Canvas").GetComponent<PlayerPrefsManager>().SlotInUse);
                 GameObject.Find("Canvas").GetComponent<ManagerUI>().ConfigureUI();
                 Completed = false;
             }
@@ -80,7 +80,7 @@ public class AdmobScript : MonoBehaviour
             if (GameObject.Find("Canvas"))
             {
                 GameObject.Find("Canvas").GetComponent<SaveLoad>().TempDateLastReward = System.DateTime.Now;
-                GameObject.Find("Canvas").GetComponent<SaveLoad>().SaveFile(0);
+                GameObject.Find("Canvas").GetComponent<SaveLoad>().SaveFile(GameObject.Find("Canvas").GetComponent<PlayerPrefsManager>().SlotInUse);
                 GameObject.Find("Canvas").GetComponentInChildren<MercantCanvas>().AcessPannelCoins();
             }
             if (GameObject.Find("MenuCanvas"))

@@ -49,7 +49,7 @@ public class GoPlate : MonoBehaviour
                 {
                     GameObject.Find("Canvas").GetComponent<SaveLoad>().TempMana = 0;
                     GameObject.Find("Canvas").GetComponent<SaveLoad>().TempSpell = 0;
-                    GameObject.Find("Canvas").GetComponent<SaveLoad>().SaveFile(0);
+                    GameObject.Find("Canvas").GetComponent<SaveLoad>().SaveFile(GameObject.Find("Canvas").GetComponent<PlayerPrefsManager>().SlotInUse);
                 }
             }
             if (SceneManager.GetActiveScene().buildIndex == 11)
@@ -57,7 +57,7 @@ public class GoPlate : MonoBehaviour
                 if (GameObject.Find("Canvas").GetComponent<SaveLoad>().TempWeapon == 0)
                 {
                     GameObject.Find("Canvas").GetComponent<SaveLoad>().TempWeapon = 1;
-                    GameObject.Find("Canvas").GetComponent<SaveLoad>().SaveFile(0);
+                    GameObject.Find("Canvas").GetComponent<SaveLoad>().SaveFile(GameObject.Find("Canvas").GetComponent<PlayerPrefsManager>().SlotInUse);
                 }
             }
             if (SceneManager.GetActiveScene().buildIndex == 16)
@@ -65,7 +65,7 @@ public class GoPlate : MonoBehaviour
                 if (GameObject.Find("Canvas").GetComponent<SaveLoad>().TempSpell == 0)
                 {
                     GameObject.Find("Canvas").GetComponent<SaveLoad>().TempSpell = 1;
-                    GameObject.Find("Canvas").GetComponent<SaveLoad>().SaveFile(0);
+                    GameObject.Find("Canvas").GetComponent<SaveLoad>().SaveFile(GameObject.Find("Canvas").GetComponent<PlayerPrefsManager>().SlotInUse);
                 }
             }
             if (SceneManager.GetActiveScene().buildIndex == 22)
@@ -73,7 +73,7 @@ public class GoPlate : MonoBehaviour
                 if (GameObject.Find("Canvas").GetComponent<SaveLoad>().TempWeapon == 1)
                 {
                     GameObject.Find("Canvas").GetComponent<SaveLoad>().TempWeapon = 2;
-                    GameObject.Find("Canvas").GetComponent<SaveLoad>().SaveFile(0);
+                    GameObject.Find("Canvas").GetComponent<SaveLoad>().SaveFile(GameObject.Find("Canvas").GetComponent<PlayerPrefsManager>().SlotInUse);
                 }
             }
             if (SceneManager.GetActiveScene().buildIndex == 27)
@@ -81,7 +81,7 @@ public class GoPlate : MonoBehaviour
                 if (GameObject.Find("Canvas").GetComponent<SaveLoad>().TempSpell <= 1)
                 {
                     GameObject.Find("Canvas").GetComponent<SaveLoad>().TempSpell = 2;
-                    GameObject.Find("Canvas").GetComponent<SaveLoad>().SaveFile(0);
+                    GameObject.Find("Canvas").GetComponent<SaveLoad>().SaveFile(GameObject.Find("Canvas").GetComponent<PlayerPrefsManager>().SlotInUse);
                 }
             }
             GameObject.Find("Player").GetComponentInChildren<Animator>().SetLayerWeight(6, 0.0f);

@@ -386,6 +386,7 @@ public class MainMenuPC : MonoBehaviour
         {
             PressControl = true;
             SL.DeleteSpecificSlot(NSlotChooser);
+            SL.CreateDefaultSave(NSlotChooser);
             SL.ErazeTemps();
             SL.TemporaryName = TMPinputField[NSlotChooser].text;
             SL.TemporaryLevelReached = 1;

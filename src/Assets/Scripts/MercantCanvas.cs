@@ -287,7 +287,7 @@ public class MercantCanvas : MonoBehaviour
 
     public void AcessPannelCoins()
     {
-        SL.LoadFile(0);
+        SL.LoadFile(InMenuScene ? 0 : MUI.GetComponent<PlayerPrefsManager>().SlotInUse);
         System.DateTime OldDateLast = SL.TempDateLastReward;
         CoinsBTN.GetComponent<Button>().interactable = false;
         UpgradeBTN.GetComponent<Button>().interactable = true;
@@ -646,14 +646,14 @@ public class MercantCanvas : MonoBehaviour
     {
         if(InMenuScene == false)
         {
-            SL.LoadFile(0);
+            SL.LoadFile(MUI.GetComponent<PlayerPrefsManager>().SlotInUse);
 
             if(SL.TempCoin >= UpgradePrices[4])
             {
                 SL.TempCoinDrop += 1;
                 MUI.PlaySound(1);
                 ConsumeCoin(UpgradePrices[4]);
-                SL.SaveFile(0);
+                SL.SaveFile(MUI.GetComponent<PlayerPrefsManager>().SlotInUse);
 
                 MUI.ConfigureUI();
                 ConfigureUpgradePrices();
@@ -680,7 +680,7 @@ public class MercantCanvas : MonoBehaviour
     {
         if(InMenuScene == false)
         {
-            SL.LoadFile(0);
+            SL.LoadFile(MUI.GetComponent<PlayerPrefsManager>().SlotInUse);
 
             if(SL.TempCoin >= UpgradePrices[5])
             {
@@ -688,7 +688,7 @@ public class MercantCanvas : MonoBehaviour
                 ConsumeCoin(UpgradePrices[5]);
                 SL.TempInvTime = 1;
                 P.MaxFlickDamage = 20;
-                SL.SaveFile(0);
+                SL.SaveFile(MUI.GetComponent<PlayerPrefsManager>().SlotInUse);
                 ConfigureUpgradePrices();
 
                 MUI.ConfigureUI();
@@ -716,13 +716,13 @@ public class MercantCanvas : MonoBehaviour
     {
         if(InMenuScene == false)
         {
-            SL.LoadFile(0);
+            SL.LoadFile(MUI.GetComponent<PlayerPrefsManager>().SlotInUse);
 
             if(SL.TempCoin >= UpgradePrices[6])
             {
                 MUI.PlaySound(1);
                 SL.TempItemDrop += 1;
-                SL.SaveFile(0);
+                SL.SaveFile(MUI.GetComponent<PlayerPrefsManager>().SlotInUse);
                 ConsumeCoin(UpgradePrices[6]);
                 ConfigureUpgradePrices();
                 MUI.ConfigureUI();

@@ -16,7 +16,6 @@ public class PlayerPrefsManager : MonoBehaviour
 
         }
 
-        SeTSlotInUse(0);
         MusicVolume = PlayerPrefs.GetFloat("MusicVolume");
         SFXVolume = PlayerPrefs.GetFloat("SFXVolume");
         SlotInUse = PlayerPrefs.GetInt("SlotInUse");

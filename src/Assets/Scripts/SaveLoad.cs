@@ -59,7 +59,7 @@ public class SaveLoad : MonoBehaviour {
     #region Stardard Methods
     void Start () {
         print(10);
-        LoadFile(0);
+        LoadFile(PlayerPrefs.GetInt("SlotInUse"));
     }
     #endregion
 
@@ -162,6 +162,9 @@ public class SaveLoad : MonoBehaviour {
         TempMana = -1;
         TempGolden = -1;
         TempGoldenTLimit = 0;
+        TempCoinDrop = 0;
+        TempInvTime = 0;
+        TempItemDrop = 0;
         TemporaryTime = 0;
         TempSigA = new int[11];
         TempSigB = new int[11];
@@ -205,7 +208,7 @@ public class SaveLoad : MonoBehaviour {
             FileStream file;
             if(File.Exists(filePath)) file = File.OpenWrite(filePath);
             else file = File.Create(filePath);
-            GameDataB gameData = new GameDataB(TempCoin, TemporaryLevelReached, TempLife, TempMana, TempGolden, TemporaryName, TemporaryTime, TempSigA, TempSigB, TempSigC, TempPerA, TempPerB, TempPerC, TempReA, TempReB, TempReC, TempWeapon, TempSpell, TempRelics, TempPartsGreenMedal, TempPartsHorseToy, TempPartsArmor);
+            GameDataB gameData = new GameDataB(TempCoin, TempCoinDrop, TempInvTime, TempItemDrop, TemporaryLevelReached, TempLife, TempMana, TempGolden, TempGoldenTLimit, TemporaryName, TemporaryTime, TempSigA, TempSigB, TempSigC, TempPerA, TempPerB, TempPerC, TempReA, TempReB, TempReC, TempWeapon, TempSpell, TempRelics, TempPartsGreenMedal, TempPartsHorseToy, TempPartsArmor, TempReAds, TempDateLastReward);
             BinaryFormatter bf = new BinaryFormatter();
             bf.Serialize(file, gameData);
             file.Close();
@@ -215,7 +218,7 @@ public class SaveLoad : MonoBehaviour {
             FileStream file;
             if(File.Exists(filePath)) file = File.OpenWrite(filePath);
             else file = File.Create(filePath);
-            GameDataC gameData = new GameDataC(TempCoin, TemporaryLevelReached, TempLife, TempMana, TempGolden, TemporaryName, TemporaryTime, TempSigA, TempSigB, TempSigC, TempPerA, TempPerB, TempPerC, TempReA, TempReB, TempReC, TempWeapon, TempSpell, TempRelics, TempPartsGreenMedal, TempPartsHorseToy, TempPartsArmor);
+            GameDataC gameData = new GameDataC(TempCoin, TempCoinDrop, TempInvTime, TempItemDrop, TemporaryLevelReached, TempLife, TempMana, TempGolden, TempGoldenTLimit, TemporaryName, TemporaryTime, TempSigA, TempSigB, TempSigC, TempPerA, TempPerB, TempPerC, TempReA, TempReB, TempReC, TempWeapon, TempSpell, TempRelics, TempPartsGreenMedal, TempPartsHorseToy, TempPartsArmor, TempReAds, TempDateLastReward);
             BinaryFormatter bf = new BinaryFormatter();
             bf.Serialize(file, gameData);
             file.Close();
@@ -280,10 +283,14 @@ public class SaveLoad : MonoBehaviour {
             GameDataB gameData = (GameDataB)bf.Deserialize(file);
             TempRelics = gameData.Relics;
             TempCoin = gameData.Coin;
+            TempCoinDrop = gameData.CoinDrop;
+            TempInvTime = gameData.InvencibleTime;
+            TempItemDrop = gameData.DropItem;
             TemporaryLevelReached = gameData.ReachedLevel;
             TempLife = gameData.LifeLimit;
             TempMana = gameData.ManaLimit;
             TempGolden = gameData.GoldenLimit;
+            TempGoldenTLimit = gameData.GoldenTimeLimit;
             TemporaryName = gameData.SlotName;
             TemporaryTime = gameData.TimePlayed;
             TempSigA = gameData.SignalsA;
@@ -298,6 +305,8 @@ public class SaveLoad : MonoBehaviour {
             TempPartsGreenMedal = gameData.PartsGreenMedal;
             TempPartsHorseToy = gameData.PartsHorseToy;
             TempPartsArmor = gameData.PartsArmor;
+            TempReAds = gameData.RemoveAds;
+            TempDateLastReward = gameData.DateLastReward;
 
             file.Close();
         }
@@ -316,10 +325,14 @@ public class SaveLoad : MonoBehaviour {
             GameDataC gameData = (GameDataC)bf.Deserialize(file);
             TempRelics = gameData.Relics;
             TempCoin = gameData.Coin;
+            TempCoinDrop = gameData.CoinDrop;
+            TempInvTime = gameData.InvencibleTime;
+            TempItemDrop = gameData.DropItem;
             TemporaryLevelReached = gameData.ReachedLevel;
             TempLife = gameData.LifeLimit;
             TempMana = gameData.ManaLimit;
             TempGolden = gameData.GoldenLimit;
+            TempGoldenTLimit = gameData.GoldenTimeLimit;
             TemporaryName = gameData.SlotName;
             TemporaryTime = gameData.TimePlayed;
             TempSigA = gameData.SignalsA;
@@ -334,6 +347,8 @@ public class SaveLoad : MonoBehaviour {
             TempPartsGreenMedal = gameData.PartsGreenMedal;
             TempPartsHorseToy = gameData.PartsHorseToy;
             TempPartsArmor = gameData.PartsArmor;
+            TempReAds = gameData.RemoveAds;
+            TempDateLastReward = gameData.DateLastReward;
             
             file.Close();
         }

@@ -382,7 +382,7 @@ public class TriggerTutorial : MonoBehaviour
 				}
 				if (P.ManaIndex< 1 || P.MUI.SL.TempSpell<0)
 				{
-					if(P.MUI.SL.TempSpell < 0) { P.MUI.SL.TempSpell = 0; if (P.MUI.SL.TempMana == -1) { P.MUI.SL.TempMana = 0; } P.MUI.SL.SaveFile(0); }
+					if(P.MUI.SL.TempSpell < 0) { P.MUI.SL.TempSpell = 0; if (P.MUI.SL.TempMana == -1) { P.MUI.SL.TempMana = 0; } P.MUI.SL.SaveFile(P.MUI.GetComponent<PlayerPrefsManager>().SlotInUse); }
 					P.MUI.ConfigureUI();
 					P.ManaIndex = 3;
 					P.MUI.ConsumeMana(3);

@@ -6,10 +6,14 @@ public class GameDataB
     public int LifeLimit;
     public int ManaLimit;
     public int GoldenLimit;
+    public int GoldenTimeLimit;
     public string SlotName;
     public float TimePlayed;
 
     public int Coin;
+    public int CoinDrop;
+    public int InvencibleTime;
+    public int DropItem;
 
     public int Weapon;
     public int Spell;
@@ -33,18 +37,26 @@ public class GameDataB
     public int[] PartsHorseToy = new int[3];
     public int[] PartsArmor = new int[3];
 
+    public bool RemoveAds;
+    public System.DateTime DateLastReward;
 
-    public GameDataB(int Coi, int ReachedL, int Life, int Mana,
-    int Golden, string Name, float Time, int[] SigA, int[] SigB, int[] SigC,
+
+    public GameDataB(int Coi, int CoinD, int InvTime, int DropI, int ReachedL, int Life, int Mana,
+    int Golden, int GoldenTLimit, string Name, float Time, int[] SigA, int[] SigB, int[] SigC,
         int[] PerA, int[] PerB, int[] PerC, int[] ReA,
-        int[] ReB, int[] ReC, int Weap, int Spel, int[] Re, int[] PartsGM, int[] PartsHT, int[] PartsAr)
+        int[] ReB, int[] ReC, int Weap, int Spel, int[] Re, int[] PartsGM, int[] PartsHT, int[] PartsAr,
+        bool RAds, System.DateTime DateLastRe)
     {
         Coin = Coi;
+        CoinDrop = CoinD;
+        DropItem = DropI;
+        InvencibleTime = InvTime;
 
         ReachedLevel = ReachedL;
         LifeLimit = Life;
         ManaLimit = Mana;
         GoldenLimit = Golden;
+        GoldenTimeLimit = GoldenTLimit;
         SlotName = Name;
         TimePlayed = Time;
         SignalsA = SigA;
@@ -60,6 +72,8 @@ public class GameDataB
         PartsArmor = PartsAr;
         Weapon = Weap;
         Spell = Spel;
+        RemoveAds = RAds;
+        DateLastReward = DateLastRe;
 
 
 

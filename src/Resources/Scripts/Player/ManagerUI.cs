@@ -508,7 +508,7 @@ public class ManagerUI : MonoBehaviour {
             }
         }
         GetComponent<SaveLoad>().TemporaryTime += this.Tempo;
-        GetComponent<SaveLoad>().SaveFile(0);
+        GetComponent<SaveLoad>().SaveFile(GetComponent<PlayerPrefsManager>().SlotInUse);
         print("sauvou");
         //Se for a versão PC:
         if (this.VM.PC) {
