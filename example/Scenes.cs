@@ -180,6 +180,7 @@ public static class Scenes
         sounds.DamageSound = Clips(1); sounds.TransformSound = Clips(2); sounds.ShockSpell = new AudioClip(); sounds.ColdAir = new AudioClip();
         Player p = Add<Player>(go);
         p.Body = body;
+        p.MaxTimeGolden = 7.5f;
 
         GameObject idle = Obj("Idle", go);
         Add<SpriteRenderer>(idle);

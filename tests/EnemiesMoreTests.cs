@@ -642,6 +642,19 @@ public class EnemiesMoreTests
         Assert.True(Until(() => ha.transform.position.y == 0 && ha.LastAction != 4, 100, ledge));
         Assert.Equal(10, body.gravityScale);
         Assert.True(Until(() => saws.S[0].DontMove && saws.S[1].DontMove, 200, ledge));
+
+        // an arrow in its eyes while it hangs brings it down and stops the saws
+        p.MUI.SL.TempWeapon = 2;
+        Game.Keys("Q", "Q");
+        Assert.True(Until(() => saws.EnableSaw, 6000, ledge));
+        EyesHugeArmor eyes = ha.GetComponentInChildren<EyesHugeArmor>();
+        Action aim = () => p.transform.position = ha.transform.position - new Vector3(6, 0, 0);
+        aim();
+        Game.Keys("A");
+        Assert.True(Until(() => eyes.Life < 10, 15, aim));
+        Assert.False(saws.EnableSaw);
+        Assert.True(Until(() => ha.transform.position.y == 0, 100, ledge));
+        Assert.True(Until(() => saws.S[0].DontMove && saws.S[1].DontMove, 200, ledge));
         Assert.Empty(Engine.Errors);
     }
 }

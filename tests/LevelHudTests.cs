@@ -172,7 +172,8 @@ public class LevelHudTests
     [Fact]
     public void PauseStopsTimeAndOptionsKeysStoreTheVolumes()
     {
-        Game.Start("Level_A_001");
+        Game.Start();
+        Game.Keys("Return", "Return", "Talia", "Return", "Return", "wait 60");
         Game.Keys("Return");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Ui("PannelPause").activeSelf);
@@ -192,6 +193,11 @@ public class LevelHudTests
         Game.Keys("Escape");
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Ui("PannelPause").activeSelf);
+        Assert.Equal(0.6f, GameObject.Find("Main Camera").GetComponent<AudioSource>().volume, 3);
+
+        Game.Keys("Return", "DownArrow", "DownArrow", "Return", "wait 60");
+        Assert.Equal("Level_A_001", Scene);
+        Assert.Equal(new[] { 0.6f, 0.4f }, new[] { PlayerPrefs.GetFloat("MusicVolume"), PlayerPrefs.GetFloat("SFXVolume") });
         Assert.Equal(0.6f, GameObject.Find("Main Camera").GetComponent<AudioSource>().volume, 3);
         Assert.Empty(Engine.Errors);
     }

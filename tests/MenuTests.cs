@@ -198,6 +198,7 @@ public class MenuTests
         Assert.NotNull(GameObject.Find("Canvas/Slide1/Text"));
         Game.Keys("wait 900");
         Assert.Equal("Level_A_001", SceneManager.GetActiveScene().name);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -222,6 +223,7 @@ public class MenuTests
         Assert.Null(GameObject.Find("Canvas/WhiteFade"));
         Game.Keys("wait 500");
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+        Assert.Empty(Engine.Errors);
     }
 
     // ---- cards shop ----

@@ -80,6 +80,14 @@ public class ShopTests
         shop.UpgradeLifeLimit();
         Assert.Equal(0, Saved().TempLife);
         Assert.True(shop.UpgradeBtns[0].interactable);
+
+        Engine.LoadScene("Level_A_001");
+        Engine.Frame();
+        Game.Keys("D");
+        Engine.Frames(500);
+        Assert.True(Player().IsGoldenForm);
+        Engine.Frames(200);
+        Assert.False(Player().IsGoldenForm);
         Assert.Empty(Engine.Errors);
     }
 

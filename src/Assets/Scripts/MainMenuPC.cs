@@ -65,6 +65,7 @@ public class MainMenuPC : MonoBehaviour
     {
         //sao todas as variaveis receberem o valores que será abordado durante toda a jornada do player
         PlayerPrefs.SetInt("CheckPoint", 0);
+        PlayerPrefs.SetInt("FirstPlay", 1);
         InMainMenu = true;
 
         SL = GetComponent<SaveLoad>();

@@ -143,7 +143,7 @@ public class Cinematic : MonoBehaviour
                     Revelar();
                 }
             }
-            if(FadeState == 1)
+            if(FadeState == 1 && i < Slides.Length)
             {
                 Escurecer();
             }

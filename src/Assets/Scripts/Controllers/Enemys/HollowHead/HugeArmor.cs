@@ -348,6 +348,8 @@ public class HugeArmor : MonoBehaviour
             TempoGroundAttack = 0;
             AirAttackK = 0;
             TimeBehaviour = 0;
+            Body.gravityScale = 10;
+            GetComponent<HASawManager>().EnableSaw = false;
 
             Anim.SetLayerWeight(2, 1);
             Anim.Play("Damage", 2, 0);
