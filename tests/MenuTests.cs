@@ -80,8 +80,10 @@ public class MenuTests
         Game.Keys("Return", "wait 60", "RightArrow 60", "wait 80");
         Assert.True(GameObject.Find("Canvas/PannelVictory").activeSelf);
         string coins = Text("Canvas/PannelVictory/Background/Coins/CoinsFinal");
-        Assert.Equal(new object[] { 2, coins }, new object[] { Slot(1).TemporaryLevelReached, Slot(1).TempCoin.ToString() });
-        Assert.Equal(new object[] { "Ana", 5, 999 }, new object[] { Slot(0).TemporaryName, Slot(0).TemporaryLevelReached, Slot(0).TempCoin });
+        b = Slot(1);
+        SaveLoad a = Slot(0);
+        Assert.Equal(new object[] { 2, coins }, new object[] { b.TemporaryLevelReached, b.TempCoin.ToString() });
+        Assert.Equal(new object[] { "Ana", 5, 999 }, new object[] { a.TemporaryName, a.TemporaryLevelReached, a.TempCoin });
 
         Engine.SetUp("Level_A_002", Scenes.Level);
         Game.Keys("Escape", "wait 110", "DownArrow", "Return");
@@ -94,12 +96,13 @@ public class MenuTests
         Engine.SceneLoaded += name => { if (name == "Level_A_001") ShopTests.Merchant(new Vector3(0.5f, 0, 0)); };
         Game.Keys("Escape", "DownArrow", "DownArrow", "DownArrow", "Return", "wait 60");
         Game.Keys("DownArrow", "Return", "DownArrow", "DownArrow", "Return", "Return", "wait 60", "A", "wait 60");
-        Shop().UpgradeCoinDrop();
-        Assert.Equal(new[] { 500, 1, 2 }, new[] { Slot(2).TempCoin, Slot(2).TempCoinDrop, Slot(2).TempWeapon });
+        ShopTests.Shop().UpgradeCoinDrop();
+        c = Slot(2);
+        Assert.Equal(new[] { 500, 1, 2 }, new[] { c.TempCoin, c.TempCoinDrop, c.TempWeapon });
         Game.Keys("Escape", "Return", "DownArrow", "DownArrow", "Return", "wait 60", "A", "wait 60");
         Assert.Equal("500", Text("Canvas/Coins"));
-        Shop().AcessPannelUpgrades();
-        Assert.False(Shop().UpgradeBtns[4].interactable);
+        ShopTests.Shop().AcessPannelUpgrades();
+        Assert.False(ShopTests.Shop().UpgradeBtns[4].interactable);
         Assert.Equal(0, Slot(0).TempCoinDrop);
         Assert.Empty(Engine.Errors);
     }
@@ -302,7 +305,6 @@ public class MenuTests
     }
 
     static string Text(string path) { return GameObject.Find(path).GetComponent<TextMeshProUGUI>().text; }
-    static MercantCanvas Shop() { return GameObject.Find("Canvas").GetComponent<ManagerUI>().PannelMercant.GetComponent<MercantCanvas>(); }
     static bool Big(string map, int level) { return GameObject.Find("MenuCanvas/MapPannel/" + map + "/LevelIcon" + level.ToString("00") + "/Big") != null; }
     static bool Unlocked(GameObject button) { return button.GetComponent<Button>().interactable; }
     static bool[] Marks(GameObject button) { return Enumerable.Range(0, 4).Select(i => button.transform.GetChild(i).gameObject.activeSelf).ToArray(); }

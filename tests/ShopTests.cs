@@ -379,7 +379,7 @@ public class ShopTests
 
     static ManagerUI Hud() { return GameObject.Find("Canvas").GetComponent<ManagerUI>(); }
     static Player Player() { return GameObject.Find("Player").GetComponent<Player>(); }
-    static MercantCanvas Shop() { return Hud().PannelMercant.GetComponent<MercantCanvas>(); }
+    internal static MercantCanvas Shop() { return Hud().PannelMercant.GetComponent<MercantCanvas>(); }
 
     static int ActiveIcons()
     {
