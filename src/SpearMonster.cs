@@ -100,7 +100,8 @@ public class SpearMonster : MonoBehaviour {
 				GameObject.Find("BarEnemy").GetComponent<LifeEnemy>().Monster = null;
 				GameObject.Find("BarEnemy").transform.position = new Vector3(1000,1000,0);
 				Instantiate(Burst, transform.position, transform.rotation);
-				GameObject Sound = Instantiate(new GameObject(), transform.position, transform.rotation);
+				GameObject Sound = new GameObject();
+				Sound.transform.position = transform.position;
 				Sound.AddComponent<AudioSource>();
 				Sound.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
 				Sound.GetComponent<AudioSource>().PlayOneShot(SoundDeath);

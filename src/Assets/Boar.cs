@@ -125,7 +125,8 @@ public class Boar : MonoBehaviour
                 Instantiate(Burst, transform.position, transform.rotation);//Criar particula de explosão
 
 
-                GameObject temp = Instantiate(  new GameObject (), transform.position, transform.rotation);//Criar objeto para som
+                GameObject temp = new GameObject();//Criar objeto para som
+                temp.transform.position = transform.position;
                 temp.AddComponent<AudioSource>();//Adicionar AudioSource no objeto
                 //Sfx
                 temp.GetComponent<AudioSource>().volume=PlayerPrefs.GetFloat("SFXVolume");

@@ -32,7 +32,8 @@ public class ObjectToDestroy : MonoBehaviour
             }
             }
 
-            GameObject AudioObj = GameObject.Instantiate(new GameObject(), transform.position, transform.rotation);
+            GameObject AudioObj = new GameObject();
+            AudioObj.transform.position = transform.position;
             AudioObj.AddComponent<AudioSource>();
             AudioObj.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
             AudioObj.GetComponent<AudioSource>().PlayOneShot(SoundDestroy[Random.Range(0, SoundDestroy.Length)]);

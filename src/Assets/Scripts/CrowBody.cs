@@ -25,7 +25,8 @@ public class CrowBody : MonoBehaviour {
         {
             if (!C.Death)
             {
-                GameObject a = Instantiate(new GameObject(), transform.position, transform.rotation);
+                GameObject a = new GameObject();
+                a.transform.position = transform.position;
                 a.AddComponent<AudioSource>();
                 a.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
                 a.GetComponent<AudioSource>().PlayOneShot(C.SoundDeath);
@@ -46,7 +47,8 @@ public class CrowBody : MonoBehaviour {
         {
             if (!C.Death)
             {
-                GameObject a = Instantiate(new GameObject(), transform.position, transform.rotation);
+                GameObject a = new GameObject();
+                a.transform.position = transform.position;
                 a.AddComponent<AudioSource>();
                 a.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
                 a.GetComponent<AudioSource>().PlayOneShot(C.SoundDeath);

@@ -33,7 +33,8 @@ public class GoPlate : MonoBehaviour
             {
                 if (!GameObject.Find("AdsObj"))
                 {
-                    GameObject NewAds = GameObject.Instantiate(new GameObject(), transform.position, transform.rotation);
+                    GameObject NewAds = new GameObject();
+                    NewAds.transform.position = transform.position;
                     NewAds.name = "AdsObj";
                     NewAds.AddComponent<AdmobScript>();
                 }

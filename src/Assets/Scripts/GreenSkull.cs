@@ -77,7 +77,8 @@ public class GreenSkull : MonoBehaviour
                 Instantiate(Burst, transform.position, transform.rotation);
                 gameObject.GetComponent<LootSpawn>().Spawn();
 
-                GameObject Burla = Instantiate(new GameObject(), transform.position, transform.rotation);
+                GameObject Burla = new GameObject();
+                Burla.transform.position = transform.position;
                 Burla.AddComponent<AudioSource>();
                 Burla.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
                 Burla.GetComponent<AudioSource>().PlayOneShot(SoundDeath);

@@ -101,7 +101,8 @@ public class Hedgehog : MonoBehaviour
                 gameObject.GetComponent<LootSpawn>().Spawn();
                 gameObject.GetComponent<LootSpawn>().enabled = false;
 
-                GameObject Burla = Instantiate(new GameObject(), transform.position, transform.rotation);
+                GameObject Burla = new GameObject();
+                Burla.transform.position = transform.position;
                 Burla.AddComponent<AudioSource>();
                 Burla.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
                 Burla.GetComponent<AudioSource>().PlayOneShot(SoundDeath);

@@ -179,7 +179,7 @@ public class MercantCanvas : MonoBehaviour
     {
         if(GameObject.Find("AdsObj") == null)
         {
-            GameObject NewAdsObj = Instantiate(new GameObject());
+            GameObject NewAdsObj = new GameObject();
             NewAdsObj.transform.position = transform.position;
             NewAdsObj.transform.rotation = transform.rotation;
             NewAdsObj.name = "AdsObj";

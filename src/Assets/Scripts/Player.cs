@@ -353,7 +353,8 @@ public class Player : MonoBehaviour
             {
                 if (!GameObject.Find("AdsObj"))
                 {
-                    GameObject a = Instantiate(new GameObject(), transform.position, transform.rotation); 
+                    GameObject a = new GameObject(); 
+                    a.transform.position = transform.position;
                     a.name = "AdsObj";
                     a.AddComponent<AdmobScript>(); 
                 }

@@ -92,7 +92,8 @@ public class Bat : MonoBehaviour
                 GameObject.Find("BarEnemy").GetComponent<LifeEnemy>().Monster = null;
                 GameObject.Find("BarEnemy").transform.position = new Vector3(1000, 1000, 0);
                 Instantiate(Burst, transform.position, transform.rotation);
-                GameObject bat = Instantiate(new GameObject(), transform.position, transform.rotation);
+                GameObject bat = new GameObject();
+                bat.transform.position = transform.position;
                 bat.AddComponent<AudioSource>();
                 bat.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
                 bat.GetComponent<AudioSource>().PlayOneShot(SoundDeath);

@@ -126,7 +126,8 @@ public class BlueOrc : MonoBehaviour
                 Walk = false;
                 Attack = false;
                 gameObject.GetComponent<LootSpawn>().enabled = false;
-                GameObject blueOrc = Instantiate(new GameObject(), transform.position, transform.rotation);
+                GameObject blueOrc = new GameObject();
+                blueOrc.transform.position = transform.position;
                 blueOrc.AddComponent<AudioSource>();
                 blueOrc.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
                 blueOrc.GetComponent<AudioSource>().PlayOneShot(SoundDeath);

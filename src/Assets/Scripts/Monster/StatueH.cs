@@ -103,7 +103,8 @@ public class StatueH : MonoBehaviour {
 		if(InitialState == 1){
 			if(Vector2.Distance(Player.transform.position,transform.position) < 30f && !Asource.isPlaying && IgnoreSound == false){
 				if(FlameTimeMax <= 0.5f && FlameTime == 0){
-					GameObject Sound = Instantiate(new GameObject(), transform.position, transform.rotation);
+					GameObject Sound = new GameObject();
+					Sound.transform.position = transform.position;
 					Sound.AddComponent<AudioSource>();
 					Sound.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
 					Sound.GetComponent<AudioSource>().clip = FlameSound[1];

@@ -23,7 +23,8 @@ public AudioSource ASource;
 	    if(coll.gameObject.tag == "PlayerAttack"&&P.AttackID==1&&GetComponent<BoxCollider2D>().enabled)
 	    {
 
-		GameObject S = Instantiate (new GameObject (), transform.position, transform.rotation) as GameObject;
+		GameObject S = new GameObject();
+		S.transform.position = transform.position;
 		S.AddComponent<AudioSource>().volume=PlayerPrefs.GetFloat("SFXVolume");
 		S.GetComponent<AudioSource>().PlayOneShot(BreakSounds[Random.Range(0,3)]);
 		GetComponent<BoxCollider2D>().enabled = false;
