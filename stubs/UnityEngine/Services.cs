@@ -18,6 +18,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime { get { return Step * timeScale; } }
         public static float unscaledDeltaTime { get { return Step; } }
+        public static float fixedDeltaTime { get { return Step; } }
     }
 
     public static class Application
