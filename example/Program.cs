@@ -36,7 +36,7 @@ public static class Program
         KeyCode key;
         if (words.Length == 0 || words.Length > 2 || words.Length == 2 && !int.TryParse(words[1], out frames)) frames = -1;
         if (frames >= 0 && words[0] == "wait") Engine.Frames(frames);
-        else if (frames >= 0 && Enum.TryParse(words[0], out key) && !char.IsDigit(words[0][0]))
+        else if (frames >= 0 && Enum.TryParse(words[0], out key) && char.IsLetter(words[0][0]))
         {
             Engine.Press(key);
             Engine.Frames(frames);

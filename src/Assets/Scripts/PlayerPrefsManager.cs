@@ -36,5 +36,6 @@ public class PlayerPrefsManager : MonoBehaviour
     public void SeTSlotInUse(int Slot)
     {
         PlayerPrefs.SetInt("SlotInUse", Slot);
+        SlotInUse = PlayerPrefs.GetInt("SlotInUse");
     }
 }

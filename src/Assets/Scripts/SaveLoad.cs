@@ -238,6 +238,7 @@ public class SaveLoad : MonoBehaviour {
                 return;
             }
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new SaveBinder();
             GameDataA gameData = (GameDataA)bf.Deserialize(file);
             TempOcuped = gameData.IsOcuped;
             TempCoin = gameData.Coin;
@@ -265,6 +266,8 @@ public class SaveLoad : MonoBehaviour {
             TempPartsArmor = gameData.PartsArmor;
             TempReAds = gameData.RemoveAds;
             TempDateLastReward = gameData.DateLastReward;
+            TempSkins = gameData.SkinsOwned;
+            TempExtraSlot = gameData.ExtraSlot;
 
             file.Close();
         }
@@ -280,6 +283,7 @@ public class SaveLoad : MonoBehaviour {
                 return;
             }
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new SaveBinder();
             GameDataB gameData = (GameDataB)bf.Deserialize(file);
             TempRelics = gameData.Relics;
             TempCoin = gameData.Coin;
@@ -322,6 +326,7 @@ public class SaveLoad : MonoBehaviour {
                 return;
             }
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new SaveBinder();
             GameDataC gameData = (GameDataC)bf.Deserialize(file);
             TempRelics = gameData.Relics;
             TempCoin = gameData.Coin;
@@ -396,4 +401,14 @@ public class SaveLoad : MonoBehaviour {
         TempPerC = new int[11];
     }
     #endregion
+
+    //Ao carregar, aceita só os tipos do próprio save; qualquer outro tipo no arquivo é recusado.
+    class SaveBinder : System.Runtime.Serialization.SerializationBinder {
+        public override Type BindToType(string assemblyName, string typeName){
+            if (typeName == typeof(GameDataA).FullName) return typeof(GameDataA);
+            if (typeName == typeof(GameDataB).FullName) return typeof(GameDataB);
+            if (typeName == typeof(GameDataC).FullName) return typeof(GameDataC);
+            throw new System.Runtime.Serialization.SerializationException("Tipo não permitido no save: " + typeName);
+        }
+    }
 }

@@ -147,24 +147,24 @@ public class LevelsPlayerPrefs : MonoBehaviour
         PlayerPrefs.SetString("LevelC009Prefs", "00");
         PlayerPrefs.SetString("LevelC010Prefs", "00");
         string s = PlayerPrefs.GetString("LevelC001Prefs");
-        LevelBPrefs[0] = int.Parse(s);
+        LevelCPrefs[0] = int.Parse(s);
         s = PlayerPrefs.GetString("LevelC002Prefs");
-        LevelBPrefs[1] = int.Parse(s);
+        LevelCPrefs[1] = int.Parse(s);
         s = PlayerPrefs.GetString("LevelC003Prefs");
-        LevelBPrefs[2] = int.Parse(s);
+        LevelCPrefs[2] = int.Parse(s);
         s = PlayerPrefs.GetString("LevelC004Prefs");
-        LevelBPrefs[3] = int.Parse(s);
+        LevelCPrefs[3] = int.Parse(s);
         s = PlayerPrefs.GetString("LevelC005Prefs");
-        LevelBPrefs[4] = int.Parse(s);
+        LevelCPrefs[4] = int.Parse(s);
         s = PlayerPrefs.GetString("LevelC006Prefs");
-        LevelBPrefs[5] = int.Parse(s);
+        LevelCPrefs[5] = int.Parse(s);
         s = PlayerPrefs.GetString("LevelC007Prefs");
-        LevelBPrefs[6] = int.Parse(s);
+        LevelCPrefs[6] = int.Parse(s);
         s = PlayerPrefs.GetString("LevelC008Prefs");
-        LevelBPrefs[7] = int.Parse(s);
+        LevelCPrefs[7] = int.Parse(s);
         s = PlayerPrefs.GetString("LevelC009Prefs");
-        LevelBPrefs[8] = int.Parse(s);
+        LevelCPrefs[8] = int.Parse(s);
         s = PlayerPrefs.GetString("LevelC010Prefs");
-        LevelBPrefs[9] = int.Parse(s);
+        LevelCPrefs[9] = int.Parse(s);
     }
 }
