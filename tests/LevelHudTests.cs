@@ -53,6 +53,7 @@ public class LevelHudTests
         Assert.Equal(4f / 3, Hud.LifeBar.rectTransform.localScale.x, 3);
         Assert.Same(Hud.LifeMoldures[1], Ui("LifeMoldure").GetComponent<Image>().sprite);
         Assert.True(Ui("ManaMoldure").activeSelf);
+        Assert.Same(Hud.ManaLines[1], Ui("ManaMoldure").GetComponent<Image>().sprite);
         Assert.Equal(4f / 3, Hud.ManaBar.rectTransform.localScale.x, 3);
         Assert.Equal(new[] { true, true, false }, System.Array.ConvertAll(Hud.GoldenIcons, g => g.gameObject.activeSelf));
         Assert.Same(Hud.GoldenMoldures[1], Ui("GoldenMoldure").GetComponent<Image>().sprite);

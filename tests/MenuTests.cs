@@ -49,6 +49,19 @@ public class MenuTests
     }
 
     [Fact]
+    public void NewGameAfterContinuingAWorldCSlotShowsLevelOneOnTheForestMap()
+    {
+        Game.Start();
+        Slot(0, 23, "Bran", 0);
+        Game.Keys("DownArrow", "Return", "Return");
+        Assert.True(Big("MapFortress", 1));
+
+        Game.Keys("Escape", "Return", "Return", "Cid", "Return");
+        Assert.True(Big("MapForest", 1));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void ContinuedSlotShowsItsMapUpToTheLevelReachedAndStartsTheChosenLevel()
     {
         Game.Start();

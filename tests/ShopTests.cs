@@ -48,6 +48,9 @@ public class ShopTests
         Game.Keys("DownArrow", "Return");
         Assert.Equal(3, p.Life);
         Assert.Equal(1f, Hud().LifeBar.rectTransform.localScale.x, 3);
+        Game.Keys("UpArrow", "Return", "DownArrow");
+        Assert.Equal(3, p.Life);
+        Assert.Equal(100, Saved().TempCoin);
         Game.Keys("DownArrow", "Return");
         Assert.Equal(2, p.ManaIndex);
         Assert.Equal("0", Hud().CoinsText.text);
@@ -204,6 +207,17 @@ public class ShopTests
         Assert.False(shop.UpgradeBtns[0].interactable);
         shop.ClosePannel();
         Assert.False(menu.PanelMercant.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void EnterInTheMenuShopOnPcSellsNoRefill()
+    {
+        TouchMenu();
+        GameObject.Find("VersionManager").GetComponent<VersionManager>().PC = true;
+        Engine.Click(GameObject.Find("Mercant"));
+        Game.Keys("Return");
+        Assert.Equal(400, Saved().TempCoin);
         Assert.Empty(Engine.Errors);
     }
 

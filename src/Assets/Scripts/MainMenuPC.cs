@@ -398,6 +398,7 @@ public class MainMenuPC : MonoBehaviour
             InsertingTest = false;
             PPM.SlotInUse = NSlotChooser;
             InputFieldInUse = 0;
+            AtualMap = 0;
             ShowMap(AtualMap);
         }
 

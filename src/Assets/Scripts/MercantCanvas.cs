@@ -64,7 +64,7 @@ public class MercantCanvas : MonoBehaviour
             PressControl = false;
         }
 
-        if(Input.GetKeyDown(KeyCode.Escape))
+        if(Input.GetKeyDown(KeyCode.Escape) && !VersionPC)
         {
             ClosePannel();
         }
@@ -204,7 +204,7 @@ public class MercantCanvas : MonoBehaviour
         else
         {
             SL.LoadFile(0);
-            InItemsPC = true;
+            InItemsPC = false;
             AtualItem = 0;
             SelectItemObj.transform.localPosition = new Vector3(0, ItemsList[AtualItem].transform.localPosition.y, 0);
         }
@@ -335,6 +335,10 @@ public class MercantCanvas : MonoBehaviour
             {
                 P.Life += 1;
             }
+            else
+            {
+                return;
+            }
             
             MUI.GetComponent<SaveLoad>().TempCoin -= ItemsPrices[0];
             MUI.GetComponent<SaveLoad>().SaveFile(MUI.GetComponent<PlayerPrefsManager>().SlotInUse);
@@ -393,6 +397,10 @@ public class MercantCanvas : MonoBehaviour
             {
                 P.ManaIndex += 1;
             }
+            else
+            {
+                return;
+            }
 
             SL.TempCoin -= ItemsPrices[2];
             SL.SaveFile(MUI.GetComponent<PlayerPrefsManager>().SlotInUse);
@@ -443,6 +451,10 @@ public class MercantCanvas : MonoBehaviour
             else if(SL.TempGolden == 1 && P.Golden < 3)
             {
                 P.Golden += 1;
+            }
+            else
+            {
+                return;
             }
 
             SL.TempCoin -= ItemsPrices[4];

@@ -367,9 +367,9 @@ public class ManagerUI : MonoBehaviour {
                 this.ShootBtn = this.gameObject.transform.Find ("ShootBtn").gameObject;
             }
             if (this.GetComponent<SaveLoad> ().TempMana == 1) {
-                this.transform.Find ("ManaMoldure").GetComponent<Image> ().sprite = this.LifeMoldures[1];
+                this.transform.Find ("ManaMoldure").GetComponent<Image> ().sprite = this.ManaLines[1];
             } else {
-                this.transform.Find ("ManaMoldure").GetComponent<Image> ().sprite = this.LifeMoldures[0];
+                this.transform.Find ("ManaMoldure").GetComponent<Image> ().sprite = this.ManaLines[0];
             }
             if (AtualQuantity >= 0) {
                 ManaBar.rectTransform.localScale = new Vector3 (0.333333f * AtualQuantity, 1, 1);
