@@ -137,13 +137,13 @@ public class BossTests
     static bool DoorOpened { get { return GameObject.Find("MetalDoor").GetComponent<MetalDoor>().Opened; } }
     static int Count(string name, string tag = "Shot") { return GameObject.FindGameObjectsWithTag(tag).Count(go => go.name == name); }
 
-    /// <summary>The player swings the sword (A held until the swing starts), keeping on the target.</summary>
-    static void Strike(GameObject target)
+    /// <summary>The player swings the sword (A held until the swing starts), keeping on the target (dx to its side).</summary>
+    static void Strike(GameObject target, float dx = 0)
     {
         Engine.Press(KeyCode.A);
         for (int i = 0; i < 18; i++)
         {
-            if (target) Player.position = target.transform.position;
+            if (target) Player.position = target.transform.position + new Vector3(dx, 0, 0);
             if (i == 17) Engine.Release(KeyCode.A);
             Engine.Frame();
         }
@@ -501,11 +501,16 @@ public class BossTests
         bool monster = false, lightning = false;
         Until(() => (monster |= GameObject.FindGameObjectWithTag("EnemyTag")) & (lightning |= Count("Lightning(Clone)") > 0));
         GameObject body = wu.transform.Find("Sprites/Body").gameObject;
-        Strike(body);
+        wu.transform.position = new Vector3(96, wu.transform.position.y, 0);
+        Strike(body, -1);
+        Engine.Frames(20);
         Assert.Equal(0.45f, Bar, 4);
+        Assert.True(wu.transform.position.x > 96);
+        for (int i = 0; i < 2; i++) UnityEngine.Object.Instantiate(wu.Mon[0], new Vector3(80 + 30 * i, -97, 0), Quaternion.Euler(0, 0, 0));
         Hit(body, () => wu.Death);
         Assert.Equal(0, Bar);
         Until(() => !wu);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("EnemyTag"));
         Assert.True(DoorOpened);
         Assert.True(GameObject.Find("Main CameraMountain").GetComponent<CameraPos>().DefeatBoss);
         Assert.Empty(Engine.Errors);

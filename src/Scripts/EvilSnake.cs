@@ -226,9 +226,9 @@ public class EvilSnake : MonoBehaviour
             Anim.Play("EvilSnakeFlame", 1, 0);
         }
         ShootPointFEmiter.GetComponent<Animator>().SetLayerWeight(1, 1);
-        ShootPointFEmiter.GetComponent<Animator>().Play("SpawnNormalFlame", 1, 0);
+        ShootPointFEmiter.GetComponent<Animator>().Play("SpawnNormalFlame", 1);
         TimeFlame += Time.deltaTime;
-        float g = Mathf.Atan2((P.transform.position.y - ShootPoint.transform.position.y), (P.transform.position.x - ShootPoint.transform.position.x)) * 180 / Mathf.PI;
+        float g = Mathf.Atan2((P.transform.position.y - ShootPointFEmiter.transform.position.y), (P.transform.position.x - ShootPointFEmiter.transform.position.x)) * 180 / Mathf.PI;
         Rotacao = Quaternion.Euler(0, 0, g);
         ShootPointFEmiter.transform.rotation = Quaternion.Slerp(ShootPointFEmiter.transform.rotation, Rotacao, 0.1f);
         if (TimeFlame > 1f)
@@ -381,7 +381,7 @@ public class EvilSnake : MonoBehaviour
             Anim.Play("EvilSnakeRain", 1, 0);
             }
             GameObject RainBullet = Instantiate(BulletRain, ShootPoint.transform.position, ShootPoint.transform.rotation);
-            RainBullet.GetComponent<Rigidbody2D>().velocity = new Vector2(-600 * Time.deltaTime * (Random.Range(0.1f, 1.5f)), 550 * Time.deltaTime);
+            RainBullet.GetComponent<Rigidbody2D>().velocity = new Vector2(-600 * Time.fixedDeltaTime * (Random.Range(0.1f, 1.5f)), 550 * Time.fixedDeltaTime);
             ASource.volume = PlayerPrefs.GetFloat("SFXVolume");
             ASource.PlayOneShot(CastSpellSounds[Random.Range(0, 3)]);
             TimeRain = 0f;

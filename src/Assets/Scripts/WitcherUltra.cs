@@ -80,9 +80,9 @@ public class WitcherUltra : MonoBehaviour {
                 DirectionalShoot = false;
                 Lightning = false;
                 TimeDamage = 0;
-                if (GameObject.FindGameObjectWithTag("EnemyTag"))
+                foreach (GameObject Enemy in GameObject.FindGameObjectsWithTag("EnemyTag"))
                 {
-                    Destroy(GameObject.FindGameObjectWithTag("EnemyTag"));
+                    Destroy(Enemy);
                 }
             if (GameObject.Find("Player"))
             {
@@ -209,7 +209,7 @@ public class WitcherUltra : MonoBehaviour {
             if (transform.position.x < P.transform.position.x)
             {
                 Body.velocity = new Vector2(-15, Body.velocity.y);
-                if ((transform.position.x - 8) < 34)
+                if ((transform.position.x - 8) < 78)
                 {
                     Body.velocity = new Vector2(15, Body.velocity.y);
                 }
@@ -218,7 +218,7 @@ public class WitcherUltra : MonoBehaviour {
             if (transform.position.x > P.transform.position.x)
             {
                 Body.velocity = new Vector2(15, Body.velocity.y);
-                if ((transform.position.x + 8) > 63)
+                if ((transform.position.x + 8) > 114)
                 {
                     Body.velocity = new Vector2(-15, Body.velocity.y);
                 }

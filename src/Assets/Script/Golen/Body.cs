@@ -161,19 +161,19 @@ public class EvilGolen : MonoBehaviour
                 {
            
                    GameObject HeadShot = Instantiate(KickingBullet, ShooterHead.transform.position, ShooterA.transform.rotation);
-                    HeadShot.GetComponent<Rigidbody2D>().velocity = new Vector2(-600 * Time.deltaTime * Random.Range(0.95f,1.05f), 600 * Time.deltaTime);
+                    HeadShot.GetComponent<Rigidbody2D>().velocity = new Vector2(-600 * Time.fixedDeltaTime * Random.Range(0.95f,1.05f), 600 * Time.fixedDeltaTime);
                 }
                 if (k == 1 && TimeAttack == 0.5f)
                 {
                     GameObject HeadShot = Instantiate(KickingBullet, ShooterHead.transform.position, ShooterA.transform.rotation);
-                    HeadShot.GetComponent<Rigidbody2D>().velocity = new Vector2(-400 * Time.deltaTime * Random.Range(0.95f, 1.05f), 600 * Time.deltaTime);
+                    HeadShot.GetComponent<Rigidbody2D>().velocity = new Vector2(-400 * Time.fixedDeltaTime * Random.Range(0.95f, 1.05f), 600 * Time.fixedDeltaTime);
                    
                 }
 
                 if (k == 2 && TimeAttack == 0.5f)
                 {
                     GameObject HeadShot = Instantiate(KickingBullet, ShooterHead.transform.position, ShooterA.transform.rotation);
-                    HeadShot.GetComponent<Rigidbody2D>().velocity = new Vector2(-200 * Time.deltaTime * Random.Range(0.95f, 1.05f), 600 * Time.deltaTime);
+                    HeadShot.GetComponent<Rigidbody2D>().velocity = new Vector2(-200 * Time.fixedDeltaTime * Random.Range(0.95f, 1.05f), 600 * Time.fixedDeltaTime);
                
                 }
 
