@@ -36,7 +36,7 @@ public class LootSpawn : MonoBehaviour {
 
     void SpawnCoins() {
         GameObject Coin = Instantiate(Resources.Load("GoldCoin") as GameObject, transform.position, transform.rotation);
-        Coin.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-1, 1), Random.Range(1, 2));
+        Coin.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-1f, 1f), Random.Range(1f, 2f));
     }
 
     void SpawnItens() {

@@ -219,6 +219,8 @@ public class EnemiesTests
         Engine.Frame();
         Random.InitState(59); // orb roll below 0.01: a life orb, withheld in Level_A_001
         loot.Spawn();
+        Vector2 v = GameObject.Find("GoldCoin(Clone)").GetComponent<Rigidbody2D>().velocity;
+        Assert.True(v.x > 0 && v.y > 1); // the coin flies off at a random speed, here to the right
         Random.InitState(35); // orb roll 0.03 or more: no orb
         loot.Spawn();
         Assert.Equal(2, Enemies.Count("GoldCoin(Clone)"));

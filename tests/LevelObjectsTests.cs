@@ -175,7 +175,7 @@ public class LevelObjectsTests
     [Fact]
     public void PlayerDyingAfterTheFirstCheckpointStartsThereWithTheBrokenSymbolKept()
     {
-        Player p = Level(level => Checkpoints(level, -10, -30));
+        Player p = Level(level => { Checkpoints(level, -10, -30); Scenes.Obj("CheckPoint"); }); // a scene object named CheckPoint
         ManagerUI ui = GameObject.Find("Canvas").GetComponent<ManagerUI>();
         Game.Keys("LeftArrow 25");
         EvilSymbol near = SymbolAt(-5);
@@ -183,6 +183,7 @@ public class LevelObjectsTests
         Game.Keys("A", "wait 5");
         Assert.True(near.Destroyed);
         Assert.True(near.Anim.GetBool("Destroy"));
+        Assert.Equal(1, near.GetComponent<AudioSource>().OneShots);
         Assert.False(near.BaloonDestroy.activeSelf);
         Assert.Equal(1, ui.EvilSymbolCollecteds);
         Assert.True(ui.CollectedObjs[1].gameObject.activeSelf);

@@ -29,6 +29,7 @@ public class BodyEvilSymbol : MonoBehaviour
         {
             if (!ES.Destroyed)
             {
+                GetComponent<BoxCollider2D>().enabled = false;
                 ES.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
                 ES.GetComponent<AudioSource>().PlayOneShot(ES.DestroySound);
                 ES.Destroyed = true;
@@ -41,6 +42,7 @@ public class BodyEvilSymbol : MonoBehaviour
         {
             if (!ES.Destroyed)
             {
+                GetComponent<BoxCollider2D>().enabled = false;
                 GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraPos>().ShakeCamera = true;
                 ES.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
                 ES.GetComponent<AudioSource>().PlayOneShot(ES.DestroySound);

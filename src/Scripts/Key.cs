@@ -3,11 +3,13 @@ using UnityEngine;
 public class Key : MonoBehaviour
 {
     public GameObject burst;
+    bool Taken;
 
     private void OnTriggerStay2D(Collider2D other)
     {
-        if (other.name == "Player")
+        if (other.name == "Player" && !Taken)
         {
+            Taken = true;
             other.GetComponent<Player>().KeysNumber++;
 
             GameObject GetBurst = Instantiate (burst, transform.position, transform.rotation) as GameObject;

@@ -64,7 +64,7 @@ public class BubbleEmiter : MonoBehaviour {
 
         Bubbles[i].gameObject.SetActive(true);
         Bubbles[i].localPosition = new Vector3(Random.Range(-0.5f, 0.5f), 0f, 0f);
-        Bubbles[i].GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 50f * Time.deltaTime);
+        Bubbles[i].GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 50f * Time.fixedDeltaTime);
         int T = Random.Range(0, 3);
         Bubbles[i].transform.parent = null;
         Bubbles[i].GetComponent<Bubble>().Center = gameObject.transform.GetChild(0).transform;

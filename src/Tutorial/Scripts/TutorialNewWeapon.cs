@@ -43,9 +43,9 @@ public class TutorialNewWeapon : MonoBehaviour
 
 	private void OnTriggerStay2D(Collider2D other)
 	{
-        CanvasNewWeapon.SetActive(true);
         if (other.gameObject.tag == "Player")
         {
+            CanvasNewWeapon.SetActive(true);
             if(P.AttackID == 0)
 			{
                 BreakWall = false;

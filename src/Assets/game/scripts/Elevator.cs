@@ -80,7 +80,7 @@ public class Elevator : MonoBehaviour
                         {
                             SpawnPointChoosed = UnityEngine.Random.Range(0, 5);
                         }
-                        if (UnityEngine.Random.value > 0.9f)
+                        else
                         {
                             SpawnPointChoosed = UnityEngine.Random.Range(5, 6);
 

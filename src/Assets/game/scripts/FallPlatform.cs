@@ -25,7 +25,7 @@ public class FallPlatform : MonoBehaviour
         Colliders[0].enabled = false;
         Colliders[1].enabled = false;
         Sensor.SetActive(false);
-        transform.localPosition = new Vector3(0, (InitialPosition.y - 1), 0);
+        transform.localPosition = new Vector3(InitialPosition.x, (InitialPosition.y - 1), InitialPosition.z);
 
         if (FallTimeLimit == 0)
         {
@@ -54,7 +54,7 @@ public class FallPlatform : MonoBehaviour
                 {
                     if (Sensor.activeSelf)
                     {
-                        transform.localPosition = new Vector3(InitialPosition.x + Random.Range(0.0f, 0.25f), InitialPosition.y + Random.Range(0.0f, 0.25f), 0);
+                        transform.localPosition = new Vector3(InitialPosition.x + Random.Range(0.0f, 0.25f), InitialPosition.y + Random.Range(0.0f, 0.25f), InitialPosition.z);
                     }
                 }
 
@@ -70,7 +70,7 @@ public class FallPlatform : MonoBehaviour
                         Colliders[1].enabled = false;
                         FallTime = 0;
                         Sensor.SetActive(false);
-                        transform.localPosition = new Vector3(0, (InitialPosition.y - 1), 0);
+                        transform.localPosition = new Vector3(InitialPosition.x, (InitialPosition.y - 1), InitialPosition.z);
                     }
                     
                 }
@@ -80,9 +80,9 @@ public class FallPlatform : MonoBehaviour
 
                     if (!Sensor.activeSelf)
                     {
-                        if(transform.localPosition.y < 0)
+                        if(transform.localPosition.y < InitialPosition.y)
                         {
-                            transform.localPosition = new Vector3(0, transform.localPosition.y + Time.deltaTime*2.0f, 0);
+                            transform.localPosition = new Vector3(InitialPosition.x, transform.localPosition.y + Time.deltaTime*2.0f, InitialPosition.z);
                         }
                         if (GetComponent<SpriteRenderer>().material.color.a == 0)
                         {
