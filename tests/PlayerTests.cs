@@ -72,6 +72,19 @@ public class PlayerTests
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void OnAPlatformDownLetsThePlayerThroughTheFalsePlatformOnlyForAMoment()
+    {
+        Player p = Level();
+        Box("Platform", 0, -0.6f, 6, 0.4f, "Platform", 0, false);
+        GameObject fp = GameObject.Find("Level/FalsePlatform/Collision");
+        fp.transform.position = p.transform.position + new Vector3(0, -0.9f, 0);
+        Game.Keys("wait 2", "DownArrow");
+        Assert.Equal(new[] { 14, 14 }, new[] { p.Platform.layer, fp.layer });
+        Game.Keys("wait 20");
+        Assert.Equal(new[] { 8, 8 }, new[] { p.Platform.layer, fp.layer });
+    }
+
     // ---- 2. melee attack and weapon switching ----
 
     [Fact]
@@ -239,7 +252,7 @@ public class PlayerTests
     [Fact]
     public void GoldenFormSpendsAChargeTransformsIsNotHurtAndEndsAfterMaxTimeGolden()
     {
-        Player p = Level(sl => sl.TempGolden = 0);
+        Player p = Level(sl => { sl.TempGolden = 0; sl.TempWeapon = 1; });
         Image[] charges = Btns().MUI.GoldenIcons;
         Assert.True(charges[0].gameObject.activeSelf);
         Game.Keys("D");
@@ -251,6 +264,8 @@ public class PlayerTests
         Assert.Equal(0, p.Golden);
         Assert.False(charges[0].gameObject.activeSelf);
         Assert.Equal(3, p.Damage);
+        Game.Keys("Q");
+        Assert.Equal(0, p.AttackID);
 
         Box("Spikes", p.transform.position.x, p.transform.position.y, 1, 1, "EnemyAttack");
         Engine.Frames(300);

@@ -13,7 +13,7 @@ public partial class GroundChecker : MonoBehaviour
     {
         if(other.gameObject.tag == "Ground" || other.gameObject.layer == 12)
         {
-            InGround = true;
+            InGroundTrigger = true;
         }
     }
 
@@ -21,7 +21,7 @@ public partial class GroundChecker : MonoBehaviour
     {
         if (other.gameObject.tag == "Ground" || other.gameObject.layer == 12)
         {
-            InGround = false;
+            InGroundTrigger = false;
         }
     }
 }

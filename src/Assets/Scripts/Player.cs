@@ -309,8 +309,7 @@ public class Player : MonoBehaviour
             {
                 if (Platform)
                     Platform.layer = 8;
-                else
-                    FP.gameObject.layer = 8;
+                FP.gameObject.layer = 8;
                 TempoDisable = 0;
             }
         }
@@ -324,7 +323,7 @@ public class Player : MonoBehaviour
             TimeBrilho = TimeBrilho + Time.deltaTime;
             if (TimeBrilho > 0.1f + Random.Range(0, 0.1f)) // spawna pequenas estrelas sobre o player de acordo com o tempo de ativação do spell 
             {
-                GameObject a = Instantiate(Brilho, new Vector3(transform.position.x + Random.Range(-1, 1), transform.position.y + Random.Range(-2, 2), transform.position.z), transform.rotation);
+                GameObject a = Instantiate(Brilho, new Vector3(transform.position.x + Random.Range(-1, 2), transform.position.y + Random.Range(-2, 3), transform.position.z), transform.rotation);
                 Destroy(a, .2f);
                 TimeBrilho = 0;
             }

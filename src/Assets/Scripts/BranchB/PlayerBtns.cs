@@ -32,6 +32,7 @@ public class PlayerBtns : MonoBehaviour {
     void Update()
 	{
 		if (Input.GetKeyDown (KeyCode.R)) {
+			Time.timeScale = 1f;
 			SceneManager.LoadScene (SceneManager.GetActiveScene ().name);
 		}
 		h = Input.GetAxis ("Horizontal");
@@ -68,7 +69,7 @@ public class PlayerBtns : MonoBehaviour {
 				MUI.TimeChangeSpell = 0.0001f;
 				TouchChangeSpell = false;
 			}
-            	if (Input.GetKeyDown(KeyCode.Q) || TouchChangeWeapon && !P.Talking && !P.IsGoldenForm)
+            	if ((Input.GetKeyDown(KeyCode.Q) || TouchChangeWeapon) && !P.Talking && !P.IsGoldenForm)
 				{
 					switch (P.AttackID)
 					{
@@ -109,7 +110,7 @@ public class PlayerBtns : MonoBehaviour {
 					MUI.TimeChangeWeapon = 0.0001f;
 					TouchChangeWeapon = false;
 				}
-				if (Input.GetKey(KeyCode.RightArrow) || h > 0.5f && !P.Talking && !P.Freezed && !P.IsDead)
+				if ((Input.GetKey(KeyCode.RightArrow) || h > 0.5f) && !P.Talking && !P.Freezed && !P.IsDead)
 				{
 					LastDirection = 1;
 					RightArrowDown();
@@ -122,7 +123,7 @@ public class PlayerBtns : MonoBehaviour {
 
 
 				//LEFT
-				if (Input.GetKey(KeyCode.LeftArrow) || h < -0.5f && !P.Talking && !P.Freezed && !P.IsDead)
+				if ((Input.GetKey(KeyCode.LeftArrow) || h < -0.5f) && !P.Talking && !P.Freezed && !P.IsDead)
 				{
 					LastDirection = -1;
 					LeftArrowDown();
@@ -139,7 +140,7 @@ public class PlayerBtns : MonoBehaviour {
 				}
 
 				//Jump
-				if (Input.GetButton("JoystickFire0") && !Input.GetKey(KeyCode.DownArrow) && v > -0.1f || Input.GetKey(KeyCode.UpArrow) && !P.Talking && !P.Freezed && !P.IsDead)
+				if ((Input.GetButton("JoystickFire0") && !Input.GetKey(KeyCode.DownArrow) && v > -0.1f || Input.GetKey(KeyCode.UpArrow)) && !P.Talking && !P.Freezed && !P.IsDead)
 				{
 					Jump();
 				}
@@ -167,7 +168,7 @@ public class PlayerBtns : MonoBehaviour {
 				}
 
 				//Attack
-				if (Input.GetButtonDown("JoystickFire2") || Input.GetKeyDown(KeyCode.A) && !P.Freezed && !P.IsDead)
+				if ((Input.GetButtonDown("JoystickFire2") || Input.GetKeyDown(KeyCode.A)) && !P.Freezed && !P.IsDead)
 				{
 					Attack();
 				}
@@ -190,7 +191,7 @@ public class PlayerBtns : MonoBehaviour {
 				}
 
 				//CaveEntrance
-				if (Input.GetKeyDown(KeyCode.DownArrow) || v < -0.2f && Input.GetButtonUp("JoystickFire0") && !P.Freezed && !P.IsDead)
+				if ((Input.GetKeyDown(KeyCode.DownArrow) || v < -0.2f && Input.GetButtonUp("JoystickFire0")) && !P.Freezed && !P.IsDead)
 				{
 					if (!P.InMercant)
 					{
