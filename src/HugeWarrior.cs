@@ -39,6 +39,7 @@ public class HugeWarrior : MonoBehaviour {
       Anim.GetComponent<SpriteRenderer>().material.color = new Color(0, 0.72f, 1, 1);
       
       Attack = false;
+      ColliderAttack.SetActive(false);
 
       Anim.speed = 0f;
       Body.velocity = new Vector2(0, 0);

@@ -127,6 +127,7 @@ public class Lizard : MonoBehaviour {
 
         ColliderBody.gameObject.tag = "EnemyAttack";
 
+        TimeAttack = 0;
         Anim.speed = 1f;
         Frozed = false;
       }

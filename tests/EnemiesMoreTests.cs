@@ -224,6 +224,9 @@ public class EnemiesMoreTests
         Assert.True(Until(() => !ball, 60));
         Assert.InRange(GameObject.Find("BurstAcidBall(Clone)").transform.position.y, -1.5f, -1);
         Assert.Equal(2, p.Life);
+
+        statue.HideEyes = true;
+        Assert.True(Until(() => GameObject.Find("AcidBall(Clone)"), 120, () => Assert.False(eyes.enabled)));
         Assert.Empty(Engine.Errors);
     }
 
@@ -348,6 +351,19 @@ public class EnemiesMoreTests
     }
 
     [Fact]
+    public void HedgehogFrozenWithItsSpikesOutHurtsNoMore()
+    {
+        Player p = Level();
+        Hedgehog he = Enemies.Enemy<Hedgehog, HedgehogBody>(0);
+        GameObject spikes = he.transform.Find("Sprites/ColliderAttack").gameObject;
+        p.transform.position = new Vector3(-1.5f, 0, 0);
+        Game.Keys("wait 1");
+        Assert.True(Until(() => spikes.activeSelf, 60));
+        Freeze(p, Body(he));
+        Assert.False(spikes.activeSelf);
+    }
+
+    [Fact]
     public void EvilMageWalksSlowlyStopsFacesThePlayerCastsAMagicBallThatHurtsAndDiesToTwoHitsEvenFrozen()
     {
         Player p = Level();
@@ -378,6 +394,21 @@ public class EnemiesMoreTests
         Freeze(p, Body(mage));
         Hit(p, Body(mage));
         Dies(p, mage);
+    }
+
+    [Fact]
+    public void StationaryEvilMageFrozenFromAfarStaysPutAfterItThaws()
+    {
+        Player p = Level();
+        EvilMage mage = Clawless<EvilMage, EvilMageBody>(0);
+        mage.Stoped = true;
+        p.transform.position = new Vector3(-3, 0, 0);
+        p.SpellID = 1;
+        Game.Keys("S", "wait 3");
+        Assert.Equal(0, mage.Anim.speed);
+        Game.Keys("wait 160");
+        Assert.Equal(1, mage.Anim.speed);
+        Assert.Equal(0, mage.Body.velocity.x);
     }
 
     // ---- effects: EnemyLightning then EvilBoom, and the PersecutorBall ----

@@ -212,6 +212,18 @@ public class EnemiesTests
     }
 
     [Fact]
+    public void HugeWarriorFrozenMidStrikeHurtsNoMore()
+    {
+        Player p = Armed();
+        HugeWarrior hw = Enemies.Enemy<HugeWarrior, BodyHuge>(1.5f);
+        p.transform.position = new Vector3(0.55f, 0, 0);
+        Game.Keys("wait 1");
+        for (int i = 0; i < 100 && !hw.ColliderAttack.activeSelf; i++) Engine.Frame();
+        Freeze(p, hw);
+        Assert.False(hw.ColliderAttack.activeSelf);
+    }
+
+    [Fact]
     public void LootIsACoinAndOnALowRollAManaOrbButNoLifeOrbInTheFirstLevelsAndTheDropUpgradeHalvesTheRoll()
     {
         Player p = Enemies.Level();
@@ -315,6 +327,18 @@ public class EnemiesTests
     }
 
     [Fact]
+    public void LizardFrozenMidBiteWalksAgainAfterItThaws()
+    {
+        Player p = Armed();
+        Lizard li = Enemies.Enemy<Lizard, LizardBody>(0);
+        Game.Keys("wait 2");
+        Freeze(p, li);
+        p.transform.position = new Vector3(-30, 0, 0);
+        Game.Keys("wait 250");
+        Assert.Equal(3, System.Math.Abs(li.Body.velocity.x));
+    }
+
+    [Fact]
     public void BoarWalksWindsUpThenChargesThroughThePlayerTurningAtAWallAndDiesToTwoHits()
     {
         Player p = Armed();
@@ -409,6 +433,21 @@ public class EnemiesTests
         Game.Keys("wait 12");
         Hit(p, bo, "S");
         Dies(p, bo);
+    }
+
+    [Fact]
+    public void StationaryBlueOrcFrozenFromAfarStaysPutAfterItThaws()
+    {
+        Player p = Armed();
+        BlueOrc bo = Enemies.Enemy<BlueOrc, BlueOrcBody>(0, 0);
+        bo.Stoped = true;
+        p.transform.position = new Vector3(-3, 0, 0);
+        p.SpellID = 1;
+        Game.Keys("S", "wait 3");
+        Assert.Equal(0, bo.Anim.speed);
+        Game.Keys("wait 160");
+        Assert.Equal(1, bo.Anim.speed);
+        Assert.Equal(0, bo.Body.velocity.x);
     }
 
     [Fact]

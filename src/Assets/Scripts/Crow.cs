@@ -46,7 +46,7 @@ public class Crow : MonoBehaviour {
                 GetComponent<SpriteRenderer>().material.color = new Color(1f, 1f, 1f, 1f);
                 transform.Find("Body").gameObject.tag = "EnemyAttack";
                 GetComponent<Animator>().speed = 1f;
-                GetComponent<Rigidbody2D>().velocity = new Vector2(-VeloX * gameObject.transform.localScale.x * Time.deltaTime, GetComponent<Rigidbody2D>().velocity.y);
+                GetComponent<Rigidbody2D>().velocity = new Vector2(-VeloX * gameObject.transform.localScale.x * Time.fixedDeltaTime, GetComponent<Rigidbody2D>().velocity.y);
                 Frozed = false;
             }
         }
@@ -54,16 +54,16 @@ public class Crow : MonoBehaviour {
         if (PlayerDetected && !Death && !Frozed)
         {
 
-            GetComponent<Rigidbody2D>().velocity = new Vector2(-VeloX * gameObject.transform.localScale.x * Time.deltaTime, GetComponent<Rigidbody2D>().velocity.y);
+            GetComponent<Rigidbody2D>().velocity = new Vector2(-VeloX * gameObject.transform.localScale.x * Time.fixedDeltaTime, GetComponent<Rigidbody2D>().velocity.y);
             Tempo = Tempo + Time.deltaTime;
             if (Tempo < 1)
             {
-                GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x, -VeloY * Time.deltaTime);
+                GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x, -VeloY * Time.fixedDeltaTime);
             }
 
             if (Tempo > 1)
             {
-                GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x, VeloY * Time.deltaTime);
+                GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x, VeloY * Time.fixedDeltaTime);
             }
 
             if (Tempo > 2)

@@ -78,8 +78,9 @@ public class EvilMage : MonoBehaviour
                 FrozedTime = 0;
                 Anim.GetComponent<SpriteRenderer>().material.color = new Color(1,1,1,1);
                 Anim.transform.GetChild(0).gameObject.tag = "EnemyAttack";
-                Walk = true;
+                Walk = !Stoped;
                 TimeAttack = 0;
+                Dispared = false;
                 Anim.speed = 1;
                 Frozed = false;
             }

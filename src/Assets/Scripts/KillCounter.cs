@@ -47,7 +47,15 @@ public class KillCounter : MonoBehaviour
             {
                 TimeToKill = TimeToKill + Time.deltaTime;
             }
-            if (TimeToSpawn > FrequenceToSpawn)
+            bool FarPoint = false;
+            for (int i = 0; i < SpawnPoints.Length; i++)
+            {
+                if (Vector3.Distance(SpawnPoints[i].position, P.transform.position) >= 5)
+                {
+                    FarPoint = true;
+                }
+            }
+            if (TimeToSpawn > FrequenceToSpawn && FarPoint)
             {
                 do
                 {

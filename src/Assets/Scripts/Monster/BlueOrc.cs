@@ -75,6 +75,7 @@ public class BlueOrc : MonoBehaviour
             Anim.GetComponent<SpriteRenderer>().material.color = new Color(0, 0.72f, 1, 1);
             Walk = false;
             Attack = false;
+            ColliderAttack.SetActive(false);
             Anim.speed = 0;
             Body.velocity = new Vector2(0, 0);
             FrozedTime += Time.deltaTime;
@@ -94,7 +95,7 @@ public class BlueOrc : MonoBehaviour
                 FrozedTime = 0;
                 Anim.GetComponent<SpriteRenderer>().material.color = new Color(1, 1, 1, 1);
                 Anim.transform.Find("Body").gameObject.tag = "EnemyAttack";
-                Walk = true;
+                Walk = !Stoped;
                 TimeAttack = 0;
                 Anim.speed = 1;
                 Frozed = false;

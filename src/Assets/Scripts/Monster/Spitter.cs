@@ -63,6 +63,7 @@ public class Spitter : MonoBehaviour {
 				Anim.transform.Find("Body").gameObject.tag = "EnemyAttack";
 				Walk = true;
 				TempoAttack = 0f;
+				Shooted = false;
 				Anim.speed = 1f;
 				Frozed = false;
 			}

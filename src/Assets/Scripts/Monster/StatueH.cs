@@ -79,7 +79,7 @@ public class StatueH : MonoBehaviour {
 		if(Active == true && Player){
 			if(IsFlameEmit == true){
 				if(CenterPoint){
-					if(Vector3.Distance(CenterPoint.transform.position, Player.transform.position) < 50){
+					if(Vector3.Distance(CenterPoint.transform.position, Player.transform.position) < DistanceCenter){
 						EmitFlame();
 					}
 				}
@@ -88,7 +88,7 @@ public class StatueH : MonoBehaviour {
 				}
 			}else{
 				if(CenterPoint){
-					if(Vector3.Distance(CenterPoint.transform.position, Player.transform.position) < 50){
+					if(Vector3.Distance(CenterPoint.transform.position, Player.transform.position) < DistanceCenter){
 						AttackFunction();
 					}
 				}
@@ -170,6 +170,9 @@ public class StatueH : MonoBehaviour {
 			TempoAttack = TempoAttack + Time.deltaTime;
 			if(TempoAttack >= FrequenceAttack - 1f && TempoAttack < FrequenceAttack && HideEyes == false){
 				BlinkEyes();
+			}
+			if(TempoAttack >= FrequenceAttack - 1f && TempoAttack < FrequenceAttack && HideEyes == true){
+				TempoEyes = TempoEyes + Time.deltaTime;
 			}
 			if(TempoAttack >= FrequenceAttack - 0.15f && ShootPoint.activeSelf == false){
 				ShootPoint.SetActive(true);

@@ -8,7 +8,7 @@ public class MonsterKillCounter : MonoBehaviour {
 	}
 	
 	void OnDestroy () {
-	if(GameObject.FindGameObjectWithTag("Player").GetComponent<Player>().KCounter)
+	if(GameObject.FindGameObjectWithTag("Player") && GameObject.FindGameObjectWithTag("Player").GetComponent<Player>().KCounter)
 	{
 	GameObject.FindGameObjectWithTag("Player").GetComponent<Player>().KCounter.KilledMonsters++;
 	GameObject.FindGameObjectWithTag("Player").GetComponent<Player>().KCounter.TimeToKill=0f;
