@@ -74,7 +74,7 @@ public class SpearMonster : MonoBehaviour {
 				Anim.GetComponent<SpriteRenderer>().material.color = new Color(1, 1, 1, 1);
 
         Anim.transform.GetChild(0).gameObject.tag = "EnemyAttack";
-				Walk = true;
+				Walk = !Stoped;
         Anim.speed = 1f;
         TimeWalk = 0;
 				TimeAttack = 0;

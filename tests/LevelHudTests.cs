@@ -485,6 +485,20 @@ public class LevelHudTests
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void ArenaWaitsWhileEverySpawnPointIsNearThePlayer()
+    {
+        Game.Start("Level_A_001");
+        KillCounter arena = Arena(3);
+        Walk("RightArrow", 15);
+        arena.SpawnPoints[1].position = arena.SpawnPoints[0].position;
+        Assert.True(System.Threading.Tasks.Task.Run(() => Game.Keys("wait 160")).Wait(10000)); // no hang
+        Assert.Null(GameObject.Find("SpawnEffect(Clone)"));
+        arena.SpawnPoints[1].position = new Vector3(11, 0, 0);
+        Game.Keys("wait 1");
+        Assert.Equal(11f, GameObject.Find("SpawnEffect(Clone)").transform.position.x, 3);
+    }
+
     // ---- Job 7: the end special scene ----
 
     [Fact]

@@ -61,6 +61,7 @@ public class StrongMonster : MonoBehaviour {
 			
 			Walk = false;
 			Attack = false;
+			ColliderAttack.SetActive(false);
 			Anim.speed = 0f;
 			Body.velocity = new Vector2(0f,0f);
 			FrozedTime += Time.deltaTime;
@@ -75,7 +76,7 @@ public class StrongMonster : MonoBehaviour {
 				FrozedTime = 0f;
 				Anim.GetComponent<SpriteRenderer>().material.color = new Color(1f,1f,1f,1f);
 				Anim.transform.Find("Body").gameObject.tag = "EnemyAttack";
-				Walk = true;
+				Walk = !Stoped;
 				TimeAttack = 0f;
 				Anim.speed = 1f;
 				Frozed = false;
