@@ -520,8 +520,8 @@ public class EnemiesMoreTests
 
     // ---- job 4: the HugeArmor boss ----
 
-    /// <summary>The boss as its prefab is, at (x, 0) on the level's ground, with its door, lever and two saws.</summary>
-    static HugeArmor Boss(float x)
+    /// <summary>The boss as its prefab is, at (x, 0) on the level's ground, with its door, lever and n saws.</summary>
+    static HugeArmor Boss(float x, int n = 2)
     {
         HugeArmor ha = null;
         if (!Resources.Load("SpinBlade")) Engine.Register("SpinBlade", new AudioClip(1f));
@@ -538,8 +538,8 @@ public class EnemiesMoreTests
             Scenes.Add<ArenaGravity>(go);
             HASawManager saws = Scenes.Add<HASawManager>(go);
             saws.MaxTimeDelay = 0.1f;
-            saws.S = new Saw[2];
-            for (int i = 0; i < 2; i++)
+            saws.S = new Saw[n];
+            for (int i = 0; i < n; i++)
             {
                 GameObject saw = Scenes.Obj("Saw");
                 saw.transform.position = new Vector3(x - 8 + 16 * i, 2, 0);
@@ -641,6 +641,38 @@ public class EnemiesMoreTests
         Game.Keys("wait 30");
         Assert.False(ha);
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void HugeArmorHitInTheEyesDuringItsSlamPutsAwayItsAttackCollider()
+    {
+        Player p = Level();
+        p.MUI.SL.TempWeapon = 2;
+        HugeArmor ha = Boss(10);
+        EyesHugeArmor eyes = ha.GetComponentInChildren<EyesHugeArmor>();
+        Game.Keys("Q", "Q");
+        Assert.True(Until(() => ha.Action == 3 && ha.ColliderAttack.enabled, 3000, Ledge(p)));
+        Action aim = () => p.transform.position = ha.transform.position - new Vector3(6, 0, 0);
+        aim();
+        Game.Keys("A");
+        Assert.True(Until(() => eyes.Life < 10, 15, aim));
+        Until(() => false, 10, Ledge(p));
+        Assert.False(ha.ColliderAttack.enabled);
+    }
+
+    [Fact]
+    public void HugeArmorStartsEverySawWhenTheirCountIsOdd()
+    {
+        foreach (int n in new[] { 1, 3 })
+        {
+            Level();
+            HASawManager saws = Boss(10, n).GetComponent<HASawManager>();
+            Game.Keys("wait 5");
+            saws.EnableSaw = true;
+            Game.Keys("wait 20");
+            Assert.All(saws.S, s => Assert.False(s.DontMove));
+            Assert.Empty(Engine.Errors);
+        }
     }
 
     [Fact]

@@ -68,7 +68,7 @@ public class HASawManager : MonoBehaviour {
                 InitiateSaws(S[S.Length - i - 1]);
                 i++;
                 TimeDelay = 0;
-                if (i == ((S.Length / 2)))
+                if (i == ((S.Length + 1) / 2))
                 {
 
                     i = 0;

@@ -83,6 +83,7 @@ public class FlameEmission : MonoBehaviour {
                 if (FlamesToReactive[y] != null) {
                     
                     SetVelocity(FlamesToReactive[y]);
+                    FlamesToReactive[y] = null;
 
                     y = y + 1;
 

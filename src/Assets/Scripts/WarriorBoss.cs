@@ -122,12 +122,13 @@ public class WarriorBoss : MonoBehaviour
         if (Death == true)
         {
             Anim.SetInteger("Attack", -10);
-            Anim.Play("Death", 1, 0);
             Body.velocity = new Vector2(0,Body.velocity.y);
             if (TimeDeath== 0)
             {
+                Anim.Play("Death", 1, 0);
                 Walk = false;
                 Attack = false;
+                ColliderAttack.SetActive(false);
                 Anim.GetComponent<SpriteRenderer>().material.color = new Color(1, 0, 0);
             }
            
@@ -206,7 +207,6 @@ public class WarriorBoss : MonoBehaviour
                 Anim.SetInteger("Attack", 0);
                 Attack = true;
                 AttackAtual = Random.Range(1, 3);
-                AttackAtual = 0;
             }
         }
 

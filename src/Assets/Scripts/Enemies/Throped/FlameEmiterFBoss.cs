@@ -79,6 +79,7 @@ public class FlameEmiterFBoss : MonoBehaviour {
 		if(FlamesToReactive[y] != null)
 		{
 		SetVelocity(FlamesToReactive[y]);
+		FlamesToReactive[y] = null;
 		y++;
 		if(y>=FlamesToReactive.Length)
 		{
@@ -112,7 +113,7 @@ public class FlameEmiterFBoss : MonoBehaviour {
 	      
 		if(TimeLife!=0f)
 		{ 
-		F.GetComponent<Flame>().TimeLifeMax = 20f;
+		F.GetComponent<Flame>().TimeLifeMax = TimeLife;
 		}
 		F.SetActive(true);
 		F.GetComponent<Animator>().Play("NormalFlame",1,Random.Range(0f,0.5f));

@@ -155,8 +155,11 @@ public class HugeArmor : MonoBehaviour
     }
     void Idle()
     {
-        Anim.SetLayerWeight(1, 0);
-        Anim.Play("Idle", 0, 0);
+        if (TimeBehaviour == 0)
+        {
+            Anim.SetLayerWeight(1, 0);
+            Anim.Play("Idle", 0, 0);
+        }
         Body.velocity = new Vector2(0, Body.velocity.y);
         TimeBehaviour += Time.deltaTime;
         if (TimeBehaviour > .5f && GroundA)
@@ -349,6 +352,7 @@ public class HugeArmor : MonoBehaviour
             AirAttackK = 0;
             TimeBehaviour = 0;
             Body.gravityScale = 10;
+            ColliderAttack.enabled = false;
             GetComponent<HASawManager>().EnableSaw = false;
 
             Anim.SetLayerWeight(2, 1);
