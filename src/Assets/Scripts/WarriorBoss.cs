@@ -207,6 +207,7 @@ public class WarriorBoss : MonoBehaviour
                 Anim.SetInteger("Attack", 0);
                 Attack = true;
                 AttackAtual = Random.Range(1, 3);
+                AttackAtual = 0;
             }
         }
 
