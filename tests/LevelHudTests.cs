@@ -492,7 +492,9 @@ public class LevelHudTests
         KillCounter arena = Arena(3);
         Walk("RightArrow", 15);
         arena.SpawnPoints[1].position = arena.SpawnPoints[0].position;
-        Assert.True(System.Threading.Tasks.Task.Run(() => Game.Keys("wait 160")).Wait(10000)); // no hang
+        System.Threading.Thread run = new System.Threading.Thread(() => Game.Keys("wait 160")) { IsBackground = true };
+        run.Start();
+        Assert.True(run.Join(10000)); // no hang
         Assert.Null(GameObject.Find("SpawnEffect(Clone)"));
         arena.SpawnPoints[1].position = new Vector3(11, 0, 0);
         Game.Keys("wait 1");
