@@ -553,7 +553,12 @@ public class BossTests
         O("Flame", center);
         O("FlameB", center);
         A<CircleCollider2D>(center).isTrigger = true;
-        cetro.PersecutorBall = Prefab("PersecutorBall", null, typeof(Rigidbody2D));
+        cetro.PersecutorBall = Prefab("PersecutorBall", "EnemyAttack", typeof(Rigidbody2D));
+        PersecutorBall ball = A<PersecutorBall>(cetro.PersecutorBall);
+        ball.Velo = 7;
+        Box(cetro.PersecutorBall, 1, 1);
+        O("Ball", cetro.PersecutorBall);
+        ball.Tails = Enumerable.Range(0, 9).Select(i => Sprite("Tail", cetro.PersecutorBall)).ToArray();
         Demon<TriDemonCajado>(24, 15, burst).CommonBullet = Prefab("CommonBullet", "Shot");
     }
 
@@ -584,6 +589,28 @@ public class BossTests
         Until(() => !GameObject.Find("LifeHolder"));
         Assert.True(DoorOpened);
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void SceptreDemonLeftAloneSendsAPersecutorBallThatHomesOnAStillPlayerAndHurtsHim()
+    {
+        Arena("BossB", TriDemon);
+        Player p = Player.GetComponent<Player>();
+        foreach (string name in new[] { "TriDemonFoice", "TriDemonCajado" })
+        {
+            GameObject demon = GameObject.Find(name);
+            Hit(demon.transform.Find("Sprite/Body").gameObject, () => !demon);
+        }
+        Transform cetro = GameObject.Find("TriDemonCetro").transform;
+        Until(() =>
+        {
+            if (!p.Talking) Player.position = cetro.position + new Vector3(-5.8f, -1.24f, 0);
+            return Count("PersecutorBall(Clone)", "EnemyAttack") > 0;
+        });
+        float life = p.Life;
+        Until(() => p.Life < life, 250);
+        Assert.Equal(0, Count("PersecutorBall(Clone)", "EnemyAttack"));
+        Assert.Equal(1, Count("BurstAcidBall(Clone)", "Untagged"));
     }
 
     // ---- 7: Evil Golem, 8: Goat head (BossA); 9: Evil Snake (BossB) ----

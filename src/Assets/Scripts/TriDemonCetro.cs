@@ -294,7 +294,7 @@ public class TriDemonCetro : MonoBehaviour
             if(AttackN<3){
             Thisbullet = Instantiate(ParaliserBullet,ShootPoint.position, ShootPoint.rotation);}
             if(AttackN>=3){
-            Thisbullet = PersecutorBullet = Instantiate(PersecutorBall,ShootPoint.position, ShootPoint.rotation);}
+            PersecutorBullet = Instantiate(PersecutorBall,ShootPoint.position, ShootPoint.rotation);}
             Thisbullet.GetComponent<Rigidbody2D>().AddForce(Thisbullet.transform.right*700);
         }
             if(AttackN>=4-BossNumber)
