@@ -25,7 +25,7 @@ public class ArenaGravity : MonoBehaviour
     }
 }
 
-/// <summary>Issue 10: the bosses, each in a boss scene set up as the example's level plus the boss as its prefab
+/// <summary>The bosses, each in a boss scene set up as the example's level plus the boss as its prefab
 /// would be; the player's sword (key A) hits them: bar, attack cycle, change of form, door or final cinematic.</summary>
 public class BossTests
 {
@@ -164,7 +164,7 @@ public class BossTests
         Assert.True(done());
     }
 
-    // ---- 1 and 4: the boss bar and the change of form; the Warrior boss (BossC) ----
+    // ---- the boss bar and the change of form; the Warrior boss (BossC) ----
 
     static GameObject Circle(string name, bool big)
     {
@@ -305,7 +305,7 @@ public class BossTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- 6: Throped, the final boss (BossC) ----
+    // ---- Throped, the final boss (BossC) ----
 
     [Fact]
     public void ThropedFiresLaserBarriersAndFlameRainAndAtItsEndLoadsTheFinalCinematic()
@@ -342,7 +342,7 @@ public class BossTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- 2: Giant Beetle (BossA) ----
+    // ---- Giant Beetle (BossA) ----
 
     static GameObject BeetleUltra()
     {
@@ -427,7 +427,7 @@ public class BossTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- 3: Witcher (BossB) ----
+    // ---- Witcher (BossB) ----
 
     static GameObject WitcherUltra()
     {
@@ -516,7 +516,7 @@ public class BossTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- 5: Tri-Demon (BossB) ----
+    // ---- Tri-Demon (BossB) ----
 
     /// <summary>A demon named as the others find it: "RotationCenter", "Sprite" with "ShootPoint", "AttackCollider"
     /// and the hurtbox "Body" (BodyTDemon).</summary>
@@ -613,7 +613,7 @@ public class BossTests
         Assert.Equal(1, Count("BurstAcidBall(Clone)", "Untagged"));
     }
 
-    // ---- 7: Evil Golem, 8: Goat head (BossA); 9: Evil Snake (BossB) ----
+    // ---- Evil Golem, Goat head (BossA); Evil Snake (BossB) ----
 
     static void Golem()
     {

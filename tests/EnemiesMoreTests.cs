@@ -113,7 +113,7 @@ public class EnemiesMoreTests
         Assert.False(burst);
     }
 
-    // ---- job 2: the enemies ----
+    // ---- the enemies ----
 
     [Fact]
     public void BatHoversAboveThePlayerSpitsAcidThatCostsALifeFliesOffAndDiesToTwoHitsEvenFrozen()
@@ -481,7 +481,7 @@ public class EnemiesMoreTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- job 3: the monster spawner ----
+    // ---- the monster spawner ----
 
     [Fact]
     public void MonsterSpawnerRisesOutOfTheGroundSpawnsItsMonsterHalfwayAndGoes()
@@ -518,7 +518,7 @@ public class EnemiesMoreTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- job 4: the HugeArmor boss ----
+    // ---- the HugeArmor boss ----
 
     /// <summary>The boss as its prefab is, at (x, 0) on the level's ground, with its door, lever and n saws.</summary>
     static HugeArmor Boss(float x, int n = 2)

@@ -32,7 +32,7 @@ public class LevelHudTests
 
     static void Walk(string key, int frames) { Game.Keys(key + " " + frames); }
 
-    // ---- Job 1: level HUD from the save ----
+    // ---- level HUD from the save ----
 
     [Fact]
     public void HudShowsTheSlotsLifeManaGoldenWeaponSpellCoinsAndArrows()
@@ -71,7 +71,7 @@ public class LevelHudTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- Job 2: level end through the GoPlate ----
+    // ---- level end through the GoPlate ----
 
     [Fact]
     public void GoPlateWinsTheLevelSavesProgressAndEnterGoesToTheNextLevel()
@@ -168,7 +168,7 @@ public class LevelHudTests
         Assert.DoesNotContain(Engine.Errors, e => e.StackTrace.Contains("ManagerUI") || e.StackTrace.Contains("GoPlate"));
     }
 
-    // ---- Job 3: pause and audio options ----
+    // ---- pause and audio options ----
 
     [Fact]
     public void PauseStopsTimeAndOptionsKeysStoreTheVolumes()
@@ -236,7 +236,7 @@ public class LevelHudTests
         Assert.Equal(0.9f, GameObject.Find("Main Camera").GetComponent<AudioSource>().volume, 3);
     }
 
-    // ---- Job 4: tutorial zones ----
+    // ---- tutorial zones ----
 
     /// <summary>The level's "Tutorials" hints and one hint zone (TriggerTutorial) at x.</summary>
     static TriggerTutorial TutorialZone(int nTut, float x)
@@ -343,7 +343,7 @@ public class LevelHudTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- Job 5: chests ----
+    // ---- chests ----
 
     static Bau Chest(float x)
     {
@@ -425,7 +425,7 @@ public class LevelHudTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- Job 6: kill-counter arena ----
+    // ---- kill-counter arena ----
 
     static KillCounter Arena(float x)
     {
@@ -501,7 +501,7 @@ public class LevelHudTests
         Assert.Equal(11f, GameObject.Find("SpawnEffect(Clone)").transform.position.x, 3);
     }
 
-    // ---- Job 7: the end special scene ----
+    // ---- the end special scene ----
 
     [Fact]
     public void SpecialSceneHidesTheHudRaisesTheCameraAndShowsTheLogo()

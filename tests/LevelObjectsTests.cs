@@ -5,10 +5,10 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 8, jobs 1-5: level construction, coins and orbs, keys and doors, checkpoints and evil symbols, prisoner.</summary>
+/// <summary>Level construction, coins and orbs, keys and doors, checkpoints and evil symbols, prisoner.</summary>
 public class LevelObjectsTests
 {
-    // ---- 1. level construction ----
+    // ---- level construction ----
 
     [Fact]
     public void LevelConstructorTagsPartsPlacesFlamesAndCheckpointsAndAnimatesTheWater()
@@ -59,7 +59,7 @@ public class LevelObjectsTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- 2. coins, orbs and bottles ----
+    // ---- coins, orbs and bottles ----
 
     [Fact]
     public void LootCoinPickedUpIsSavedShownWithThePickupEffect()
@@ -131,7 +131,7 @@ public class LevelObjectsTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- 3. keys and locked doors ----
+    // ---- keys and locked doors ----
 
     [Fact]
     public void KeyIsCountedAndOpensTheLockedDoorWhichTakesIt()
@@ -170,7 +170,7 @@ public class LevelObjectsTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- 4. checkpoints and evil symbols ----
+    // ---- checkpoints and evil symbols ----
 
     [Fact]
     public void PlayerDyingAfterTheFirstCheckpointStartsThereWithTheBrokenSymbolKept()
@@ -233,7 +233,7 @@ public class LevelObjectsTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- 5. prisoner ----
+    // ---- prisoner ----
 
     [Fact]
     public void FreedPrisonerIsCountedTalksOpensTheDoorRunsOffAndReleasesThePlayer()

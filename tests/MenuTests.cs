@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 4: save slots, PC and touch menus, loading screen, first launch and cinematics, cards shop, swipe down.</summary>
+/// <summary>Save slots, PC and touch menus, loading screen, first launch and cinematics, cards shop, swipe down.</summary>
 public class MenuTests
 {
     // ---- save slots ----

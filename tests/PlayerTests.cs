@@ -7,10 +7,10 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 7: the player in Level_A_001, driven by keys (PlayerBtns, Player) and the touch buttons' methods.</summary>
+/// <summary>The player in Level_A_001, driven by keys (PlayerBtns, Player) and the touch buttons' methods.</summary>
 public class PlayerTests
 {
-    // ---- 1. walk, jump, hold, double jump, land ----
+    // ---- walk, jump, hold, double jump, land ----
 
     [Fact]
     public void WalksJumpsHigherWhenHeldDoubleJumpsOnceAndLands()
@@ -85,7 +85,7 @@ public class PlayerTests
         Assert.Equal(new[] { 8, 8 }, new[] { p.Platform.layer, fp.layer });
     }
 
-    // ---- 2. melee attack and weapon switching ----
+    // ---- melee attack and weapon switching ----
 
     [Fact]
     public void SwordThenAxeHitTheEnemyForTheirDamageAndQCyclesTheWeaponsTheSaveHolds()
@@ -138,7 +138,7 @@ public class PlayerTests
         Assert.Equal(0, p.Anim.GetInteger("Attack"));
     }
 
-    // ---- 3. bow ----
+    // ---- bow ----
 
     [Fact]
     public void BowShootsArrowsTheWayThePlayerFacesCountsThemAndAStuckArrowHoldsThePlayer()
@@ -190,7 +190,7 @@ public class PlayerTests
         Assert.Equal(0, p.Anim.GetInteger("Jump"));
     }
 
-    // ---- 4. spells ----
+    // ---- spells ----
 
     [Fact]
     public void FireIceAndShockSpendManaShownOnTheBarAndESwitchesBetweenTheSavedSpells()
@@ -247,7 +247,7 @@ public class PlayerTests
         Assert.False(GameObject.Find("FireBall(Clone)"));
     }
 
-    // ---- 5. golden form ----
+    // ---- golden form ----
 
     [Fact]
     public void GoldenFormSpendsAChargeTransformsIsNotHurtAndEndsAfterMaxTimeGolden()
@@ -279,7 +279,7 @@ public class PlayerTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- 6. damage and death ----
+    // ---- damage and death ----
 
     [Fact]
     public void AnEnemyHitCostsALifeShakesTheCameraAndGivesAShortInvulnerability()
@@ -359,7 +359,7 @@ public class PlayerTests
         Near(new Vector3(0, 0, 0), GameObject.Find("Player").transform.position);
     }
 
-    // ---- 7. water ----
+    // ---- water ----
 
     [Fact]
     public void InWaterThePlayerSlowsOxygenDrainsThenCostsLifeBubblesRiseAndLeavingRestoresIt()
@@ -396,7 +396,7 @@ public class PlayerTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- 8. camera ----
+    // ---- camera ----
 
     [Fact]
     public void CameraFollowsWithinItsLowerLimitHoldsAFixedPointWhereToldAndTheBackgroundFollows()

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The merchant's shop, the ads, the purchases and the special offer (issue 6).</summary>
+/// <summary>The merchant's shop, the ads, the purchases and the special offer.</summary>
 public class ShopTests
 {
     // ---- the jobs ----

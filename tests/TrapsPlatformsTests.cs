@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Scenes;
 
-// Issue 8, jobs 6 to 10: levers, doors, elevator, activators, cave entrance; platforms; traps; rolling stones;
+// Levers, doors, elevator, activators, cave entrance; platforms; traps; rolling stones;
 // breakable rock and props. Each test loads Level_A_001 (the player stands at (0, 0) on the ground) and adds
 // the objects a level would hold, as their prefabs have them.
 public class TrapsPlatformsTests
@@ -66,7 +66,7 @@ public class TrapsPlatformsTests
         return door;
     }
 
-    // ---- job 6: levers, metal doors, elevator, proximity activators, cave entrance ----
+    // ---- levers, metal doors, elevator, proximity activators, cave entrance ----
 
     [Fact]
     public void SwordHitTurnsLeversThatOpenTheirDoorsAndTheStopwatchOneClosesItAgain()
@@ -241,7 +241,7 @@ public class TrapsPlatformsTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- job 7: platforms ----
+    // ---- platforms ----
 
     [Fact]
     public void MovingPlatformStartsWhenThePlayerStepsOnItAndCarriesHim()
@@ -383,7 +383,7 @@ public class TrapsPlatformsTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- job 8: traps hurt the player ----
+    // ---- traps hurt the player ----
 
     // A fresh level with one trap: its script brings its blade onto the player, who loses one life.
     static void Hurts(Action build)
@@ -569,7 +569,7 @@ public class TrapsPlatformsTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- job 9: rolling stones ----
+    // ---- rolling stones ----
 
     [Fact]
     public void RollingStonesComeInTurnAfterTheTutorialCarryThePlayerAndEndAtTheDestroyer()
@@ -632,7 +632,7 @@ public class TrapsPlatformsTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- job 10: a rock only the axe breaks; props any hit breaks ----
+    // ---- a rock only the axe breaks; props any hit breaks ----
 
     [Fact]
     public void SwordBreaksThePotButOnlyTheAxeBreaksTheRock()
