@@ -35,7 +35,7 @@ public class Arrow : MonoBehaviour {
     void OnDestroy() {
         if (gameObject.transform.Find("Player")) {
             gameObject.transform.Find("Player").GetComponent<Player>().InPlatform = false;
-            gameObject.transform.Find("Player").transform.parent = null;
+            gameObject.transform.Find("Player").parent = null;
         }
     }
 }

@@ -1079,11 +1079,11 @@ public class Player : MonoBehaviour
             Anim.SetLayerWeight(7, 1);
             Anim.SetInteger("Transforming", 0);
             TouchJump = true; // ativa o boost
-            if (!TransformEffect.gameObject.activeSelf && k == 0) // se o efeito de transformação já não existe inicia e dá as estruturas necessária para o efeito ser gerado na tela -SMOOK SMOOK-
+            if (!TransformEffect.activeSelf && k == 0) // se o efeito de transformação já não existe inicia e dá as estruturas necessária para o efeito ser gerado na tela -SMOOK SMOOK-
             {
                 TransformEffect.SetActive(true);
-                TransformEffect.transform.GetChild(1).transform.localScale = new Vector3(2, 2, 1);
-                TransformEffect.transform.GetChild(0).transform.localScale = new Vector3(4, 4, 1);
+                TransformEffect.transform.GetChild(1).localScale = new Vector3(2, 2, 1);
+                TransformEffect.transform.GetChild(0).localScale = new Vector3(4, 4, 1);
             }
             k = 0; // zera o efeito de separador do explode e desactiva o efeito da fumaça na troca de animação
         }
@@ -1116,7 +1116,7 @@ public class Player : MonoBehaviour
                 PSM.PlaySFX(8);
                 GameObject a = Instantiate(Boom, transform.position, transform.rotation); // boom no chão
                 Destroy(a, .23f); // destroi no ar
-                TransformEffect.transform.GetChild(0).transform.localScale = new Vector3(1, 1, 1); // faz a fumaça ficar normal
+                TransformEffect.transform.GetChild(0).localScale = new Vector3(1, 1, 1); // faz a fumaça ficar normal
                 k = k + 1;
                 Anim.transform.GetComponent<SpriteRenderer>().material = NormalMaterial; // muda o material para resetar os valores do damage flash
             }
@@ -1133,7 +1133,7 @@ public class Player : MonoBehaviour
             Anim.SetLayerWeight(7, 0);
             Body.constraints = RigidbodyConstraints2D.None;
             Body.constraints = RigidbodyConstraints2D.FreezeRotation;
-            TransformEffect.transform.GetChild(0).transform.localScale = new Vector3(4, 4, 1);
+            TransformEffect.transform.GetChild(0).localScale = new Vector3(4, 4, 1);
             TransformEffect.SetActive(false);
             TimeTransform = 0;
             k = k + 1;

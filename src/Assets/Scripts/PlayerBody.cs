@@ -23,7 +23,7 @@ public class PlayerBody : MonoBehaviour
     {
         if (!P.IsGoldenForm && !P.TransformingGold)
         {
-            if (other.gameObject.gameObject.name.Contains("IceBall"))
+            if (other.gameObject.name.Contains("IceBall"))
             {
                 P.Freezed = true;
             }
@@ -36,7 +36,7 @@ public class PlayerBody : MonoBehaviour
                 P.TimeDamage = 0.001f;
             }
 
-            if (other.gameObject.gameObject.name == "AcidBall(Clone)" || other.gameObject.gameObject.name == "BatAcidBall(Clone)")
+            if (other.gameObject.name == "AcidBall(Clone)" || other.gameObject.name == "BatAcidBall(Clone)")
             {
 
                 GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraPos>().ShakeCamera = true;
@@ -55,7 +55,7 @@ public class PlayerBody : MonoBehaviour
 
         if (!P.IsGoldenForm && !P.TransformingGold)
         {
-            if (other.gameObject.gameObject.name.Contains("IceBall"))
+            if (other.gameObject.name.Contains("IceBall"))
             {
 
                 P.Freezed = true;
@@ -68,10 +68,10 @@ public class PlayerBody : MonoBehaviour
                 P.Life -= 1;
                 P.MUI.ConfigureLife(P.Life);
                 P.TimeDamage = 0.001f;
-                if (other.gameObject.gameObject.name == "AcidBall(Clone)" ||
-                    other.gameObject.gameObject.name == "BatAcidBall(Clone)" ||
-                    other.gameObject.gameObject.name == "PersecutorBall(Clone)" ||
-                    other.gameObject.gameObject.name == "BeetleBullet(Clone)")
+                if (other.gameObject.name == "AcidBall(Clone)" ||
+                    other.gameObject.name == "BatAcidBall(Clone)" ||
+                    other.gameObject.name == "PersecutorBall(Clone)" ||
+                    other.gameObject.name == "BeetleBullet(Clone)")
                 {
 
                     Instantiate(Resources.Load("BurstAcidBall") as GameObject, transform.position, new Quaternion(0, 0, Random.value * 180, Random.value * 180));

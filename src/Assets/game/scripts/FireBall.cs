@@ -13,7 +13,7 @@ public class FireBall : MonoBehaviour
         Destroy(gameObject,3.0f);
         Velocity = 20;
 
-        if (GameObject.FindGameObjectWithTag("Player").transform.GetChild(0).transform.localScale.x > 0)
+        if (GameObject.FindGameObjectWithTag("Player").transform.GetChild(0).localScale.x > 0)
         {
             
             
