@@ -80,7 +80,7 @@ public class Player : MonoBehaviour
     public GameObject Brilho;
     private float TimeBrilho;
     private float TimeFireball;
-    private int k;
+    private int TransformStage;
     [HideInInspector]
     public bool SwipeDown;
     [HideInInspector]
@@ -317,7 +317,7 @@ public class Player : MonoBehaviour
         {
             TransformGold(); //transformação em personagem dourado
         }
-        if (IsGoldenForm && k == 3)
+        if (IsGoldenForm && TransformStage == 3)
         {
             Damage = 3; // seta o dano no personagem dourado x3
             TimeBrilho = TimeBrilho + Time.deltaTime;
@@ -340,7 +340,7 @@ public class Player : MonoBehaviour
                 Anim.SetLayerWeight(5, 0);
                 Anim.SetLayerWeight(4, 0);
                 Anim.SetLayerWeight(3, 0);
-                k = 0;
+                TransformStage = 0;
                 TimeBrilho = 0;
                 Damage = 1;
                 IsGoldenForm = false;
@@ -1079,13 +1079,13 @@ public class Player : MonoBehaviour
             Anim.SetLayerWeight(7, 1);
             Anim.SetInteger("Transforming", 0);
             TouchJump = true; // ativa o boost
-            if (!TransformEffect.activeSelf && k == 0) // se o efeito de transformação já não existe inicia e dá as estruturas necessária para o efeito ser gerado na tela -SMOOK SMOOK-
+            if (!TransformEffect.activeSelf && TransformStage == 0) // se o efeito de transformação já não existe inicia e dá as estruturas necessária para o efeito ser gerado na tela -SMOOK SMOOK-
             {
                 TransformEffect.SetActive(true);
                 TransformEffect.transform.GetChild(1).localScale = new Vector3(2, 2, 1);
                 TransformEffect.transform.GetChild(0).localScale = new Vector3(4, 4, 1);
             }
-            k = 0; // zera o efeito de separador do explode e desactiva o efeito da fumaça na troca de animação
+            TransformStage = 0; // zera o efeito de separador do explode e desactiva o efeito da fumaça na troca de animação
         }
         else
         {
@@ -1099,25 +1099,25 @@ public class Player : MonoBehaviour
                 CanDoubleJump = false;
             }
         }
-        if (TimeTransform > .25f && k == 0) // quando completar o tempo da animação vai para a segunda forma da iteração da animação
+        if (TimeTransform > .25f && TransformStage == 0) // quando completar o tempo da animação vai para a segunda forma da iteração da animação
         {
             Anim.SetInteger("Transforming", 1);
             Body.constraints = RigidbodyConstraints2D.FreezePosition;
         }
         if (TimeTransform > .5f && TimeTransform < 1.5f)
         {
-            if (k == 0)
+            if (TransformStage == 0)
             {
-                k = k + 1;
+                TransformStage = TransformStage + 1;
             }
-            if (TimeTransform > 1 && k == 1) // funções de terminio da animação da troca de poder
+            if (TimeTransform > 1 && TransformStage == 1) // funções de terminio da animação da troca de poder
             {
                 Anim.SetInteger("Transforming", 2);
                 PSM.PlaySFX(8);
                 GameObject a = Instantiate(Boom, transform.position, transform.rotation); // boom no chão
                 Destroy(a, .23f); // destroi no ar
                 TransformEffect.transform.GetChild(0).localScale = new Vector3(1, 1, 1); // faz a fumaça ficar normal
-                k = k + 1;
+                TransformStage = TransformStage + 1;
                 Anim.transform.GetComponent<SpriteRenderer>().material = NormalMaterial; // muda o material para resetar os valores do damage flash
             }
             Anim.SetInteger("Jump", 0); // desativa a animação para não causar erros
@@ -1127,7 +1127,7 @@ public class Player : MonoBehaviour
             BlinkSprite();
         }
         TimeTransform = TimeTransform + Time.unscaledDeltaTime;
-        if (TimeTransform > 1.5f && k == 2) // finaliza bolado a animação e da boost no player
+        if (TimeTransform > 1.5f && TransformStage == 2) // finaliza bolado a animação e da boost no player
         {
             Anim.SetInteger("Transforming", 0);
             Anim.SetLayerWeight(7, 0);
@@ -1136,7 +1136,7 @@ public class Player : MonoBehaviour
             TransformEffect.transform.GetChild(0).localScale = new Vector3(4, 4, 1);
             TransformEffect.SetActive(false);
             TimeTransform = 0;
-            k = k + 1;
+            TransformStage = TransformStage + 1;
             IsGoldenForm = true;
             TransformingGold = false;
             Golden--;
