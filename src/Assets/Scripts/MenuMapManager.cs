@@ -46,7 +46,7 @@ public class MenuMapManager : MonoBehaviour
 
         for(var i = 0; i < 11; i++)
         {
-            Levels[i].gameObject.SetActive(true);
+            Levels[i].SetActive(true);
             Levels[i].transform.GetChild(1).gameObject.SetActive(false);
             Levels[i].transform.GetChild(0).gameObject.SetActive(true);
             Levels[i].GetComponent<Image>().sprite = SmallLevelIcon;

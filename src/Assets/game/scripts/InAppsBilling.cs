@@ -26,7 +26,7 @@ public class InAppsBilling : MonoBehaviour
             SL.SaveFile(0);
             MM.UpdateCoinsText();
 
-            if (MM.PanelMercant.gameObject.activeSelf)
+            if (MM.PanelMercant.activeSelf)
             {
                 MM.GetComponentInChildren<MercantCanvas>().AcessPannelCoins();
             }
@@ -37,7 +37,7 @@ public class InAppsBilling : MonoBehaviour
             SL.SaveFile(PlayerPrefs.GetInt("SlotInUse"));
             MUI.CoinsText.text = SL.TempCoin.ToString();
             MUI.ConfigureUI();
-            if (MUI.PannelMercant.gameObject.activeSelf)
+            if (MUI.PannelMercant.activeSelf)
             {
                 MUI.GetComponentInChildren<MercantCanvas>().AcessPannelCoins();
             }

@@ -54,7 +54,7 @@ public class Cinematic : MonoBehaviour
 
     public void Skip()
     {
-        if(!SkipMessage.gameObject.activeSelf)
+        if(!SkipMessage.activeSelf)
         {
             SkipMessage.SetActive(true);
         }
