@@ -54,26 +54,26 @@ public class MenuMapManager : MonoBehaviour
 
             for (var j = 0; j <= 3; j++)
             {
-                Levels[i].transform.GetChild(0).transform.GetChild(j).gameObject.SetActive(false);
+                Levels[i].transform.GetChild(0).GetChild(j).gameObject.SetActive(false);
             }
 
 
             if (MapID == 0)
             {
-                for (int j = 0; j < SL.TempSigA[i]; j++) Levels[i].transform.GetChild(0).transform.GetChild(j).gameObject.SetActive(true);
-                if (SL.TempPerA[i] != 0) Levels[i].transform.GetChild(0).transform.GetChild(3).gameObject.SetActive(true);
+                for (int j = 0; j < SL.TempSigA[i]; j++) Levels[i].transform.GetChild(0).GetChild(j).gameObject.SetActive(true);
+                if (SL.TempPerA[i] != 0) Levels[i].transform.GetChild(0).GetChild(3).gameObject.SetActive(true);
             }
 
             if (MapID == 1)
             {
-                for (int j = 0; j < SL.TempSigB[i]; j++) Levels[i].transform.GetChild(0).transform.GetChild(j).gameObject.SetActive(true);
-                if (SL.TempPerB[i] != 0) Levels[i].transform.GetChild(0).transform.GetChild(3).gameObject.SetActive(true);
+                for (int j = 0; j < SL.TempSigB[i]; j++) Levels[i].transform.GetChild(0).GetChild(j).gameObject.SetActive(true);
+                if (SL.TempPerB[i] != 0) Levels[i].transform.GetChild(0).GetChild(3).gameObject.SetActive(true);
             }
 
             if (MapID == 2)
             {
-                for (int j = 0; j < SL.TempSigC[i]; j++) Levels[i].transform.GetChild(0).transform.GetChild(j).gameObject.SetActive(true);
-                if (SL.TempPerC[i] != 0) Levels[i].transform.GetChild(0).transform.GetChild(3).gameObject.SetActive(true);
+                for (int j = 0; j < SL.TempSigC[i]; j++) Levels[i].transform.GetChild(0).GetChild(j).gameObject.SetActive(true);
+                if (SL.TempPerC[i] != 0) Levels[i].transform.GetChild(0).GetChild(3).gameObject.SetActive(true);
             }
         }
     }
@@ -96,23 +96,23 @@ public class MenuMapManager : MonoBehaviour
 
         for (var j = 0; j <= 3; j++)
         {
-            Levels[Level - 1].transform.GetChild(1).transform.GetChild(j).gameObject.SetActive(false);
+            Levels[Level - 1].transform.GetChild(1).GetChild(j).gameObject.SetActive(false);
         }
 
 
         if (MapID == 0 && SL.TempSigA[Level - 1] != 0)
-            for (var j = 0; j < SL.TempSigA[Level - 1]; j++) Levels[Level - 1].transform.GetChild(1).transform.GetChild(j).gameObject.SetActive(true);
+            for (var j = 0; j < SL.TempSigA[Level - 1]; j++) Levels[Level - 1].transform.GetChild(1).GetChild(j).gameObject.SetActive(true);
 
         if (MapID == 1 && SL.TempSigB[Level - 1] != 0)
-            for (var j = 0; j < SL.TempSigB[Level - 1]; j++) Levels[Level - 1].transform.GetChild(1).transform.GetChild(j).gameObject.SetActive(true);
+            for (var j = 0; j < SL.TempSigB[Level - 1]; j++) Levels[Level - 1].transform.GetChild(1).GetChild(j).gameObject.SetActive(true);
 
         if (MapID == 2 && SL.TempSigC[Level - 1] != 0)
-            for (var j = 0; j < SL.TempSigC[Level - 1]; j++) Levels[Level - 1].transform.GetChild(1).transform.GetChild(j).gameObject.SetActive(true);
+            for (var j = 0; j < SL.TempSigC[Level - 1]; j++) Levels[Level - 1].transform.GetChild(1).GetChild(j).gameObject.SetActive(true);
        
-        Levels[Level - 1].transform.GetChild(1).transform.GetChild(3).gameObject.SetActive(false);
-        if (SL.TempPerA[Level - 1] != 0 && MapID == 0) Levels[Level - 1].transform.GetChild(1).transform.GetChild(3).gameObject.SetActive(true);
-        if (SL.TempPerB[Level - 1] != 0 && MapID == 1) Levels[Level - 1].transform.GetChild(1).transform.GetChild(3).gameObject.SetActive(true);
-        if (SL.TempPerC[Level - 1] != 0 && MapID == 2) Levels[Level - 1].transform.GetChild(1).transform.GetChild(3).gameObject.SetActive(true);
+        Levels[Level - 1].transform.GetChild(1).GetChild(3).gameObject.SetActive(false);
+        if (SL.TempPerA[Level - 1] != 0 && MapID == 0) Levels[Level - 1].transform.GetChild(1).GetChild(3).gameObject.SetActive(true);
+        if (SL.TempPerB[Level - 1] != 0 && MapID == 1) Levels[Level - 1].transform.GetChild(1).GetChild(3).gameObject.SetActive(true);
+        if (SL.TempPerC[Level - 1] != 0 && MapID == 2) Levels[Level - 1].transform.GetChild(1).GetChild(3).gameObject.SetActive(true);
 
     }
 }
