@@ -10,7 +10,7 @@ public class CardsMenu : MonoBehaviour
     public GameObject ConfirmPannel;
     public GameObject Cost;
     public GameObject BuyBtn;
-    bool i;
+    bool AnimatingCard;
     int CardChosed;
     public Sprite FrontCard;
     public Sprite BackCard;
@@ -29,7 +29,7 @@ public class CardsMenu : MonoBehaviour
 
     void Update()
     {
-        if(i == true)
+        if(AnimatingCard == true)
         {
             AnimateCard();
         }
@@ -92,7 +92,7 @@ public class CardsMenu : MonoBehaviour
 
     public void AnimateCard()
     {
-        i = true;
+        AnimatingCard = true;
         if(PrincipalCard.transform.localScale.x > -0.3f)
         {
             PrincipalCard.transform.localScale = new Vector3(PrincipalCard.transform.localScale.x - 5 * Time.deltaTime, 0.3f, 1);
@@ -101,7 +101,7 @@ public class CardsMenu : MonoBehaviour
         {
             RevelItem(CardChosed);
             PrincipalCard.transform.localScale = new Vector3(-0.3f, 0.3f, 1);
-            i = false;
+            AnimatingCard = false;
         }
         if(PrincipalCard.transform.localScale.x < 0)
         {
