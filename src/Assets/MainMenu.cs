@@ -180,8 +180,7 @@ public class MainMenu : MonoBehaviour
 
     public void GoToLevel(string LevelName)
     {
-        GameObject LOB = GameObject.Find("LoadingObject");
-        LOB.GetComponent<LoadingObject>().NextLevel = LevelName;
+        GameObject.Find("LoadingObject").GetComponent<LoadingObject>().NextLevel = LevelName;
 
         SceneManager.LoadScene("LoadingScene");
     }
@@ -189,8 +188,7 @@ public class MainMenu : MonoBehaviour
     public void ResetAll()
     {
         PlayerPrefs.DeleteAll();
-        GameObject LOB = GameObject.Find("LoadingObject");
-        LOB.GetComponent<LoadingObject>().NextLevel = SceneManager.GetActiveScene().name;
+        GameObject.Find("LoadingObject").GetComponent<LoadingObject>().NextLevel = SceneManager.GetActiveScene().name;
         SceneManager.LoadScene("LoadingScene");
     }
 
