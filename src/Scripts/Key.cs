@@ -12,7 +12,7 @@ public class Key : MonoBehaviour
             Taken = true;
             other.GetComponent<Player>().KeysNumber++;
 
-            GameObject GetBurst = Instantiate (burst, transform.position, transform.rotation) as GameObject;
+            GameObject GetBurst = Instantiate (burst, transform.position, transform.rotation);
 
             GameObject.Find("Canvas").GetComponent<ManagerUI>().Keys.SetActive(true);
             GameObject.Find("Canvas").GetComponent<ManagerUI>().KeysNumber++;

@@ -55,8 +55,8 @@ public class Prisioner : MonoBehaviour
 
         if (!free)
         {
-            BallonObj = Instantiate(BallonPrefab, new Vector3(transform.position.x, transform.position.y + 4.0f, 0), transform.rotation) as GameObject;
-            BallonHelp = Instantiate(BallonHelpPrefab, new Vector3(transform.position.x, transform.position.y + 1.0f, 0), transform.rotation) as GameObject;
+            BallonObj = Instantiate(BallonPrefab, new Vector3(transform.position.x, transform.position.y + 4.0f, 0), transform.rotation);
+            BallonHelp = Instantiate(BallonHelpPrefab, new Vector3(transform.position.x, transform.position.y + 1.0f, 0), transform.rotation);
 
             BallonObj.GetComponent<CharTalkA>().TalkCharID = IDTalk;
             BallonObj.GetComponent<BallonTalk>().TalkingPrisioner = gameObject.GetComponent<Prisioner>();
