@@ -171,7 +171,7 @@ public class Platform : MonoBehaviour
                     gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y - (Velocity * Time.deltaTime * i), gameObject.transform.position.z);
                     if (transform.position.y < WayPoints[AtualPoint].position.y - 0.1f)
                     {
-                        gameObject.transform.position = new Vector3(gameObject.transform.position.x, WayPoints[AtualPoint].transform.position.y - 0.05f, gameObject.transform.position.z);
+                        gameObject.transform.position = new Vector3(gameObject.transform.position.x, WayPoints[AtualPoint].position.y - 0.05f, gameObject.transform.position.z);
                     }
                 }
 
@@ -180,7 +180,7 @@ public class Platform : MonoBehaviour
                     gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + (Velocity * Time.deltaTime * i), gameObject.transform.position.z);
                     if (transform.position.y > WayPoints[AtualPoint].position.y + 0.1f)
                     {
-                        gameObject.transform.position = new Vector3(gameObject.transform.position.x, WayPoints[AtualPoint].transform.position.y + 0.05f, gameObject.transform.position.z);
+                        gameObject.transform.position = new Vector3(gameObject.transform.position.x, WayPoints[AtualPoint].position.y + 0.05f, gameObject.transform.position.z);
                     }
                 }
             }

@@ -66,8 +66,8 @@ public class BubbleEmiter : MonoBehaviour {
         Bubbles[i].localPosition = new Vector3(Random.Range(-0.5f, 0.5f), 0f, 0f);
         Bubbles[i].GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 50f * Time.fixedDeltaTime);
         int T = Random.Range(0, 3);
-        Bubbles[i].transform.parent = null;
-        Bubbles[i].GetComponent<Bubble>().Center = gameObject.transform.GetChild(0).transform;
+        Bubbles[i].parent = null;
+        Bubbles[i].GetComponent<Bubble>().Center = gameObject.transform.GetChild(0);
 
         if (T == 0) {
             Bubbles[i].GetComponent<Animator>().Play("SmallBubble", 0, 0f);

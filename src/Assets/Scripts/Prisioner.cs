@@ -149,7 +149,7 @@ public class Prisioner : MonoBehaviour
     }
     private void OnTriggerStay2D(Collider2D other)
     {
-        if (other.gameObject.gameObject.tag == "PlayerAttack" && this.gameObject.GetComponent<SpriteRenderer>().sprite != Free)
+        if (other.gameObject.tag == "PlayerAttack" && this.gameObject.GetComponent<SpriteRenderer>().sprite != Free)
         {
             Anim.Play("Free", 0, 0);
             if (Version == 1)
@@ -163,7 +163,7 @@ public class Prisioner : MonoBehaviour
                 Instantiate(Resources.Load("burst") as GameObject, transform.position, transform.rotation);
             }
             free = true;
-            if (P.transform.GetChild(0).transform.localScale.x < 0)
+            if (P.transform.GetChild(0).localScale.x < 0)
             {
                 GameObject.Find("Canvas").GetComponent<PlayerBtns>().LeftArrowUP();
                 P.TouchLeft = false;
