@@ -23,14 +23,14 @@ public AudioSource ASource;
 	    if(coll.gameObject.tag == "PlayerAttack"&&P.AttackID==1&&GetComponent<BoxCollider2D>().enabled)
 	    {
 
-		GameObject S = new GameObject();
-		S.transform.position = transform.position;
-		S.AddComponent<AudioSource>().volume=PlayerPrefs.GetFloat("SFXVolume");
-		S.GetComponent<AudioSource>().PlayOneShot(BreakSounds[Random.Range(0,3)]);
+		GameObject AudioObj = new GameObject();
+		AudioObj.transform.position = transform.position;
+		AudioObj.AddComponent<AudioSource>().volume=PlayerPrefs.GetFloat("SFXVolume");
+		AudioObj.GetComponent<AudioSource>().PlayOneShot(BreakSounds[Random.Range(0,3)]);
 		GetComponent<BoxCollider2D>().enabled = false;
 		
 		Destroy(gameObject);
-		Destroy(S,1f);
+		Destroy(AudioObj,1f);
 		Instantiate (Burst, transform.position, transform.rotation);
 	    }
 	}
