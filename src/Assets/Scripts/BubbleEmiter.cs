@@ -65,20 +65,20 @@ public class BubbleEmiter : MonoBehaviour {
         Bubbles[i].gameObject.SetActive(true);
         Bubbles[i].localPosition = new Vector3(Random.Range(-0.5f, 0.5f), 0f, 0f);
         Bubbles[i].GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 50f * Time.fixedDeltaTime);
-        int T = Random.Range(0, 3);
+        int BubbleSize = Random.Range(0, 3);
         Bubbles[i].parent = null;
         Bubbles[i].GetComponent<Bubble>().Center = gameObject.transform.GetChild(0);
 
-        if (T == 0) {
+        if (BubbleSize == 0) {
             Bubbles[i].GetComponent<Animator>().Play("SmallBubble", 0, 0f);
         }
 
-        if (T == 1) {
+        if (BubbleSize == 1) {
             Bubbles[i].GetComponent<Animator>().Play("MediumBubble", 0, 0f);
         }
 
 
-        if (T == 2) {
+        if (BubbleSize == 2) {
             Bubbles[i].GetComponent<Animator>().Play("BigBubble", 0, 0f);
         }
 
