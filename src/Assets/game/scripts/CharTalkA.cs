@@ -7,7 +7,7 @@ public class CharTalkA : MonoBehaviour
 
     public int TalkCharID;
     public int NTalk;
-    string[] EmptyString;
+    string[] TalkLines;
     void Start()
     {
 
@@ -24,85 +24,85 @@ public class CharTalkA : MonoBehaviour
 
         if (TalkCharID == -1)
         {
-            EmptyString = new string[1];
-            EmptyString[0] = "Thank you sir!";
+            TalkLines = new string[1];
+            TalkLines[0] = "Thank you sir!";
 
         }
         if (TalkCharID == 0)
         {
-            EmptyString = new string[3];
-            EmptyString[0] = "Thank you sir!...";
-            EmptyString[1] = "When I was kidnapped, they stole my family's emerald medallion ...";
-            EmptyString[2] = "Retrieve it and I will be eternally grateful.";
+            TalkLines = new string[3];
+            TalkLines[0] = "Thank you sir!...";
+            TalkLines[1] = "When I was kidnapped, they stole my family's emerald medallion ...";
+            TalkLines[2] = "Retrieve it and I will be eternally grateful.";
         }
         
         if (TalkCharID == 1)
         {
-            EmptyString = new string[3];
-            EmptyString[0] = "Thank you sir!...";
-            EmptyString[1] = "The monsters stole the toy horse that my grandfather gave me!...";
-            EmptyString[2] = "I really want to have my toy back.";
+            TalkLines = new string[3];
+            TalkLines[0] = "Thank you sir!...";
+            TalkLines[1] = "The monsters stole the toy horse that my grandfather gave me!...";
+            TalkLines[2] = "I really want to have my toy back.";
         }
 
 
         if (TalkCharID == 2)
         {
-            EmptyString = new string[3];
-            EmptyString[0] = "Thank you sir!...";
-            EmptyString[1] = "My brother was killed in the mosntros attack ...";
-            EmptyString[2] = "then took his armor as a trophy, I would do anything to get that armor back.";
+            TalkLines = new string[3];
+            TalkLines[0] = "Thank you sir!...";
+            TalkLines[1] = "My brother was killed in the mosntros attack ...";
+            TalkLines[2] = "then took his armor as a trophy, I would do anything to get that armor back.";
         }
 
 
         if (TalkCharID == 3)
         {
-            EmptyString = new string[2];
-            EmptyString[0] = "Thank you sir!...";
-            EmptyString[1] = "Be careful. There is one monster bigger than the others in this forest, a kind of demonic insect.";
+            TalkLines = new string[2];
+            TalkLines[0] = "Thank you sir!...";
+            TalkLines[1] = "Be careful. There is one monster bigger than the others in this forest, a kind of demonic insect.";
            
         }
         if (TalkCharID == 4)
         {
-            EmptyString = new string[3];
-            EmptyString[0] = "Thank you sir!...";
-            EmptyString[1] = "I heard some talking monsters...";
-            EmptyString[2] = "About a witch on top of the mountain, be careful.";
+            TalkLines = new string[3];
+            TalkLines[0] = "Thank you sir!...";
+            TalkLines[1] = "I heard some talking monsters...";
+            TalkLines[2] = "About a witch on top of the mountain, be careful.";
         }
 
         if (TalkCharID == 5)
         {
-            EmptyString = new string[3];
-            EmptyString[0] = "Thank you sir!...";
-            EmptyString[1] = "This fortress is under the direct control of lor Gugor...";
-            EmptyString[2] = "If you want to defeat him you will need to be very careful.";
+            TalkLines = new string[3];
+            TalkLines[0] = "Thank you sir!...";
+            TalkLines[1] = "This fortress is under the direct control of lor Gugor...";
+            TalkLines[2] = "If you want to defeat him you will need to be very careful.";
         }
 
         if (TalkCharID == 6)
         {
-            EmptyString = new string[3];
-            EmptyString[0] = "Thank you sir!...";
-            EmptyString[1] = "Before being arrested here I saw a snake that spits fire!...";
-            EmptyString[2] = "I hope you do not find her in your way";
+            TalkLines = new string[3];
+            TalkLines[0] = "Thank you sir!...";
+            TalkLines[1] = "Before being arrested here I saw a snake that spits fire!...";
+            TalkLines[2] = "I hope you do not find her in your way";
         }
 
 
         if (TalkCharID == 7)
         {
-            EmptyString = new string[3];
-            EmptyString[0] = "Thank you sir!...";
-            EmptyString[1] = "The goat head locked me up here, he commands that part of the mountain!...";
-            EmptyString[2] = "I'll be rooting for you.";
+            TalkLines = new string[3];
+            TalkLines[0] = "Thank you sir!...";
+            TalkLines[1] = "The goat head locked me up here, he commands that part of the mountain!...";
+            TalkLines[2] = "I'll be rooting for you.";
         }
 
 
         if (TalkCharID == 8)
         {
-            EmptyString = new string[3];
-            EmptyString[0] = "Thank you sir!...";
-            EmptyString[1] = "The three ghosts of Lord Gugor are nearby, they frighten me a lot...";
-            EmptyString[2] = "I do not know what they are capable of, so be careful.";
+            TalkLines = new string[3];
+            TalkLines[0] = "Thank you sir!...";
+            TalkLines[1] = "The three ghosts of Lord Gugor are nearby, they frighten me a lot...";
+            TalkLines[2] = "I do not know what they are capable of, so be careful.";
         }
 
-        return EmptyString;
+        return TalkLines;
     }
 }
