@@ -6,7 +6,7 @@ public class BallonAnim : MonoBehaviour
 	#region Variables
 
 	private GameObject Ballon;
-	private int i;
+	private int Direction;
 	private float YStart;
 
 	private bool PlayerPresence;
@@ -24,26 +24,26 @@ public class BallonAnim : MonoBehaviour
 		YStart = Ballon.transform.localPosition.y;
 		SR = GetComponentInChildren<SpriteRenderer>();
 		SR.enabled = false;
-		i = 1;
+		Direction = 1;
 	}
 	private void FixedUpdate()
 	{
 		if (SR.enabled)
 		{
-			if (i == 1)
+			if (Direction == 1)
 			{
 				Ballon.transform.localPosition = new Vector3(Ballon.transform.localPosition.x, Ballon.transform.localPosition.y + Time.deltaTime * 2, 0);
 				if (Ballon.transform.localPosition.y > YStart + 0.5f)
 				{
-					i = 0;
+					Direction = 0;
 				}
 			}
-			if (i == 0)
+			if (Direction == 0)
 			{
 				Ballon.transform.localPosition = new Vector3(Ballon.transform.localPosition.x, Ballon.transform.localPosition.y - Time.deltaTime * 2, 0);
 				if (Ballon.transform.localPosition.y < YStart - 0.5f)
 				{
-					i = 1;
+					Direction = 1;
 				}
 			}
 		}
