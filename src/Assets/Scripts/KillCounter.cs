@@ -64,8 +64,7 @@ public class KillCounter : MonoBehaviour
                 print(Vector3.Distance(SpawnPoints[RandB].position,P.transform.position));
                 GameObject MonsterSwpn = Instantiate(MonsterSpawner, SpawnPoints[RandB].position, SpawnPoints[RandB].rotation);
                 MonsterSwpn.GetComponent<MonsterSpawner>().Monster = Monsters;
-                int A = Random.Range(0, MonsterSwpn.GetComponent<MonsterSpawner>().Monster.Length);
-                MonsterSwpn.GetComponent<MonsterSpawner>().IDMonster = A;
+                MonsterSwpn.GetComponent<MonsterSpawner>().IDMonster = Random.Range(0, MonsterSwpn.GetComponent<MonsterSpawner>().Monster.Length);
                 
                TimeToSpawn = 0;               
 
