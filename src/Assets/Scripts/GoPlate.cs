@@ -89,7 +89,7 @@ public class GoPlate : MonoBehaviour
         
             GameObject.Find("Canvas").GetComponent<PlayerBtns>().LeftArrowUP();
             GameObject.Find("Canvas").GetComponent<PlayerBtns>().RightArrowUP();
-            GameObject.Find("Canvas").GetComponent<PlayerBtns>().GetComponent<PlayerBtns>().enabled = false;
+            GameObject.Find("Canvas").GetComponent<PlayerBtns>().enabled = false;
         
          
             GameObject.Find("Player").GetComponentInChildren<Animator>().SetInteger("Winning", 1);
