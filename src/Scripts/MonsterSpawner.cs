@@ -5,17 +5,17 @@ public class MonsterSpawner : MonoBehaviour
     public GameObject[] Monster;
     public int IDMonster;
 
-    GameObject P;
+    GameObject Player;
 
     float Tempo;
     public float TimeSpawn;
-    bool y;
+    bool Spawned;
     public AudioSource ASource;
     public AudioClip TeleportSound;
     void Start()
     {
         ASource = GetComponent<AudioSource>();
-        P = GameObject.Find("Player");
+        Player = GameObject.Find("Player");
         gameObject.transform.eulerAngles = new Vector3(0, 0, 0);
         if(TimeSpawn == 0)
         {
@@ -32,12 +32,12 @@ public class MonsterSpawner : MonoBehaviour
         
         if (Tempo > 0)
             Tempo += Time.deltaTime;
-        if (Tempo > TimeSpawn - (TimeSpawn / 2) && !y)
+        if (Tempo > TimeSpawn - (TimeSpawn / 2) && !Spawned)
             Spawn();
     }
     void Spawn()
     {
-        y = true;
+        Spawned = true;
         GameObject MonsterSpawn = Instantiate(Monster[IDMonster], transform.position, Quaternion.Euler(0, 0, 0));
         if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != ("BossB"))
         {
