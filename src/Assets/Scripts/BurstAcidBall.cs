@@ -5,7 +5,7 @@ public class BurstAcidBall : MonoBehaviour {
 
     public AudioClip SoundExplosion;
     public AudioSource ASource;
-    bool I ;
+    bool Played ;
 
     void Start() {
 
@@ -15,8 +15,8 @@ public class BurstAcidBall : MonoBehaviour {
 	}
 
     private void FixedUpdate() {
-        if (GetComponent<SpriteRenderer>().isVisible && !I) {
-            I = true;
+        if (GetComponent<SpriteRenderer>().isVisible && !Played) {
+            Played = true;
             ASource.enabled = true;
             print("a vaiii " +PlayerPrefs.GetFloat("SFXVolume")+"  "+
                 ASource.clip.name+ "Sprite "
