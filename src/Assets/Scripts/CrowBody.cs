@@ -25,12 +25,12 @@ public class CrowBody : MonoBehaviour {
         {
             if (!C.Death)
             {
-                GameObject a = new GameObject();
-                a.transform.position = transform.position;
-                a.AddComponent<AudioSource>();
-                a.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
-                a.GetComponent<AudioSource>().PlayOneShot(C.SoundDeath);
-                Destroy(a, 2f);
+                GameObject Sound = new GameObject();
+                Sound.transform.position = transform.position;
+                Sound.AddComponent<AudioSource>();
+                Sound.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
+                Sound.GetComponent<AudioSource>().PlayOneShot(C.SoundDeath);
+                Destroy(Sound, 2f);
                 Instantiate(C.Burst, transform.position, transform.rotation);
                 C.gameObject.GetComponent<LootSpawn>().Spawn();
                 C.gameObject.GetComponent<BoxCollider2D>().enabled = false;
@@ -47,12 +47,12 @@ public class CrowBody : MonoBehaviour {
         {
             if (!C.Death)
             {
-                GameObject a = new GameObject();
-                a.transform.position = transform.position;
-                a.AddComponent<AudioSource>();
-                a.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
-                a.GetComponent<AudioSource>().PlayOneShot(C.SoundDeath);
-                Destroy(a, 2f);
+                GameObject Sound = new GameObject();
+                Sound.transform.position = transform.position;
+                Sound.AddComponent<AudioSource>();
+                Sound.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
+                Sound.GetComponent<AudioSource>().PlayOneShot(C.SoundDeath);
+                Destroy(Sound, 2f);
 
                 Instantiate(C.Burst, transform.position, transform.rotation);
                 C.gameObject.GetComponent<LootSpawn>().Spawn();
