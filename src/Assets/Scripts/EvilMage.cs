@@ -117,12 +117,12 @@ public class EvilMage : MonoBehaviour
                 GameObject.Find("BarEnemy").transform.position = new Vector3(1000, 1000, 0);
                 Instantiate(Burst, transform.position, transform.rotation);
 
-                GameObject Burla = new GameObject();
-                Burla.transform.position = transform.position;
-                Burla.AddComponent<AudioSource>();
-                Burla.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
-                Burla.GetComponent<AudioSource>().PlayOneShot(SoundDeath);
-                Destroy(Burla, 2f);
+                GameObject Sound = new GameObject();
+                Sound.transform.position = transform.position;
+                Sound.AddComponent<AudioSource>();
+                Sound.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
+                Sound.GetComponent<AudioSource>().PlayOneShot(SoundDeath);
+                Destroy(Sound, 2f);
                 gameObject.GetComponent<LootSpawn>().Spawn();
                 gameObject.GetComponent<LootSpawn>().enabled = false;
 

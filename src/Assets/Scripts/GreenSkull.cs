@@ -77,12 +77,12 @@ public class GreenSkull : MonoBehaviour
                 Instantiate(Burst, transform.position, transform.rotation);
                 gameObject.GetComponent<LootSpawn>().Spawn();
 
-                GameObject Burla = new GameObject();
-                Burla.transform.position = transform.position;
-                Burla.AddComponent<AudioSource>();
-                Burla.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
-                Burla.GetComponent<AudioSource>().PlayOneShot(SoundDeath);
-                Destroy(Burla, 2f);
+                GameObject Sound = new GameObject();
+                Sound.transform.position = transform.position;
+                Sound.AddComponent<AudioSource>();
+                Sound.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
+                Sound.GetComponent<AudioSource>().PlayOneShot(SoundDeath);
+                Destroy(Sound, 2f);
             }
             Body.velocity = new Vector2(0, 0);
             Destroy(gameObject, 0.25f);

@@ -102,12 +102,12 @@ public class Hedgehog : MonoBehaviour
                 gameObject.GetComponent<LootSpawn>().Spawn();
                 gameObject.GetComponent<LootSpawn>().enabled = false;
 
-                GameObject Burla = new GameObject();
-                Burla.transform.position = transform.position;
-                Burla.AddComponent<AudioSource>();
-                Burla.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
-                Burla.GetComponent<AudioSource>().PlayOneShot(SoundDeath);
-                Destroy(Burla, 2f);
+                GameObject Sound = new GameObject();
+                Sound.transform.position = transform.position;
+                Sound.AddComponent<AudioSource>();
+                Sound.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
+                Sound.GetComponent<AudioSource>().PlayOneShot(SoundDeath);
+                Destroy(Sound, 2f);
             }
             Walk = false;
             Attack = false;
