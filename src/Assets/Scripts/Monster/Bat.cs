@@ -92,12 +92,12 @@ public class Bat : MonoBehaviour
                 GameObject.Find("BarEnemy").GetComponent<LifeEnemy>().Monster = null;
                 GameObject.Find("BarEnemy").transform.position = new Vector3(1000, 1000, 0);
                 Instantiate(Burst, transform.position, transform.rotation);
-                GameObject bat = new GameObject();
-                bat.transform.position = transform.position;
-                bat.AddComponent<AudioSource>();
-                bat.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
-                bat.GetComponent<AudioSource>().PlayOneShot(SoundDeath);
-                Destroy(bat, 2);
+                GameObject Sound = new GameObject();
+                Sound.transform.position = transform.position;
+                Sound.AddComponent<AudioSource>();
+                Sound.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
+                Sound.GetComponent<AudioSource>().PlayOneShot(SoundDeath);
+                Destroy(Sound, 2);
                 gameObject.GetComponent<LootSpawn>().Spawn();
                 gameObject.GetComponent<LootSpawn>().enabled = false;
             }

@@ -127,12 +127,12 @@ public class BlueOrc : MonoBehaviour
                 Walk = false;
                 Attack = false;
                 gameObject.GetComponent<LootSpawn>().enabled = false;
-                GameObject blueOrc = new GameObject();
-                blueOrc.transform.position = transform.position;
-                blueOrc.AddComponent<AudioSource>();
-                blueOrc.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
-                blueOrc.GetComponent<AudioSource>().PlayOneShot(SoundDeath);
-                Destroy(blueOrc, 2);
+                GameObject Sound = new GameObject();
+                Sound.transform.position = transform.position;
+                Sound.AddComponent<AudioSource>();
+                Sound.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SFXVolume");
+                Sound.GetComponent<AudioSource>().PlayOneShot(SoundDeath);
+                Destroy(Sound, 2);
             }
        
             Anim.SetLayerWeight(1, 0);
