@@ -46,7 +46,7 @@ public class Boar : MonoBehaviour
         if(Frozed)//Efeito gelo
         {
             //Mudar o corpo - para não ser inimigo enquanto está congelado
-            Anim.transform.transform.Find("Body").gameObject.tag="Untagged";
+            Anim.transform.Find("Body").gameObject.tag="Untagged";
             //Mudar a cor dele para fica congelado
             Anim.GetComponent<SpriteRenderer>().material.color = new Color (0, 0.72f, 1,1);
             //Parar ele completamente 
@@ -79,7 +79,7 @@ public class Boar : MonoBehaviour
                 //Voltar a cor normal
                 Anim.GetComponent<SpriteRenderer>().material.color = new Color (1, 1, 1,1);
 
-                Anim.transform.transform.Find("Body").gameObject.tag="EnemyAttack";
+                Anim.transform.Find("Body").gameObject.tag="EnemyAttack";
 
                 TimeAttack=0;
                 Anim.speed=1;

@@ -34,19 +34,19 @@ public class EvilMage : MonoBehaviour
         //mirado a la derecha
         if(InitialDirection == 0)
         {
-            transform.gameObject.transform.GetChild(0).transform.localScale = new Vector2(-1, 1);
+            gameObject.transform.GetChild(0).transform.localScale = new Vector2(-1, 1);
             Direction = 1;
         }
         else
         {
             Direction = -1;
-            transform.gameObject.transform.GetChild(0).transform.localScale = new Vector2(1, 1);
+            gameObject.transform.GetChild(0).transform.localScale = new Vector2(1, 1);
         }    
 
         if(Stoped)
         {
             Direction = -1;
-            transform.gameObject.transform.GetChild(0).transform.localScale = new Vector2(1, 1);
+            gameObject.transform.GetChild(0).transform.localScale = new Vector2(1, 1);
         }
     }
 

@@ -25,11 +25,11 @@ public class Hedgehog : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        ColliderAttack = transform.gameObject.transform.Find("Sprites/ColliderAttack").gameObject;
+        ColliderAttack = transform.Find("Sprites/ColliderAttack").gameObject;
         ColliderAttack.SetActive(false);
 
         Player = GameObject.FindGameObjectWithTag("Player");
-        transform.gameObject.transform.GetChild(0).transform.localScale = new Vector2(-1, 1);
+        gameObject.transform.GetChild(0).transform.localScale = new Vector2(-1, 1);
         Direction = 1;
     }
 
