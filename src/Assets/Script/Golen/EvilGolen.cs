@@ -34,9 +34,9 @@ public class EvilGolen : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        ShooterA = transform.GetChild(0).GetChild(1).transform.Find("Shooter").gameObject.transform;
-        ShooterB = transform.GetChild(0).GetChild(1).transform.Find("ShooterB").gameObject.transform;
-        ShooterHead = transform.GetChild(0).transform.Find("ShooterHead").gameObject.transform;
+        ShooterA = transform.GetChild(0).GetChild(1).Find("Shooter");
+        ShooterB = transform.GetChild(0).GetChild(1).Find("ShooterB");
+        ShooterHead = transform.GetChild(0).Find("ShooterHead");
 
         CanAttack = true;
 
