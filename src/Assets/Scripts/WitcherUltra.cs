@@ -297,7 +297,7 @@ public class WitcherUltra : MonoBehaviour {
                         if (TimeSpawnMonster >= 0.9f)
                         {
                             SpawnPosition = new Vector3(96f, -96.84f, 0);
-                            while (Vector2.Distance((Vector2)SpawnPosition, (Vector2)P.transform.position) < 7)
+                            while (Vector2.Distance(SpawnPosition, P.transform.position) < 7)
                             {
                                 SpawnPosition = new Vector3(Random.Range(78, 114), -96.84f, 0);
                             }
