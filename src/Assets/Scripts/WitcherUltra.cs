@@ -23,7 +23,7 @@ public class WitcherUltra : MonoBehaviour {
     public float TimeDamage;
     private int NShoot;
     private int i;
-    private int f;
+    private int FlutuateDirection;
     private int NexBehavior;
     private int NextLocation;
     private Quaternion Rotacao;
@@ -64,7 +64,7 @@ public class WitcherUltra : MonoBehaviour {
     	Behavior = 2;
     	P = GameObject.Find ("Player");
         Anim = GetComponentInChildren<Animator>();
-        f = 1;
+        FlutuateDirection = 1;
         SpawnPosition = new Vector3(47f, -96.84f, 0);
         ASource = GetComponent<AudioSource>();
     }

@@ -46,7 +46,7 @@ public class Witcher : MonoBehaviour
     private int NShoot;
     private int NShootB;
     private int i;
-    private int f;
+    private int FlutuateDirection;
     private int NexBehavior;
     private int NextLocation;
     private Quaternion Rotacao;
@@ -74,7 +74,7 @@ public class Witcher : MonoBehaviour
         Behavior = 0;
         P = GameObject.Find("Player");
         Anim = GetComponentInChildren<Animator>();
-        f = 1;
+        FlutuateDirection = 1;
         NormalMaterial = GetComponentInChildren<SpriteRenderer>().material;
         ASource =GetComponent<AudioSource>();
     }
@@ -442,12 +442,12 @@ public class Witcher : MonoBehaviour
         if (TimeFlutuate > 1)
         {
             TimeFlutuate = 0;
-            f = -f;
+            FlutuateDirection = -FlutuateDirection;
         }
 
-        if (NearGrond == false || (NearGrond == true && f > 0))
+        if (NearGrond == false || (NearGrond == true && FlutuateDirection > 0))
         {
-            GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x, Time.deltaTime * f * 50);//Flutuação 
+            GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x, Time.deltaTime * FlutuateDirection * 50);//Flutuação 
         }
 
     }
