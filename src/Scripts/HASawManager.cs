@@ -27,10 +27,10 @@ public class HASawManager : MonoBehaviour {
         
     }
 
-    public void InitiateSaws(Saw S)
+    public void InitiateSaws(Saw Sa)
     {
-        S.DontMove = false;
-        S.gameObject.GetComponent<CircleCollider2D>().enabled = true;
+        Sa.DontMove = false;
+        Sa.gameObject.GetComponent<CircleCollider2D>().enabled = true;
 
         AllDisable = false;
     }
