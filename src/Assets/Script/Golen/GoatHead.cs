@@ -400,7 +400,7 @@ public class GoatHead : MonoBehaviour
                             ColunsB[0] = Instantiate(OriginalSpikeColuns[Random.Range(0, 3)], new Vector3(P.transform.position.x + 12f, transform.position.y - 2f, 0), transform.rotation);
                         }
 
-                        ColunsB[0].gameObject.transform.localScale = new Vector3(-1, 1, 1);
+                        ColunsB[0].transform.localScale = new Vector3(-1, 1, 1);
                     }
                 }
                
@@ -408,7 +408,7 @@ public class GoatHead : MonoBehaviour
                 if (P.transform.position.x < ScenaryLimits[0].position.x + 12f)
                 {
                     ColunsB[0] = Instantiate(OriginalSpikeColuns[Random.Range(1, 3)], new Vector3(P.transform.position.x + 12f, transform.position.y - 2f, 0), transform.rotation);
-                    ColunsB[0].gameObject.transform.localScale = new Vector3(-1, 1, 1);
+                    ColunsB[0].transform.localScale = new Vector3(-1, 1, 1);
                     Coluns[0] = null;
                 }
                 
