@@ -49,7 +49,7 @@ public class TriDemonCetro : MonoBehaviour
 
     public Transform GetTarget()
     {
-        int LOL =0;
+        int Count =0;
         WayPointsFuga = new Transform[WayPoints.Length];
         for(int I = 0; I<WayPoints.Length; I++)
         {
@@ -60,15 +60,15 @@ public class TriDemonCetro : MonoBehaviour
                 && ((WayPoints[I].position.x > P.transform.position.x+6) 
                 || (WayPoints[I].position.x < P.transform.position.x-6))))
             {continue;}
-            WayPointsFuga[LOL] = WayPoints[I];
-            LOL++;
+            WayPointsFuga[Count] = WayPoints[I];
+            Count++;
         }
-        Transform Lol = WayPointsFuga[UnityEngine.Random.Range(0,LOL)];
-        if(LOL == 0)
+        Transform Escolhido = WayPointsFuga[UnityEngine.Random.Range(0,Count)];
+        if(Count == 0)
         {
-            Lol = WayPoints[UnityEngine.Random.Range(0,WayPoints.Length)];
+            Escolhido = WayPoints[UnityEngine.Random.Range(0,WayPoints.Length)];
         }
-        return Lol;
+        return Escolhido;
     }
     void GoAway()
     {

@@ -60,21 +60,21 @@ public class TriDemonCajado : MonoBehaviour
     }
     public Transform GetTarget()
     {
-        int z = 0;
+        int Count = 0;
         WayPointsFuga = new Transform[WayPoints.Length];
         for (int a = 0; a < WayPoints.Length; a++)
         {
             if ((WayPoints[a].position.y > P.transform.position.y + 10 || WayPoints[a].position.y < P.transform.position.y - 10 || WayPoints[a].position.x > P.transform.position.x + 20 || WayPoints[a].position.x < P.transform.position.x - 20) && (WayPoints[a].position.x > P.transform.position.x + 6 || WayPoints[a].position.x < P.transform.position.x - 6))
             {
                 {
-                    WayPointsFuga[z] = WayPoints[a];
-                    z++;
+                    WayPointsFuga[Count] = WayPoints[a];
+                    Count++;
                 }
             }
         }
 
-        Transform Target2 = WayPointsFuga[Random.Range(0, z)];
-        if (z == 0)
+        Transform Target2 = WayPointsFuga[Random.Range(0, Count)];
+        if (Count == 0)
         {
             Target2 = WayPoints[Random.Range(0, WayPoints.Length)];
         }
