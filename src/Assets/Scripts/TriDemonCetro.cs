@@ -94,9 +94,9 @@ public class TriDemonCetro : MonoBehaviour
             Target = GetTarget();
             if(Target)
             {
-                float xD = Mathf.Atan2(Target.transform.position.y - transform.position.y,
+                float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y,
                 Target.transform.position.x - transform.position.x)*Mathf.Rad2Deg;
-                Rotacao = Quaternion.Euler(0, 0, xD);
+                Rotacao = Quaternion.Euler(0, 0, Angulo);
             }
         }
         AnimationMove();
@@ -110,9 +110,9 @@ public class TriDemonCetro : MonoBehaviour
                 Target = GetTarget();
                 if(Target)
                 {
-                    float xD = Mathf.Atan2(Target.transform.position.y - transform.position.y,
+                    float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y,
                     Target.transform.position.x - transform.position.x)*Mathf.Rad2Deg;
-                    Rotacao = Quaternion.Euler(0, 0, xD);
+                    Rotacao = Quaternion.Euler(0, 0, Angulo);
                 }
             }
             RotationCenter.transform.rotation = Quaternion.Slerp(RotationCenter.transform.rotation, Rotacao,12*
@@ -221,9 +221,9 @@ public class TriDemonCetro : MonoBehaviour
         if( TempoIdle == 0)
         {
             Target = GetTarget();
-            float xD = Mathf.Atan2(Target.transform.position.y - transform.position.y,
+            float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y,
             Target.transform.position.x - transform.position.x)*Mathf.Rad2Deg;
-            Rotacao = Quaternion.Euler(0, 0, xD);
+            Rotacao = Quaternion.Euler(0, 0, Angulo);
             transform.localRotation = Rotacao;
             transform.localEulerAngles = new Vector3(0,0,0);
         }
@@ -285,9 +285,9 @@ public class TriDemonCetro : MonoBehaviour
         {
             TempoAttack = 0;
             AttackN++;
-             float xD = Mathf.Atan2(P.transform.position.y - ShootPoint.transform.position.y,
+             float Angulo = Mathf.Atan2(P.transform.position.y - ShootPoint.transform.position.y,
                  P.transform.position.x - ShootPoint.transform.position.x)*Mathf.Rad2Deg;
-            Rotacao = Quaternion.Euler(0, 0, xD);
+            Rotacao = Quaternion.Euler(0, 0, Angulo);
             ShootPoint.transform.rotation = Quaternion.Slerp(ShootPoint.transform.rotation,Rotacao, 40);
             GameObject Thisbullet = ParaliserBullet;
             GameObject PersecutorBullet = ParaliserBullet;

@@ -113,9 +113,9 @@ public class TriDemonFoice : MonoBehaviour
             Target = GetTarget();
             if(Target)
             {
-                float xD = Mathf.Atan2(Target.transform.position.y - transform.position.y,
+                float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y,
                 Target.transform.position.x - transform.position.x)*Mathf.Rad2Deg;
-                Rotacao = Quaternion.Euler(0, 0, xD);
+                Rotacao = Quaternion.Euler(0, 0, Angulo);
             }
         }
         AnimationMove();
@@ -129,9 +129,9 @@ public class TriDemonFoice : MonoBehaviour
                 Target = GetTarget();
                 if(Target)
                 {
-                    float xD = Mathf.Atan2(Target.transform.position.y - transform.position.y,
+                    float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y,
                     Target.transform.position.x - transform.position.x)*Mathf.Rad2Deg;
-                    Rotacao = Quaternion.Euler(0, 0, xD);
+                    Rotacao = Quaternion.Euler(0, 0, Angulo);
                 }
             }
             RotationCenter.transform.rotation = Quaternion.Slerp(RotationCenter.transform.rotation, Rotacao,12*
@@ -218,9 +218,9 @@ public class TriDemonFoice : MonoBehaviour
         if( TempoIdle == 0)
         {
             Target = GetTarget();
-            float xD = Mathf.Atan2(Target.transform.position.y - transform.position.y,
+            float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y,
             Target.transform.position.x - transform.position.x)*Mathf.Rad2Deg;
-            Rotacao = Quaternion.Euler(0, 0, xD);
+            Rotacao = Quaternion.Euler(0, 0, Angulo);
             transform.localRotation = Rotacao;
             transform.localEulerAngles = new Vector3(0,0,0);
         }
@@ -279,9 +279,9 @@ public class TriDemonFoice : MonoBehaviour
             Body.velocity = new Vector2(0,0);
             Vector3 PPos = P.transform.localPosition;
             PPos = new Vector3(PPos.x,PPos.y-2,PPos.z);
-             float xD = Mathf.Atan2(PPos.y - transform.position.y,
+             float Angulo = Mathf.Atan2(PPos.y - transform.position.y,
              PPos.x - transform.position.x)*Mathf.Rad2Deg;
-            Rotacao = Quaternion.Euler(0, 0, xD);
+            Rotacao = Quaternion.Euler(0, 0, Angulo);
             transform.localRotation = Rotacao;
             transform.localEulerAngles = new Vector3(0,0,0);
       
