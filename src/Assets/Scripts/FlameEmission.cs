@@ -25,7 +25,7 @@ public class FlameEmission : MonoBehaviour {
 
     void Start() {
 
-        StartPoint = transform.Find("StartPoint").transform;
+        StartPoint = transform.Find("StartPoint");
 
         MakeImpact = true;
 
@@ -34,7 +34,7 @@ public class FlameEmission : MonoBehaviour {
 
         Flame[0].SetActive(false);
 
-        StartPoint = transform.Find("StartPoint").transform;
+        StartPoint = transform.Find("StartPoint");
 
         FlamesToReactive = new GameObject[Flame.Length];
 

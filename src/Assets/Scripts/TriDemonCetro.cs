@@ -40,7 +40,7 @@ public class TriDemonCetro : MonoBehaviour
          Body = GetComponent<Rigidbody2D>();
          P = GameObject.FindGameObjectWithTag("Player");
          Anim = transform.Find("Sprite").GetComponent<Animator>();
-         ShootPoint = transform.Find("Sprite/ShootPoint").transform;
+         ShootPoint = transform.Find("Sprite/ShootPoint");
          ShootPoint.GetComponent<SpriteRenderer>().enabled = false;
         WayPoints = GameObject.Find("MiniBoss/WayPoints").GetComponentsInChildren<Transform>();
         Idle = true;

@@ -37,7 +37,7 @@ public class FlameEmiterFBoss : MonoBehaviour {
 	void Start () 
 	{
 	
-	StartPoint = transform.Find("StartPoint").transform;
+	StartPoint = transform.Find("StartPoint");
 	MakeImpact = true;
 	ImpactEffect = transform.Find("ImpactEffect").gameObject;
 	ImpactEffect.SetActive(false);
@@ -45,7 +45,7 @@ public class FlameEmiterFBoss : MonoBehaviour {
 	
 	
 	Flames[0].SetActive(false);
-	StartPoint = transform.Find("StartPoint").transform;
+	StartPoint = transform.Find("StartPoint");
 	StartPoint.gameObject.SetActive(false);
 	FlamesToReactive = new GameObject [Flames.Length];
 	if(TypeFlame == 1)

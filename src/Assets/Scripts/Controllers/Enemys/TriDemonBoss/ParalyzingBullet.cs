@@ -8,13 +8,13 @@ public class ParalyzingBullet : MonoBehaviour
     GameObject P;
     void Start()
     {
-        Center = transform.GetChild(0).transform;
+        Center = transform.GetChild(0);
     }
 
     // Update is called once per frame
     void Update()
     {
-        Center.eulerAngles = new Vector3(0, 0, transform.GetChild(0).transform.eulerAngles.z + 400 * Time.deltaTime);
+        Center.eulerAngles = new Vector3(0, 0, transform.GetChild(0).eulerAngles.z + 400 * Time.deltaTime);
 
         if (PlayerCaptured)
         {
@@ -28,8 +28,8 @@ public class ParalyzingBullet : MonoBehaviour
             GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
             GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition;
 
-            Center.transform.Find("Flame").transform.localPosition = new Vector3(Center.transform.Find("Flame").transform.localPosition.x + 1, 0, 0);
-            Center.transform.Find("FlameB").transform.localPosition = new Vector3(Center.transform.Find("FlameB").transform.localPosition.x - 1, 0, 0);
+            Center.Find("Flame").localPosition = new Vector3(Center.Find("Flame").localPosition.x + 1, 0, 0);
+            Center.Find("FlameB").localPosition = new Vector3(Center.Find("FlameB").localPosition.x - 1, 0, 0);
            
 
             GetComponentInChildren<CircleCollider2D>().enabled = false;

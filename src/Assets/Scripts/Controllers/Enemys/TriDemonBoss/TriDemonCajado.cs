@@ -50,7 +50,7 @@ public class TriDemonCajado : MonoBehaviour
         Body = GetComponent<Rigidbody2D>();
         P = GameObject.FindGameObjectWithTag("Player");
         Anim = transform.Find("Sprite").GetComponent<Animator>();
-        ShootPoint = transform.Find("Sprite/ShootPoint").transform;
+        ShootPoint = transform.Find("Sprite/ShootPoint");
         ShootPoint.GetComponent<SpriteRenderer>().enabled = false;
         WayPoints = GameObject.Find("MiniBoss/WayPoints").GetComponentsInChildren<Transform>();
         Idle = true;
