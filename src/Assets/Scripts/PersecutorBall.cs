@@ -18,7 +18,7 @@ public class PersecutorBall : MonoBehaviour {
 
     void Start() {
 
-        P = GameObject.FindGameObjectWithTag("Player").gameObject;
+        P = GameObject.FindGameObjectWithTag("Player");
 
         if (TimeDoDestroy == 0f) {
             TimeDoDestroy = 5f;
@@ -30,7 +30,7 @@ public class PersecutorBall : MonoBehaviour {
         Sprites = transform.Find("Ball").gameObject;
 
         for (int i = 0; i < Tails.Length; i++) {
-            Tails[i].gameObject.SetActive(true);
+            Tails[i].SetActive(true);
         }
     }
 
@@ -79,7 +79,7 @@ public class PersecutorBall : MonoBehaviour {
         }
         if (!P) {
             if (GameObject.FindGameObjectWithTag("Player")) {
-                P = GameObject.FindGameObjectWithTag("Player").gameObject;
+                P = GameObject.FindGameObjectWithTag("Player");
             }
 
             if (!GameObject.FindGameObjectWithTag("Player")) {
@@ -90,7 +90,7 @@ public class PersecutorBall : MonoBehaviour {
 
     void OnDestroy() {
         for (int i = 0; i < Tails.Length; i++) {
-            Destroy(Tails[i].gameObject);
+            Destroy(Tails[i]);
         }
     }
 
