@@ -113,8 +113,8 @@ public class TriDemonFoice : MonoBehaviour
             Target = GetTarget();
             if(Target)
             {
-                float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y,
-                Target.transform.position.x - transform.position.x)*Mathf.Rad2Deg;
+                float Angulo = Mathf.Atan2(Target.position.y - transform.position.y,
+                Target.position.x - transform.position.x)*Mathf.Rad2Deg;
                 Rotacao = Quaternion.Euler(0, 0, Angulo);
             }
         }
@@ -129,15 +129,15 @@ public class TriDemonFoice : MonoBehaviour
                 Target = GetTarget();
                 if(Target)
                 {
-                    float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y,
-                    Target.transform.position.x - transform.position.x)*Mathf.Rad2Deg;
+                    float Angulo = Mathf.Atan2(Target.position.y - transform.position.y,
+                    Target.position.x - transform.position.x)*Mathf.Rad2Deg;
                     Rotacao = Quaternion.Euler(0, 0, Angulo);
                 }
             }
-            RotationCenter.transform.rotation = Quaternion.Slerp(RotationCenter.transform.rotation, Rotacao,12*
+            RotationCenter.rotation = Quaternion.Slerp(RotationCenter.rotation, Rotacao,12*
             Time.deltaTime); 
             Body.velocity = new Vector2(0,0);
-            Body.AddForce(RotationCenter.transform.right*800);
+            Body.AddForce(RotationCenter.right*800);
         }
         GoAwayTime+= Time.deltaTime;
         if(GoAwayTime >= 0.75f)
@@ -218,8 +218,8 @@ public class TriDemonFoice : MonoBehaviour
         if( TempoIdle == 0)
         {
             Target = GetTarget();
-            float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y,
-            Target.transform.position.x - transform.position.x)*Mathf.Rad2Deg;
+            float Angulo = Mathf.Atan2(Target.position.y - transform.position.y,
+            Target.position.x - transform.position.x)*Mathf.Rad2Deg;
             Rotacao = Quaternion.Euler(0, 0, Angulo);
             transform.localRotation = Rotacao;
             transform.localEulerAngles = new Vector3(0,0,0);
@@ -227,10 +227,10 @@ public class TriDemonFoice : MonoBehaviour
         AnimationMove();
         if(Target)
         {
-            RotationCenter.transform.rotation = Quaternion.Slerp(RotationCenter.transform.rotation, Rotacao,4*
+            RotationCenter.rotation = Quaternion.Slerp(RotationCenter.rotation, Rotacao,4*
             Time.deltaTime*(4-BossNumber)); 
             Body.velocity = new Vector2(0,0);
-            Body.AddForce(RotationCenter.transform.right*400);
+            Body.AddForce(RotationCenter.right*400);
         }
         
       
@@ -292,10 +292,10 @@ public class TriDemonFoice : MonoBehaviour
         }
         if(Target)
         {
-             transform.Find("RotationCenter").transform.rotation = Quaternion.Slerp(transform.Find("RotationCenter").transform.rotation, Rotacao,4*
+             transform.Find("RotationCenter").rotation = Quaternion.Slerp(transform.Find("RotationCenter").rotation, Rotacao,4*
             Time.deltaTime*(4-BossNumber)); 
             Body.velocity = new Vector2(0,0);
-            Body.AddForce(transform.Find("RotationCenter").transform.right*500*(4-BossNumber));
+            Body.AddForce(transform.Find("RotationCenter").right*500*(4-BossNumber));
         }
        if((PlayerPresence == true )|| AttackN == 6)
        {

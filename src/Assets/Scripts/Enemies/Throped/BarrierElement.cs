@@ -16,15 +16,15 @@ public class BarrierElement : MonoBehaviour {
 		P=GameObject.FindGameObjectWithTag("Player");
 		var angle = Mathf.Atan2( P.transform.position.y -transform.position.y ,P.transform.position.x-transform.position.x) * Mathf.Rad2Deg;
 		Rotacao = Quaternion.Euler(0f,0f,angle);
-		RotationCenter.transform.rotation = Quaternion.Slerp(RotationCenter.transform.rotation, Rotacao,1200f*Time.deltaTime);
+		RotationCenter.rotation = Quaternion.Slerp(RotationCenter.rotation, Rotacao,1200f*Time.deltaTime);
 		if(!IsBig)
 		{
-		Body.AddForce(RotationCenter.transform.right * 600f);
+		Body.AddForce(RotationCenter.right * 600f);
 		Destroy(transform.parent.gameObject,2f);
 		}
 		else
 		{
-		Body.AddForce(RotationCenter.transform.right * 1500f);
+		Body.AddForce(RotationCenter.right * 1500f);
 		Destroy(transform.parent.gameObject,4f);
 		}
 	}

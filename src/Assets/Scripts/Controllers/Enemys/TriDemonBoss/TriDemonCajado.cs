@@ -108,7 +108,7 @@ public class TriDemonCajado : MonoBehaviour
             Target = GetTarget();
             if (Target)
             {
-                float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y, Target.transform.position.x - transform.position.x) * Mathf.Rad2Deg;
+                float Angulo = Mathf.Atan2(Target.position.y - transform.position.y, Target.position.x - transform.position.x) * Mathf.Rad2Deg;
                 Rotacao = Quaternion.Euler(0, 0, Angulo);
             }
 
@@ -122,14 +122,14 @@ public class TriDemonCajado : MonoBehaviour
                 Target = GetTarget();
                 if (Target)
                 {
-                    float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y, Target.transform.position.x - transform.position.x) * Mathf.Rad2Deg;
+                    float Angulo = Mathf.Atan2(Target.position.y - transform.position.y, Target.position.x - transform.position.x) * Mathf.Rad2Deg;
                     Rotacao = Quaternion.Euler(0, 0, Angulo);
                 }
             }
 
-            RotationCenter.transform.rotation = Quaternion.Slerp(RotationCenter.transform.rotation, Rotacao, 12 * Time.deltaTime);
+            RotationCenter.rotation = Quaternion.Slerp(RotationCenter.rotation, Rotacao, 12 * Time.deltaTime);
             Body.velocity = new Vector2(0, 0);
-            Body.AddForce(RotationCenter.transform.right * 800);
+            Body.AddForce(RotationCenter.right * 800);
         }
         GoAwayTime += Time.deltaTime;
         if (GoAwayTime >= .75f)
@@ -256,7 +256,7 @@ public class TriDemonCajado : MonoBehaviour
             if (TempoIdle == 0)
             {
                 Target = GetTarget();
-                float Angulo = Mathf.Atan2(Target.transform.position.y - transform.position.y, Target.transform.position.x - transform.position.x) * Mathf.Rad2Deg;
+                float Angulo = Mathf.Atan2(Target.position.y - transform.position.y, Target.position.x - transform.position.x) * Mathf.Rad2Deg;
                 Rotacao = Quaternion.Euler(0, 0, Angulo);
                 transform.localRotation = Rotacao;
                 transform.localEulerAngles = new Vector3(0, 0, 0);
@@ -264,9 +264,9 @@ public class TriDemonCajado : MonoBehaviour
             AnimationMove();
             if (Target)
             {
-                RotationCenter.transform.rotation = Quaternion.Slerp(RotationCenter.transform.rotation, Rotacao, 4 * Time.deltaTime* (4 - BossNumber));
+                RotationCenter.rotation = Quaternion.Slerp(RotationCenter.rotation, Rotacao, 4 * Time.deltaTime* (4 - BossNumber));
                 Body.velocity = new Vector2(0, 0);
-                Body.AddForce(RotationCenter.transform.right * 400);
+                Body.AddForce(RotationCenter.right * 400);
             }
             if (transform.position.x > P.transform.position.x)
             {
@@ -324,9 +324,9 @@ public class TriDemonCajado : MonoBehaviour
             {
                 TempoAttack = 0;
                 AttackN++;
-                float Angulo = Mathf.Atan2(P.transform.position.y - ShootPoint.transform.position.y, P.transform.position.x - ShootPoint.transform.position.x) * Mathf.Rad2Deg;
+                float Angulo = Mathf.Atan2(P.transform.position.y - ShootPoint.position.y, P.transform.position.x - ShootPoint.position.x) * Mathf.Rad2Deg;
                 Rotacao = Quaternion.Euler(0, 0, Angulo);
-                ShootPoint.transform.rotation = Quaternion.Slerp(ShootPoint.transform.rotation, Rotacao, 40);
+                ShootPoint.rotation = Quaternion.Slerp(ShootPoint.rotation, Rotacao, 40);
                 Instantiate(CommonBullet, ShootPoint.position, ShootPoint.rotation);
             }
 
