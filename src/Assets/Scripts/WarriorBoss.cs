@@ -293,8 +293,8 @@ public class WarriorBoss : MonoBehaviour
                 if (TimeAttack >= 1 && NShoot== 0 || NShoot> 0 && NShoot <1  && TimeAttack>0.1f)
                 {
                     NShoot++;
-                    GameObject Burts = Instantiate(MagicBall, DownShootPoint.transform.position, this.transform.rotation);
-                    Burts.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale*-1;
+                    GameObject Ball = Instantiate(MagicBall, DownShootPoint.transform.position, this.transform.rotation);
+                    Ball.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale*-1;
                     TimeAttack = 0.001f;
                 }
                     
@@ -337,19 +337,19 @@ public class WarriorBoss : MonoBehaviour
 
                 if (TimeAttack >= 1 && NShoot == 0 || NShoot >0 && NShoot<3 && TimeAttack>0.3f)
                     {
-                    GameObject Burts = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y + 2, 0), this.transform.rotation);
-                    Burts.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale * -1;
-                    Burts = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y, 0), this.transform.rotation);
-                    Burts.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale * -1;
-                    Burts = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y - 2, 0), this.transform.rotation);
-                    Burts.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale * -1;
+                    GameObject Ball = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y + 2, 0), this.transform.rotation);
+                    Ball.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale * -1;
+                    Ball = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y, 0), this.transform.rotation);
+                    Ball.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale * -1;
+                    Ball = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y - 2, 0), this.transform.rotation);
+                    Ball.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale * -1;
 
-                    Burts = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y + 2, 0), this.transform.rotation);
-                    Burts.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale ;
-                    Burts = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y,0), this.transform.rotation);
-                    Burts.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale ;
-                    Burts = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y - 2,0), this.transform.rotation);
-                    Burts.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale;
+                    Ball = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y + 2, 0), this.transform.rotation);
+                    Ball.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale ;
+                    Ball = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y,0), this.transform.rotation);
+                    Ball.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale ;
+                    Ball = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y - 2,0), this.transform.rotation);
+                    Ball.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale;
 
                     NShoot++;
                     TimeAttack = 0.001f;
