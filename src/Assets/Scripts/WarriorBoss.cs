@@ -294,7 +294,7 @@ public class WarriorBoss : MonoBehaviour
                 {
                     NShoot++;
                     GameObject Ball = Instantiate(MagicBall, DownShootPoint.transform.position, this.transform.rotation);
-                    Ball.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale*-1;
+                    Ball.transform.localScale = gameObject.transform.Find("Sprites").localScale*-1;
                     TimeAttack = 0.001f;
                 }
                     
@@ -338,18 +338,18 @@ public class WarriorBoss : MonoBehaviour
                 if (TimeAttack >= 1 && NShoot == 0 || NShoot >0 && NShoot<3 && TimeAttack>0.3f)
                     {
                     GameObject Ball = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y + 2, 0), this.transform.rotation);
-                    Ball.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale * -1;
+                    Ball.transform.localScale = gameObject.transform.Find("Sprites").localScale * -1;
                     Ball = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y, 0), this.transform.rotation);
-                    Ball.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale * -1;
+                    Ball.transform.localScale = gameObject.transform.Find("Sprites").localScale * -1;
                     Ball = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y - 2, 0), this.transform.rotation);
-                    Ball.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale * -1;
+                    Ball.transform.localScale = gameObject.transform.Find("Sprites").localScale * -1;
 
                     Ball = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y + 2, 0), this.transform.rotation);
-                    Ball.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale ;
+                    Ball.transform.localScale = gameObject.transform.Find("Sprites").localScale ;
                     Ball = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y,0), this.transform.rotation);
-                    Ball.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale ;
+                    Ball.transform.localScale = gameObject.transform.Find("Sprites").localScale ;
                     Ball = Instantiate(MagicBall, new Vector3(Attack03.position.x, Attack03.position.y - 2,0), this.transform.rotation);
-                    Ball.transform.localScale = gameObject.transform.Find("Sprites").transform.localScale;
+                    Ball.transform.localScale = gameObject.transform.Find("Sprites").localScale;
 
                     NShoot++;
                     TimeAttack = 0.001f;
