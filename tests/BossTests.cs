@@ -553,12 +553,7 @@ public class BossTests
         O("Flame", center);
         O("FlameB", center);
         A<CircleCollider2D>(center).isTrigger = true;
-        cetro.PersecutorBall = Prefab("PersecutorBall", "EnemyAttack", typeof(Rigidbody2D));
-        PersecutorBall ball = A<PersecutorBall>(cetro.PersecutorBall);
-        ball.Velo = 7;
-        Box(cetro.PersecutorBall, 1, 1);
-        O("Ball", cetro.PersecutorBall);
-        ball.Tails = Enumerable.Range(0, 9).Select(i => Sprite("Tail", cetro.PersecutorBall)).ToArray();
+        cetro.PersecutorBall = EnemiesMoreTests.PersecutorBallPrefab(7).gameObject;
         Demon<TriDemonCajado>(24, 15, burst).CommonBullet = Prefab("CommonBullet", "Shot");
     }
 

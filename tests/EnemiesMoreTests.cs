@@ -450,6 +450,20 @@ public class EnemiesMoreTests
         Assert.Empty(Engine.Errors);
     }
 
+    /// <summary>The PersecutorBall prefab: a trigger tagged "EnemyAttack" with its "Ball" sprite and nine trail tails.</summary>
+    public static PersecutorBall PersecutorBallPrefab(float velo)
+    {
+        GameObject go = Scenes.Obj("PersecutorBall", null, "EnemyAttack");
+        Scenes.Add<Rigidbody2D>(go).gravityScale = 0;
+        Scenes.Add<BoxCollider2D>(go).isTrigger = true;
+        Scenes.Obj("Ball", go);
+        PersecutorBall ball = Scenes.Add<PersecutorBall>(go);
+        ball.Velo = velo;
+        ball.Tails = new GameObject[9];
+        for (int i = 0; i < 9; i++) { ball.Tails[i] = Scenes.Obj("Tail", go, null, 0, false); Scenes.Add<Animator>(ball.Tails[i]); }
+        return Engine.Asset(go).GetComponent<PersecutorBall>();
+    }
+
     [Fact]
     public void PersecutorBallHomesOnThePlayerLeavingATrailAndBurstsOnHim()
     {
@@ -457,16 +471,8 @@ public class EnemiesMoreTests
         PersecutorBall ball = null;
         Engine.Build(() =>
         {
-            GameObject go = Scenes.Obj("PersecutorBall", null, "EnemyAttack");
-            go.transform.position = new Vector3(6, 6, 0);
-            Scenes.Add<Rigidbody2D>(go).gravityScale = 0;
-            Scenes.Add<BoxCollider2D>(go).isTrigger = true;
-            Scenes.Obj("Ball", go);
-            ball = Scenes.Add<PersecutorBall>(go);
-            ball.Velo = 5;
-            ball.Tails = new GameObject[9];
-            for (int i = 0; i < 9; i++) { ball.Tails[i] = Scenes.Obj("Tail", go, null, 0, false); Scenes.Add<Animator>(ball.Tails[i]); }
-            ball = Engine.Asset(go).GetComponent<PersecutorBall>();
+            ball = PersecutorBallPrefab(5);
+            ball.transform.position = new Vector3(6, 6, 0);
         });
         ball = UnityEngine.Object.Instantiate(ball.gameObject).GetComponent<PersecutorBall>();
         GameObject[] tails = ball.Tails;
